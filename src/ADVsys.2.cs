@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using UnityEngine.Rendering.Universal;
 using UnityEngine.SceneManagement;
 
 public partial class ADVsys : MonoBehaviour

@@ -170,11 +170,11 @@ public partial class ADVsys : MonoBehaviour
 			}
 			if (EventWait)
 			{
-				yield return StartCoroutine(CharaHide(tempCharaObj, TimeScaleCount, TargetCharaAll: false, MoveSide));
+				yield return StartCoroutine(CharaHide(tempCharaObj, TimeScaleCount, pos_mode: false, MoveSide));
 			}
 			else
 			{
-				StartCoroutine(CharaHide(tempCharaObj, TimeScaleCount, TargetCharaAll: false, MoveSide));
+				StartCoroutine(CharaHide(tempCharaObj, TimeScaleCount, pos_mode: false, MoveSide));
 			}
 		}
 		else if (EVENT == "CHARA_HIDE_ALL")
@@ -398,11 +398,11 @@ public partial class ADVsys : MonoBehaviour
 			if (EventWait)
 			{
 				// Substring(2) turns "CGDEL" into "DEL", the mode passed to CGIMGSet.
-				yield return StartCoroutine(CGIMGSet(EVENT.Substring(2), TargetLayor, TargetCharaAll: false));
+				yield return StartCoroutine(CGIMGSet(EVENT.Substring(2), TargetLayor, checkDEL: false));
 			}
 			else
 			{
-				StartCoroutine(CGIMGSet(EVENT.Substring(2), TargetLayor, TargetCharaAll: false));
+				StartCoroutine(CGIMGSet(EVENT.Substring(2), TargetLayor, checkDEL: false));
 			}
 		}
 		else if (EVENT.Length >= 9 && EVENT.Substring(0, 9) == "VoiceOpen")
@@ -687,7 +687,7 @@ public partial class ADVsys : MonoBehaviour
 					pattern_h = bool.Parse(Parameters[patternIndex]);
 				}
 				BGSstorage[buffNum - 1] = file;
-				StartCoroutine(GetComponent<SoundSys>().BgsPlayRes(buffNum - 1, file, IsLoop: true, pattern_h));
+				StartCoroutine(GetComponent<SoundSys>().BgsPlayRes(buffNum - 1, file, volume: true, pattern_h));
 			}
 		}
 		else if (EVENT == "BGS_STOP")
@@ -1404,7 +1404,7 @@ public partial class ADVsys : MonoBehaviour
 			prevText = "";
 			ScenarioJump(ParameterNames, Parameters);
 			// The save is forced right after the jump.
-			GetComponent<staticUIsystem>().StaticFlagSave(isForce: true);
+			GetComponent<staticUIsystem>().StaticFlagSave(absolute: true);
 		}
 		else if (EVENT == "REPLAY_OPEN")
 		{
@@ -1419,7 +1419,7 @@ public partial class ADVsys : MonoBehaviour
 			if (SceneManagementSys.SAVENAME.StartsWith("MEMORY"))
 			{
 				yield return StartCoroutine(BK_FADEIN(100, Color.black));
-				OnePlayDataManager.me.SetBoolList("replay", boolnow: true);
+				OnePlayDataManager.me.SetBoolList("replay", value: true);
 				SceneManager.LoadScene("TITLE");
 				GetComponent<staticUIsystem>().toTitleReset();
 				GetComponent<staticUIsystem>().TitleObj.SetActive(value: true);
@@ -1519,7 +1519,7 @@ public partial class ADVsys : MonoBehaviour
 		{
 			UpdateAlreadyList();
 			// The save is forced before the fade, so unlocks are written before the scene changes.
-			GetComponent<staticUIsystem>().StaticFlagSave(isForce: true);
+			GetComponent<staticUIsystem>().StaticFlagSave(absolute: true);
 			yield return StartCoroutine(BK_FADEIN(100, Color.black));
 			SceneManager.LoadScene("TITLE");
 			GetComponent<staticUIsystem>().toTitleReset();

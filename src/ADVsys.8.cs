@@ -8,7 +8,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using TMPro;
-using static ADV_AssetLoader;
 
 public partial class ADVsys : MonoBehaviour
 {

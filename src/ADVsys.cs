@@ -371,7 +371,7 @@ public partial class ADVsys : MonoBehaviour
             // Cleared before starting the load, so the request is consumed once and a later Awake
             // does not load again.
             SceneManagementSys.LOADdatacheck = "";
-            StartCoroutine(LOADplaydata(false, SceneManagementSys.SAVENAME));
+            StartCoroutine(Load(SceneManagementSys.SAVENAME));
         }
         UpdateAlreadyReadNum();
 

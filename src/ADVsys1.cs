@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
 using UnityEngine.Events;
 using TMPro;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.Video;
-using UnityEngine.Rendering.Universal;
 using UnityEngine.EventSystems;
 public partial class ADVsys : MonoBehaviour
 {

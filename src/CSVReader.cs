@@ -65,11 +65,17 @@ public class CSVReader
                             dest.Add(rowData);
                             return dest;
                         }
+                        else if ((c == '\n' || c == '\r') && (rowData.Count > 0 || colData.Length > 0))
+                        {
+                            // A final line break closes the row without joining its last field.
+                            rowData.Add(colData.ToString());
+                            dest.Add(rowData);
+                            return dest;
+                        }
                         else if (rowData.Count == 0 &&
                             string.Empty.Equals(c.ToString().Trim()))
                         {
-                            // If no field of this row has been completed and the last character is
-                            // whitespace, no row is added.
+                            // A row that holds nothing but this whitespace is not added.
                             return dest;
                         }
                         else

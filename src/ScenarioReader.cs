@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System;
-using ADVsys;
+using static ADVsys;
 
 public partial class ScenarioReader
 {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CallWaitTime : MonoBehaviour
+{
+    public bool isOnce;
+    public bool textureTime;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TexResize : MonoBehaviour
+{
+    public Sprite[] sprites = new Sprite[2];
+}

@@ -22,7 +22,6 @@ public class FontManager
             return;
         }
         TMP_FontAsset asset = TMP_FontAsset.CreateFontAsset(font, samplingPointSize, atlasPadding, GlyphRenderMode.SDFAA, atlasWidth, atlasHeight);
-        asset.name = key;
         m_fonts[key] = asset;
     }
 }

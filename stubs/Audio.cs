@@ -50,11 +50,8 @@ namespace UnityEngine
                 if (s.m_playing && s.gameObject.activeInHierarchy && s.clip != null)
                 {
                     s.time += Time.deltaTime;
-                    if (s.time >= s.clip.length)
-                    {
-                        if (s.loop && s.clip.length > 0) s.time %= s.clip.length;
-                        else s.Stop();
-                    }
+                    if (s.time >= s.clip.length && !s.loop) s.Stop();
+                    else if (s.time >= s.clip.length && s.clip.length > 0) s.time %= s.clip.length;
                 }
                 if (!s.m_playing && s.oneShots.Count == 0) s_playing.Remove(s);
             }

@@ -138,6 +138,14 @@ namespace UnityEngine
         internal static void RemoveRoot(GameObject go) => s_roots.Remove(go);
         internal static int RootIndex(GameObject go) => s_roots.IndexOf(go);
 
+        /// <summary>Takes an object out of the scene, as a prefab asset: it gets no messages and is only copied.</summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            s_roots.Remove(go);
+            Deserialized(go);
+            return go;
+        }
+
         /// <summary>Registers a scene by name; the action builds its objects.</summary>
         public static void RegisterScene(string name, Action build) => s_scenes[name] = build;
 
@@ -149,7 +157,9 @@ namespace UnityEngine
             s_activeScene = name;
             var before = new HashSet<GameObject>(s_roots);
             Build(s_scenes[name]);
-            foreach (var root in Roots().Where(r => !before.Contains(r)).ToArray()) Activate(root);
+            var added = Roots().Where(r => !before.Contains(r)).ToArray();
+            foreach (var root in added) Deserialized(root);
+            foreach (var root in added) Activate(root);
         }
 
         internal static void RequestScene(string name)
@@ -273,7 +283,7 @@ namespace UnityEngine
         {
             foreach (var g in go.Walk(false).ToArray())
                 foreach (var c in g.m_components.ToArray())
-                    if (g.activeInHierarchy) Wake(c);
+                    if (Object.IsAlive(c) && g.activeInHierarchy) Wake(c);
         }
 
         internal static void ComponentAdded(Component c)
@@ -328,6 +338,35 @@ namespace UnityEngine
                 c.gameObject.m_components.Remove(c);
             }
             else obj.m_destroyed = true;
+        }
+
+        /// <summary>
+        /// What Unity's serializer gives a loaded script: a null string is "", a null array or list
+        /// is empty, a null serializable class is a new instance.
+        /// </summary>
+        static void Deserialized(GameObject go)
+        {
+            foreach (var g in go.Walk(true))
+                foreach (var c in g.m_components)
+                    if (c.GetType().Assembly != typeof(Engine).Assembly)
+                        foreach (var f in Fields(c.GetType(), false))
+                            f.SetValue(c, Filled(f.FieldType, f.GetValue(c)));
+        }
+
+        static object Filled(Type t, object v)
+        {
+            if (t == typeof(string)) return v ?? "";
+            if (t.IsArray && t.GetArrayRank() == 1)
+            {
+                var a = (Array)v ?? Array.CreateInstance(t.GetElementType(), 0);
+                if (t.GetElementType() == typeof(string))
+                    for (int i = 0; i < a.Length; i++) a.SetValue(a.GetValue(i) ?? "", i);
+                return a;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return v ?? Activator.CreateInstance(t);
+            if (v == null && t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t)
+                && t.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(t);
+            return v;
         }
 
         // ---- Instantiate ----

@@ -1,0 +1,480 @@
+// The scenes as the game holds them: the project's MonoBehaviours on GameObjects with their
+// inspector fields filled. Names, array sizes, children and listeners that the code reads are set
+// here explicitly; any other field that only needs a plain object of its type is filled by Fill.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DanielLochner.Assets.SimpleScrollSnap;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("TITLE", BuildTitle);
+        Engine.RegisterScene("rebuild", () => { });
+    }
+
+    // ---- helpers ----
+
+    public static GameObject Obj(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        foreach (var t in components)
+        {
+            if (typeof(Selectable).IsAssignableFrom(t) && go.GetComponent<Image>() == null) go.AddComponent<Image>();
+            var c = go.AddComponent(t);
+            if (c is Selectable s) s.targetGraphic = go.GetComponent<Image>();
+        }
+        return go;
+    }
+
+    static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
+
+    static Sprite Art(string name) => Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), Vector2.zero);
+
+    static GameObject Button(GameObject parent, string name, MonoBehaviour target, string method, params object[] args)
+    {
+        var go = Obj(parent, name, typeof(Button));
+        go.GetComponent<Image>().sprite = Art(name);
+        if (target != null) go.GetComponent<Button>().onClick.AddPersistentListener(target, method, args);
+        return go;
+    }
+
+    static T Set<T>(object owner, string field, T value)
+    {
+        var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        f.SetValue(owner, value);
+        return value;
+    }
+
+    static IEnumerable<FieldInfo> Serialized(Type type)
+    {
+        for (var t = type; t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly)
+                    yield return f;
+    }
+
+    /// <summary>A plain object of the type, named after the field, for a field that needs nothing more.</summary>
+    static object Plain(Type type, string name, GameObject under)
+    {
+        if (type == typeof(GameObject)) return Obj(under, name, typeof(Image));
+        if (type == typeof(Transform) || type == typeof(RectTransform)) return Obj(under, name).transform;
+        if (typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly)
+        {
+            var t = type.IsAbstract ? typeof(Image) : type;
+            var go = Obj(under, name, t);
+            return go.GetComponent(type);
+        }
+        if (type == typeof(Sprite)) return Art(name);
+        if (type == typeof(Material)) return new Material { name = name };
+        if (type == typeof(RenderTexture)) return new RenderTexture(1920, 1080, 24) { name = name };
+        if (type == typeof(AudioClip)) return new AudioClip { name = name };
+        if (type == typeof(AudioMixer)) return new AudioMixer { name = name };
+        if (type == typeof(TextAsset)) return Resources.Load<TextAsset>("Data/" + name);
+        return null;
+    }
+
+    /// <summary>Fills every empty object field of the component with a plain object; arrays get the size given.</summary>
+    static void Fill(Component c, Dictionary<string, int> sizes = null)
+    {
+        foreach (var f in Serialized(c.GetType()))
+        {
+            var type = f.FieldType;
+            var value = f.GetValue(c);
+            if (type.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
+            {
+                var arr = (Array)value;
+                if (sizes != null && sizes.TryGetValue(f.Name, out var n) && (arr == null || arr.Length < n))
+                {
+                    var bigger = Array.CreateInstance(type.GetElementType(), n);
+                    if (arr != null) Array.Copy(arr, bigger, arr.Length);
+                    arr = bigger;
+                }
+                arr = arr ?? Array.CreateInstance(type.GetElementType(), 0);
+                for (int i = 0; i < arr.Length; i++)
+                    if (arr.GetValue(i) == null || arr.GetValue(i).Equals(null))
+                        arr.SetValue(Plain(type.GetElementType(), f.Name + i, c.gameObject), i);
+                f.SetValue(c, arr);
+            }
+            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value == null)
+                f.SetValue(c, Activator.CreateInstance(type));
+            else if (typeof(UnityEngine.Object).IsAssignableFrom(type) && (value == null || ((UnityEngine.Object)value) == null))
+                f.SetValue(c, Plain(type, f.Name, c.gameObject));
+        }
+    }
+
+    static GameObject Img(GameObject parent, string name, string sprite = null)
+    {
+        var go = Obj(parent, name, typeof(Image));
+        if (sprite != null) go.GetComponent<Image>().sprite = Art(sprite);
+        return go;
+    }
+
+    static GameObject Txt(GameObject parent, string name) => Obj(parent, name, typeof(Text));
+
+    static GameObject Asset(GameObject go) => Engine.Prefab(go);
+
+    // ---- TITLE ----
+
+    /// <summary>
+    /// The title scene holds the whole system under one root that SceneManagementSys keeps across
+    /// loads; a later copy of it destroys itself in Awake.
+    /// </summary>
+    static void BuildTitle()
+    {
+        var root = Obj(null, "System");
+        var sms = root.AddComponent<SceneManagementSys>();
+        var main = Obj(root, "Mainsystem");
+        var adv = main.AddComponent<ADVsys>();
+        var ui = main.AddComponent<staticUIsystem>();
+        var sound = main.AddComponent<SoundSys>();
+        var imageCanvas = Obj(root, "ImageCanvas", typeof(Canvas), typeof(CanvasScaler));
+        var uiCanvas = Obj(root, "UICanvas", typeof(Canvas), typeof(CanvasScaler));
+        ((RectTransform)uiCanvas.transform).sizeDelta = new Vector2(1920, 1080);
+        Obj(root, "EventSystem", typeof(EventSystem));
+        Obj(root, "Main Camera", typeof(Camera));
+        sms.Mainsystem = main;
+        sound.Mainsystem = main;
+        adv.isTitle = true;
+        adv.CanMenu = true;
+        ui.UICanvas = uiCanvas.GetComponent<Canvas>();
+        ui.ImageCanvas = imageCanvas.GetComponent<Canvas>();
+
+        BuildStage(adv, imageCanvas);
+        BuildMessage(adv, ui, uiCanvas);
+        BuildTitleScreen(sms, ui, root);
+        BuildConfig(ui, uiCanvas);
+        BuildSaveLoad(ui, uiCanvas);
+        BuildExtras(ui, uiCanvas);
+        BuildSound(sound, main);
+
+        Fill(adv, new Dictionary<string, int> { ["charaMaterials"] = 2 });
+        Fill(ui, new Dictionary<string, int>
+        {
+            ["rects"] = 3, ["BackMemorySprites"] = 4, ["PreviewButton"] = 2, ["PreviewButtonSpr"] = 4, ["SkipAutoSprites"] = 4,
+            ["saveloadSprites"] = 2,
+        });
+        Fill(sound);
+
+        Obj(null, "OnePlayData").AddComponent<OnePlayDataManager>();
+    }
+
+    /// <summary>The picture: backgrounds, the five character slots, effect layers, fades and the date bar.</summary>
+    static void BuildStage(ADVsys adv, GameObject canvas)
+    {
+        adv.ShakeBack = Img(canvas, "ShakeBack").GetComponent<Image>();
+        adv.BG01 = Img(canvas, "BG01").GetComponent<Image>();
+        adv.BG02 = Img(canvas, "BG02").GetComponent<Image>();
+        adv.EffectLayorA = Enumerable.Range(0, 15).Select(i => Img(canvas, "EffectLayorA" + i).GetComponent<Image>()).ToArray();
+        adv.LLchara = Img(canvas, "LLchara").GetComponent<Image>();
+        adv.Lchara = Img(canvas, "Lchara").GetComponent<Image>();
+        adv.CTRchara = Img(canvas, "CTRchara").GetComponent<Image>();
+        adv.Rchara = Img(canvas, "Rchara").GetComponent<Image>();
+        adv.RRchara = Img(canvas, "RRchara").GetComponent<Image>();
+        adv.EffectLayorB = Enumerable.Range(0, 15).Select(i => Img(canvas, "EffectLayorB" + i).GetComponent<Image>()).ToArray();
+        foreach (var name in new[] { "BlurPanel", "ShockPanel", "GlowPanel", "ZoomPanel" })
+            Set(adv, name, Img(canvas, name).GetComponent<Image>());
+        var bar = Img(canvas, "BarFrame");
+        foreach (var name in new[] { "BarFrame", "BarDay", "BarMonth", "BarDays", "BarMonths" })
+            Set(adv, name, name == "BarFrame" ? bar.GetComponent<Image>() : Img(bar, name).GetComponent<Image>());
+        adv.MemoryPanel = Obj(canvas, "MemoryPanel", typeof(CanvasGroup));
+        adv.MemoryPanel.GetComponent<CanvasGroup>().alpha = 0;
+        adv.MemoryArea = Img(adv.MemoryPanel, "MemoryArea").GetComponent<Image>();
+        var video = Inactive(Obj(canvas, "Movie", typeof(VideoPlayer)));
+        adv.videoPlayer = video.GetComponent<VideoPlayer>();
+        adv.videoPlayer.targetTexture = new RenderTexture(1920, 1080, 24);
+        Button(video, "MovieSkip", adv, "VideoSkipClick");
+        adv.BK_FADEpanel = Inactive(Img(canvas, "BK_FADEpanel", "black")).GetComponent<Image>();
+
+        adv.CGPrefab = Asset(Obj(null, "CG", typeof(Image)));
+        adv.BlurEffectPrefab = Asset(Obj(null, "Blur", typeof(Image)));
+        adv.ImgEffectPrefab = Asset(Obj(null, "ImgEffect", typeof(Image), typeof(EffectStatus)));
+        adv.ShockEffectPrefab = Asset(Obj(null, "ShockEffect", typeof(Image), typeof(EffectStatus)));
+        adv.CharaShockEffectPrefab = Asset(Obj(null, "CharaShockEffect", typeof(Image), typeof(EffectStatus)));
+        foreach (var prefab in new[] { adv.ImgEffectPrefab, adv.ShockEffectPrefab, adv.CharaShockEffectPrefab })
+            prefab.GetComponent<Image>().material = new Material { name = prefab.name };
+    }
+
+    /// <summary>The message windows, the menu bar, choices, the backlog and the confirmation panel.</summary>
+    static void BuildMessage(ADVsys adv, staticUIsystem ui, GameObject canvas)
+    {
+        adv.BaseMessagePanel = Inactive(Obj(canvas, "BaseMessagePanel"));
+        adv.BaseMessageWaku = Img(adv.BaseMessagePanel, "BaseMessageWaku");
+        adv.BaseMessageWaku2 = Img(adv.BaseMessagePanel, "BaseMessageWaku2");
+        adv.NameUI = Obj(adv.BaseMessagePanel, "Name", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        adv.MaintextUI = Obj(adv.BaseMessagePanel, "Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        var baseCross = Img(adv.BaseMessagePanel, "NextMark", "next").GetComponent<Image>();
+        adv.ALLMessagePanel = Inactive(Obj(canvas, "ALLMessagePanel"));
+        adv.ALLMessageWaku = Img(adv.ALLMessagePanel, "ALLMessageWaku");
+        adv.ALLNameUI = Obj(adv.ALLMessagePanel, "AllName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        adv.ALLMaintextUI = Obj(adv.ALLMessagePanel, "AllText", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        Set(adv, "checkCross", new[] { baseCross, Img(adv.ALLMessagePanel, "AllNextMark", "next").GetComponent<Image>() });
+
+        // The menu bar: the order of its images matters (image 2 skip, image 3 auto).
+        ui.Menu = Img(canvas, "Menu").GetComponent<Image>();
+        var menu = ui.Menu.gameObject;
+        var qsave = Button(menu, "QSAVE", adv, "MenuButton", "QSAVE");
+        ui.MenuQSAVEbutton = Button(menu, "QLOAD", adv, "MenuButton", "QLOAD");
+        // (QSAVE is image 1, QLOAD image 2 in the bar's own order, so skip and auto come next.)
+        qsave.transform.SetSiblingIndex(0);
+        var skip = Button(menu, "SKIP", adv, "MenuButton", "SKIP");
+        var auto = Button(menu, "AUTO", adv, "MenuButton", "AUTO");
+        skip.transform.SetSiblingIndex(1);
+        auto.transform.SetSiblingIndex(2);
+        ui.MenuQSAVEbutton.transform.SetSiblingIndex(3);
+        var save = Button(menu, "SAVE", ui, "SAVELOADOpen", "SAVE");
+        var load = Button(menu, "LOAD", ui, "SAVELOADOpen", "LOAD");
+        var log = Button(menu, "LOG", adv, "MenuButton", "LOG");
+        var config = Button(menu, "CONFIG", ui, "GetparentSelect", 99);
+        var close = Button(menu, "CLOSE", adv, "MenuButton", "CLOSE");
+        Set(ui, "GoTitleButton", Button(menu, "TITLE", ui, "TILTEbackButtonClass"));
+        ui.MenuButtons = new[] { qsave, ui.MenuQSAVEbutton, save, load, skip, auto, log, config, close }.Select(b => b.GetComponent<Button>()).ToArray();
+        ui.MousePanel = Img(canvas, "MousePanel").GetComponent<Image>();
+        Set(adv, "MenuBacks", new List<GameObject> { menu });
+
+        adv.ChoiceWindow = Inactive(Obj(canvas, "ChoiceWindow", typeof(ChoiceWindow))).transform;
+        var choice = Asset(Obj(null, "Choice", typeof(Button), typeof(ChoiceButton)));
+        choice.GetComponent<Button>().onClick.AddPersistentListener(choice.GetComponent<ChoiceButton>(), "Click");
+        Txt(choice, "Text");
+        adv.ChoicePrefab = choice;
+
+        adv.LogBoxUIPanel = Inactive(Obj(canvas, "Backlog", typeof(ScrollRect)));
+        adv.LogBoxContentPanel = Obj(adv.LogBoxUIPanel, "LogContent", typeof(VerticalLayoutGroup));
+        adv.LogBoxUIPanel.GetComponent<ScrollRect>().content = (RectTransform)adv.LogBoxContentPanel.transform;
+        var block = Asset(Obj(null, "LogBlock", typeof(Image)));
+        Txt(block, "LogName");
+        Obj(block, "LogLines");
+        adv.LogBlock = block;
+        var line = Asset(Obj(null, "LogLine", typeof(Text), typeof(Button), typeof(VoiceReplay)));
+        line.GetComponent<Button>().onClick.AddPersistentListener(line.GetComponent<VoiceReplay>(), "ReplayVoice");
+        Set(adv, "logTextPrefab", line);
+
+        adv.CheckStopUIpanel = Inactive(Img(canvas, "CheckStopPanel"));
+        var message = Obj(adv.CheckStopUIpanel, "CheckMessage", typeof(Image), typeof(SpriteChanger));
+        message.GetComponent<SpriteChanger>().sprites = new[] { "save?", "quicksave?", "load?", "quickload?", "title?", "quit?", "delete?" }.Select(Art).ToArray();
+        Button(adv.CheckStopUIpanel, "Yes", adv, "CheckStopButton", true);
+        Button(adv.CheckStopUIpanel, "No", adv, "CheckStopButton", false);
+    }
+
+    static void BuildTitleScreen(SceneManagementSys sms, staticUIsystem ui, GameObject root)
+    {
+        var title = Obj(root, "Title");
+        var titleSys = title.AddComponent<TITLEsys>();
+        var titleCanvas = Obj(title, "TiTLECanvas", typeof(Canvas), typeof(CanvasScaler));
+        Set(titleSys, "titleImage", Img(titleCanvas, "TitleImage").GetComponent<Image>());
+        var buttons = Obj(titleCanvas, "TitleButtons", typeof(VerticalLayoutGroup));
+        Button(buttons, "NewGame", titleSys, "newgame");
+        Set(titleSys, "EVEButton", Inactive(Button(buttons, "EVEButton", titleSys, "newGameSecond")));
+        Button(buttons, "Load", ui, "SAVELOADOpen", "LOAD");
+        sms.QsaveButton = Button(buttons, "QuickLoad", titleSys, "loadgame", "QSAVE").GetComponent<Button>();
+        Button(buttons, "CGMode", ui, "Extramode", 0);
+        Button(buttons, "ReplayMode", ui, "Extramode", 1);
+        Button(buttons, "MusicMode", ui, "Extramode", 2);
+        Button(buttons, "Config", ui, "GetparentSelect", 99);
+        Button(buttons, "Exit", ui, "GameEndButton");
+        Set(titleSys, "backImage", Img(titleCanvas, "BackImage", "black").GetComponent<Image>());
+        Set(titleSys, "logoImage", Img(titleCanvas, "Logo", "logo").GetComponent<Image>()).color = new Color(1, 1, 1, 0);
+        Set(titleSys, "attentionImage", Img(titleCanvas, "Notice", "notice").GetComponent<Image>()).color = new Color(1, 1, 1, 0);
+        Set(titleSys, "audioClips", new AudioClip[2]);
+        sms.TitleSystem = title;
+        sms.ChangeTitleObjs = new GameObject[0];
+        ui.TitleObj = title;
+        ui.TitleCanvas = titleCanvas.GetComponent<Canvas>();
+    }
+
+    static readonly string[] ToggleNames =
+    {
+        "Windowmode", "Screenmode", "FixScreenSizeXYper", "TPlink", "SkipSpeedHigh", "TextSpeedMax",
+        "SkipCancelClick", "SkipStopNoRead", "SkipNonStopNoRead", "SkipStopChoices", "SkipStopEndChapter",
+        "AutoCancelClick", "AutoStopChoices", "AutoStopEndChapter", "AutoStopScreenSaver", "AdultPlayerMute", "SpecialMute",
+        "SaveCheckMessage", "LoadCheckMessage", "QSaveCheckMessage", "QLoadCheckMessage", "GoBackTitleCheckMessage",
+        "QuitCheckMessage", "HideCursol", "GameBackEndPlay", "MASTERvolmute", "BGMvolmute", "Envirovolmute", "SEvolmute",
+        "AllVoicevolmute", "AdultEnvirovolmute", "AdultSEvolmute", "SystemBar", "TextColorYellow", "VoiceStopClick",
+    };
+    static readonly string[] ToggleDefaultsOn =
+    {
+        "Windowmode", "SkipCancelClick", "SkipStopNoRead", "SkipStopChoices", "AutoCancelClick", "AutoStopChoices",
+        "SaveCheckMessage", "LoadCheckMessage", "QSaveCheckMessage", "QLoadCheckMessage", "GoBackTitleCheckMessage", "QuitCheckMessage",
+        "VoiceStopClick",
+    };
+    static readonly string[] SliderNames =
+    {
+        "TPbase", "TPall", "TextSpeed", "AutoSpeed", "MASTERvol", "BGMvol", "Envirovol", "SEvol", "AdultEnvirovol", "AdultSEvol",
+        "AllVoicevol", "CharacterIndivisualVoicevol",
+    };
+
+    /// <summary>
+    /// The config screen: parentUIset[0] is its root, [1]–[4] the four pages and [6]–[9] their tabs;
+    /// the toggles and sliders are named by the settings keys, in the pages' index order.
+    /// </summary>
+    static void BuildConfig(staticUIsystem ui, GameObject canvas)
+    {
+        var config = Inactive(Img(canvas, "Config"));
+        var pages = new[] { "WindowPage", "TextPage", "SoundPage", "SystemPage" }.Select(n => Inactive(Obj(config, n))).ToArray();
+        var tabs = Enumerable.Range(0, 4).Select(i => Button(config, "Tab" + i, ui, "GetparentSelect", i)).ToArray();
+        ui.parentUIset = new[] { config }.Concat(pages).Concat(new[] { Obj(config, "ConfigUnused") }).Concat(tabs).ToArray();
+        ui.childselectUIset = Enumerable.Range(0, 6).Select(i => Inactive(Button(pages[i / 2], "ChildTab" + i, ui, "GetchildSelect", i))).ToArray();
+        ui.childUIset = Enumerable.Range(0, 7).Select(i => Inactive(Obj(pages[Math.Min(i / 2, 3)], "ConfigPage" + i))).ToArray();
+        ui.ToggleObjSet = ToggleNames.Select(n => Obj(config, n, typeof(Toggle))).ToArray();
+        Set(ui, "ToggleObjsDefault", ToggleNames.Select(n => ToggleDefaultsOn.Contains(n)).ToArray());
+        ui.SliderObjSet = SliderNames.Select(n => Obj(config, n, typeof(Slider))).ToArray();
+        foreach (var sl in ui.SliderObjSet.Select(g => g.GetComponent<Slider>())) { sl.maxValue = 100; sl.wholeNumbers = true; }
+        Set(ui, "SliderObjsDefault", SliderNames.Select(n => n.StartsWith("TP") || n.EndsWith("Speed") ? 50f : 80f).ToArray());
+        Button(config, "ConfigReset", ui, "PressConfigResetButton");
+        Button(config, "ConfigClose", ui, "GetparentSelect", 99);
+        ui.PreviewMessage = Txt(config, "PreviewMessage").GetComponent<Text>();
+        ui.MessagePreviewPanel = Obj(config, "MessagePreviewPanel");
+        ui.BASEMessagePreviewPanel = Img(ui.MessagePreviewPanel, "BASEMessagePreviewPanel");
+        Obj(ui.BASEMessagePreviewPanel, "BasePreviewText", typeof(TextMeshProUGUI));
+        ui.ALLMessagePreviewPanelBack = Img(ui.MessagePreviewPanel, "ALLMessagePreviewPanelBack");
+        ui.ALLMessagePreviewPanel = Img(ui.MessagePreviewPanel, "ALLMessagePreviewPanel");
+        Obj(ui.ALLMessagePreviewPanel, "AllPreviewText", typeof(TextMeshProUGUI));
+        Set(ui, "UnknownObjects", new[]
+        {
+            ui.SliderObjSet[11], Img(config, "UnknownImage1"), ui.ToggleObjSet[16], Img(config, "UnknownImage3"),
+            Button(config, "TestVoice", ui, "IndivisualTestVoice"), Img(config, "UnknownImage5"), Obj(config, "UnknownMark6"), Obj(config, "UnknownMark7"),
+        });
+        ui.VoiceBox = Obj(config, "VoiceBox");
+        var thumb = Asset(Obj(null, "VoiceSumnail", typeof(Button), typeof(IndiVisualVoiceSys)));
+        thumb.GetComponent<Button>().onClick.AddPersistentListener(thumb.GetComponent<IndiVisualVoiceSys>(), "SelectVoiceChara");
+        Img(thumb, "VoiceName");
+        ui.VoiceSumnail = thumb;
+        ui.SelectedChara = Img(config, "SelectedChara");
+        ui.SelectedCharaName = Img(config, "SelectedCharaName");
+        ui.SelectedCharaVol = Txt(config, "SelectedCharaVol").GetComponent<Text>();
+        Set(ui, "callTime", Obj(config, "CallWaitTime").AddComponent<CallWaitTime>());
+    }
+
+    /// <summary>The save/load screen: 100 slots (Image, SavePackAssign, DoubleClickButton, child "Button") and the quick-save slot.</summary>
+    static void BuildSaveLoad(staticUIsystem ui, GameObject canvas)
+    {
+        ui.saveloadUI = Inactive(Img(canvas, "SaveLoad"));
+        var list = Obj(ui.saveloadUI, "SaveList", typeof(ScrollRect), typeof(ScrollCon));
+        ui.saveloadPanel = Img(list, "SavePanel");
+        list.GetComponent<ScrollRect>().content = (RectTransform)ui.saveloadPanel.transform;
+        Set(ui, "saveloadcon", list.GetComponent<ScrollCon>());
+        ui.SaveScrollbar = Obj(ui.saveloadUI, "SaveScrollbar", typeof(Scrollbar));
+        Img(Obj(ui.SaveScrollbar, "SlidingArea"), "Handle");
+        Set(ui, "saveloadbar", ui.SaveScrollbar.GetComponent<Scrollbar>());
+        ui.SAVEtitlePanel = Img(ui.saveloadUI, "SAVEtitle", "SAVEtitle");
+        ui.LOADtitlePanel = Img(ui.saveloadUI, "LOADtitle", "LOADtitle");
+        ui.SaveUIno = Txt(ui.saveloadUI, "SaveUIno").GetComponent<Text>();
+        ui.SaveUItime = Txt(ui.saveloadUI, "SaveUItime").GetComponent<Text>();
+        ui.SaveUIchapter = Txt(ui.saveloadUI, "SaveUIchapter").GetComponent<Text>();
+        ui.SaveUIdetailtext = Txt(ui.saveloadUI, "SaveUIdetailtext").GetComponent<Text>();
+        ui.thumnailDetail = Img(ui.saveloadUI, "thumnailDetail").GetComponent<Image>();
+        Button(ui.saveloadUI, "SaveLoadClose", ui, "SAVELOADClose");
+        ui.QSAVEobj = Slot(ui, ui.saveloadUI, "QSAVE");
+        Set(ui, "saveObjs", Enumerable.Range(1, 100).Select(i => Slot(ui, ui.saveloadPanel, "Slot" + i)).ToArray());
+    }
+
+    static GameObject Slot(staticUIsystem ui, GameObject parent, string name)
+    {
+        var slot = Obj(parent, name, typeof(DoubleClickButton), typeof(SavePackAssign), typeof(PlaySoundWithSystem));
+        var pack = slot.GetComponent<SavePackAssign>();
+        var button = slot.GetComponent<DoubleClickButton>();
+        button.onClick.AddPersistentListener(pack, "SaveDetail");
+        button.OnDoubleClick = new UnityEngine.Events.UnityEvent();
+        button.OnDoubleClick.AddPersistentListener(pack, "TypeApply");
+        pack.MainSystem = ui.gameObject;
+        pack.ScreenShotimg = Img(slot, "ScreenShot").GetComponent<Image>();
+        pack.SaveDataText = Txt(slot, "SaveDataText").GetComponent<Text>();
+        Button(slot, "Button", pack, "SaveDel", slot);
+        return slot;
+    }
+
+    /// <summary>The extras: CG gallery with its viewer, replay gallery and music room.</summary>
+    static void BuildExtras(staticUIsystem ui, GameObject canvas)
+    {
+        ui.CGmodePanel = Inactive(Img(canvas, "CGmode"));
+        ui.CG_BOX = Obj(ui.CGmodePanel, "CG_BOX");
+        ui.CGnextButtondelta = Button(ui.CGmodePanel, "CGnext", ui, "CGnextpage");
+        ui.CGbackButtondelta = Button(ui.CGmodePanel, "CGback", ui, "CGbackpage");
+        ui.TextCGpageText = Txt(ui.CGmodePanel, "CGpage").GetComponent<Text>();
+        Button(ui.CGmodePanel, "CGmodeClose", ui, "Extramode", 100);
+        var cell = Asset(Obj(null, "CG_pack", typeof(Image)));
+        Img(cell, "CGnew", "new");
+        var thumbnail = Obj(cell, "CGthumbnail", typeof(Button), typeof(CGbutton));
+        thumbnail.GetComponent<Button>().onClick.AddPersistentListener(thumbnail.GetComponent<CGbutton>(), "CGsumnailClick");
+        ui.CG_pack = cell;
+
+        ui.CGPanal = Inactive(Obj(canvas, "CGviewer", typeof(SimpleScrollSnap)));
+        var content = Obj(ui.CGPanal, "CGcontent");
+        ui.CGPanal.GetComponent<SimpleScrollSnap>().content = (RectTransform)content.transform;
+        Set(ui, "cgScrollTransform", content.transform);
+        Set(ui, "CGprefab", Asset(Obj(null, "CGview", typeof(Image))));
+        ui.NumberBox = Obj(ui.CGPanal, "NumberBox");
+        var number = Asset(Obj(null, "Number", typeof(Button), typeof(NumberButton)));
+        number.GetComponent<NumberButton>().sprites = new[] { Art("number"), Art("number_selected") };
+        ui.NumberButton = number;
+        Set(ui, "cgPlayNext", Button(ui.CGPanal, "Next", ui, "SelectChildNumSet", "Next"));
+        Set(ui, "cgPlayBack", Button(ui.CGPanal, "Back", ui, "SelectChildNumSet", "Back"));
+        Set(ui, "cgPlayChild", Obj(ui.CGPanal, "cgPlayChild"));
+        Button(ui.CGPanal, "CGviewerClose", ui, "CGplayClose");
+
+        ui.MEMORYmodePanel = Inactive(Img(canvas, "MEMORYmode"));
+        ui.MEMORY_BOX = Obj(ui.MEMORYmodePanel, "MEMORY_BOX");
+        ui.MEMORYnextButtondelta = Button(ui.MEMORYmodePanel, "MEMORYnext", ui, "MEMORYnextpage");
+        ui.MEMORYbackButtondelta = Button(ui.MEMORYmodePanel, "MEMORYback", ui, "MEMORYbackpage");
+        ui.TextMEMORYpageText = Txt(ui.MEMORYmodePanel, "MEMORYpage").GetComponent<Text>();
+        ui.MEMORYPanal = Img(ui.MEMORYmodePanel, "MEMORYPanal").GetComponent<Image>();
+        Button(ui.MEMORYmodePanel, "MEMORYmodeClose", ui, "Extramode", 100);
+        var scene = Asset(Obj(null, "MEMORY_pack", typeof(Image)));
+        Img(scene, "MEMORYnew", "new");
+        var sceneButton = Obj(scene, "MEMORYthumbnail", typeof(Button), typeof(MEMORYbutton));
+        sceneButton.GetComponent<Button>().onClick.AddPersistentListener(sceneButton.GetComponent<MEMORYbutton>(), "MEMORYsumnailClick");
+        ui.MEMORY_pack = scene;
+
+        ui.BGMmodePanel = Inactive(Img(canvas, "BGMmode"));
+        ui.BGMbox = Img(ui.BGMmodePanel, "BGMbox");
+        ui.BGMbuttonbox = Obj(ui.BGMmodePanel, "BGMbuttonbox");
+        ui.UIjacketSprite = Img(ui.BGMmodePanel, "Jacket");
+        ui.UIjacketTitle = Img(ui.BGMmodePanel, "JacketTitle");
+        ui.BGMNextDelta = Button(ui.BGMmodePanel, "BGMnext", ui, "ExtraBGMNext");
+        ui.BGMBackDelta = Button(ui.BGMmodePanel, "BGMback", ui, "ExtraBGMBack");
+        ui.BGMNextboxDelta = Button(ui.BGMmodePanel, "BGMnextPage", ui, "ExtraBGMboxNext");
+        ui.BGMBackboxDelta = Button(ui.BGMmodePanel, "BGMbackPage", ui, "ExtraBGMboxBack");
+        ui.ExtraPlayDelta = Button(ui.BGMmodePanel, "BGMplay", ui, "ExtraBGMPlay").GetComponent<Image>();
+        ui.ExtraStopDelta = Button(ui.BGMmodePanel, "BGMstop", ui, "ExtraBGMStop").GetComponent<Image>();
+        ui.BGMPlayDelta = Art("play");
+        ui.BGMStopDelta = Art("stop");
+        Button(ui.BGMmodePanel, "BGMmodeClose", ui, "Extramode", 100);
+        var track = Asset(Obj(null, "Track", typeof(Button), typeof(ExtraBGM)));
+        track.GetComponent<Button>().onClick.AddPersistentListener(track.GetComponent<ExtraBGM>(), "Select");
+        ui.BGMpackObj = track;
+        var page = Asset(Obj(null, "TrackPage", typeof(Button), typeof(ExtraBGM)));
+        page.GetComponent<ExtraBGM>().SliderButton = new[] { Art("page"), Art("page_selected") };
+        page.GetComponent<Button>().onClick.AddPersistentListener(page.GetComponent<ExtraBGM>(), "SelectNotPlay");
+        ui.BGMbuttonSliderObj = page;
+        Set(ui, "titleSpritesOff", Enumerable.Range(0, 100).Select(i => Art("track" + i)).ToArray());
+        Set(ui, "titleSpritesOn", Enumerable.Range(0, 100).Select(i => Art("track" + i + "_on")).ToArray());
+        Set(ui, "BGMTitleSprite", Enumerable.Range(0, 100).Select(i => Art("title" + i)).ToArray());
+    }
+
+    /// <summary>SoundSys: ten sources a channel, and the volumes it keeps.</summary>
+    static void BuildSound(SoundSys sound, GameObject main)
+    {
+        AudioSource[] Channel(string name) => Enumerable.Range(0, 10).Select(i => Obj(main, name + i, typeof(AudioSource)).GetComponent<AudioSource>()).ToArray();
+        sound.BGMAudioSource = Channel("BGM");
+        sound.SEAudioSource = Channel("SE");
+        sound.BGSAudioSource = Channel("BGS");
+        sound.VOICEAudioSource = Channel("VOICE");
+        sound.BGM01 = sound.BGMAudioSource[0];
+        sound.BGM02 = sound.BGMAudioSource[1];
+        sound.Environment = sound.BGSAudioSource[0];
+        sound.SE = sound.SEAudioSource[0];
+        sound.Voice = sound.VOICEAudioSource[0];
+        foreach (var name in new[] { "AdultSE", "AdultEnvironment" }) Set(sound, name, Obj(main, name, typeof(AudioSource)).GetComponent<AudioSource>());
+        Set(sound, "tempvol", new float[11]);
+        Set(sound, "audioClips", new[] { new AudioClip { name = "enter" }, new AudioClip { name = "click" } });
+    }
+}

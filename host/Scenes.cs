@@ -207,7 +207,7 @@ public static class Scenes
     /// <summary>The message windows, the menu bar, choices, the backlog and the confirmation panel.</summary>
     static void BuildMessage(ADVsys adv, staticUIsystem ui, GameObject canvas)
     {
-        adv.BaseMessagePanel = Inactive(Obj(canvas, "BaseMessagePanel"));
+        adv.BaseMessagePanel = Obj(canvas, "BaseMessagePanel");
         adv.BaseMessageWaku = Img(adv.BaseMessagePanel, "BaseMessageWaku");
         adv.BaseMessageWaku2 = Img(adv.BaseMessagePanel, "BaseMessageWaku2");
         adv.NameUI = Obj(adv.BaseMessagePanel, "Name", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
@@ -248,7 +248,7 @@ public static class Scenes
         adv.ChoicePrefab = choice;
 
         adv.LogBoxUIPanel = Inactive(Obj(canvas, "Backlog", typeof(ScrollRect)));
-        adv.LogBoxContentPanel = Obj(adv.LogBoxUIPanel, "LogContent", typeof(VerticalLayoutGroup));
+        adv.LogBoxContentPanel = Obj(adv.LogBoxUIPanel, "LogContent", typeof(Image), typeof(VerticalLayoutGroup));
         adv.LogBoxUIPanel.GetComponent<ScrollRect>().content = (RectTransform)adv.LogBoxContentPanel.transform;
         var block = Asset(Obj(null, "LogBlock", typeof(Image)));
         Txt(block, "LogName");

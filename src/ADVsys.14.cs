@@ -49,7 +49,7 @@ public partial class ADVsys : MonoBehaviour
         Debug.LogError(NowPlayCode);
         Debug.LogError(insertNum);
         Debug.LogError("lastcode");
-        Debug.LogError(AlreadyReadNum[AlreadyReadNum.Count - 1]);
+        Debug.LogError(AlreadyReadNum.LastOrDefault());
         Debug.LogError(tempMassega);
         //[cm]タグはクリア
         if (tempMassega.IndexOf("[cm]") != -1 || tempMassega == "")//temptextに現在引数のtextが持つ[cm]が含まれているかどうか

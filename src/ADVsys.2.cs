@@ -1654,10 +1654,6 @@ public partial class ADVsys : MonoBehaviour
 									{
 										ifCount++;
 									}
-									else if (MessageData[NowPlayCode].Event == "ENDIF")
-									{
-										ifCount--;
-									}
 
 									if ((MessageData[NowPlayCode].Event != "ELSIF") && (MessageData[NowPlayCode].Event != "ELSE") && (MessageData[NowPlayCode].Event != "ENDIF"))
 									{
@@ -1668,6 +1664,15 @@ public partial class ADVsys : MonoBehaviour
 									else if (ifCount <= 0)
 									{
 										break;
+									}
+									else
+									{
+										// A marker of a nested IF is stepped over; its ENDIF closes that level.
+										if (MessageData[NowPlayCode].Event == "ENDIF")
+										{
+											ifCount--;
+										}
+										NowPlayCode++;
 									}
 								}
 
@@ -1708,10 +1713,6 @@ public partial class ADVsys : MonoBehaviour
 										{
 											ifCount++;
 										}
-										else if (MessageData[NowPlayCode].Event == "ENDIF")
-										{
-											ifCount--;
-										}
 
 										if ((MessageData[NowPlayCode].Event != "ELSIF") && (MessageData[NowPlayCode].Event != "ELSE") && (MessageData[NowPlayCode].Event != "ENDIF"))
 										{
@@ -1722,6 +1723,15 @@ public partial class ADVsys : MonoBehaviour
 										else if (ifCount <= 0)
 										{
 											break;
+										}
+										else
+										{
+											// A marker of a nested IF is stepped over; its ENDIF closes that level.
+											if (MessageData[NowPlayCode].Event == "ENDIF")
+											{
+												ifCount--;
+											}
+											NowPlayCode++;
 										}
 									}
 									loopifFlag = true;
@@ -1739,10 +1749,6 @@ public partial class ADVsys : MonoBehaviour
 									{
 										ifCount++;
 									}
-									else if (MessageData[NowPlayCode].Event == "ENDIF")
-									{
-										ifCount--;
-									}
 
 									if ((MessageData[NowPlayCode].Event != "ELSIF") && (MessageData[NowPlayCode].Event != "ELSE") && (MessageData[NowPlayCode].Event != "ENDIF"))
 									{
@@ -1753,6 +1759,15 @@ public partial class ADVsys : MonoBehaviour
 									else if (ifCount <= 0)
 									{
 										break;
+									}
+									else
+									{
+										// A marker of a nested IF is stepped over; its ENDIF closes that level.
+										if (MessageData[NowPlayCode].Event == "ENDIF")
+										{
+											ifCount--;
+										}
+										NowPlayCode++;
 									}
 								}
 								loopifFlag = true;
@@ -1778,10 +1793,6 @@ public partial class ADVsys : MonoBehaviour
 									{
 										ifCount++;
 									}
-									else if (MessageData[NowPlayCode].Event == "ENDIF")
-									{
-										ifCount--;
-									}
 
 									if ((MessageData[NowPlayCode].Event != "ELSIF") && (MessageData[NowPlayCode].Event != "ELSE") && (MessageData[NowPlayCode].Event != "ENDIF"))
 									{
@@ -1792,6 +1803,15 @@ public partial class ADVsys : MonoBehaviour
 									else if (ifCount <= 0)
 									{
 										break;
+									}
+									else
+									{
+										// A marker of a nested IF is stepped over; its ENDIF closes that level.
+										if (MessageData[NowPlayCode].Event == "ENDIF")
+										{
+											ifCount--;
+										}
+										NowPlayCode++;
 									}
 								}
 								loopifFlag = true;

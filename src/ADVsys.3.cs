@@ -1236,10 +1236,6 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					else if (MessageData[NowPlayCode].Event == "ENDIF")
-					{
-						ifCount--;
-					}
 					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
 					{
 						NowPlayCode++;
@@ -1248,6 +1244,15 @@ public partial class ADVsys : MonoBehaviour
 					else if (ifCount <= 0)
 					{
 						break;
+					}
+					else
+					{
+						// A marker of a nested IF is stepped over; its ENDIF closes that level.
+						if (MessageData[NowPlayCode].Event == "ENDIF")
+						{
+							ifCount--;
+						}
+						NowPlayCode++;
 					}
 				}
 				Debug.Log(MessageData[NowPlayCode].Event);
@@ -1278,10 +1283,6 @@ public partial class ADVsys : MonoBehaviour
 						{
 							ifCount++;
 						}
-						else if (MessageData[NowPlayCode].Event == "ENDIF")
-						{
-							ifCount--;
-						}
 						if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
 						{
 							NowPlayCode++;
@@ -1290,6 +1291,15 @@ public partial class ADVsys : MonoBehaviour
 						else if (ifCount <= 0)
 						{
 							break;
+						}
+						else
+						{
+							// A marker of a nested IF is stepped over; its ENDIF closes that level.
+							if (MessageData[NowPlayCode].Event == "ENDIF")
+							{
+								ifCount--;
+							}
+							NowPlayCode++;
 						}
 					}
 				}
@@ -1305,10 +1315,6 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					else if (MessageData[NowPlayCode].Event == "ENDIF")
-					{
-						ifCount--;
-					}
 					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
 					{
 						NowPlayCode++;
@@ -1317,6 +1323,15 @@ public partial class ADVsys : MonoBehaviour
 					else if (ifCount <= 0)
 					{
 						break;
+					}
+					else
+					{
+						// A marker of a nested IF is stepped over; its ENDIF closes that level.
+						if (MessageData[NowPlayCode].Event == "ENDIF")
+						{
+							ifCount--;
+						}
+						NowPlayCode++;
 					}
 				}
 			}
@@ -1340,10 +1355,6 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					else if (MessageData[NowPlayCode].Event == "ENDIF")
-					{
-						ifCount--;
-					}
 					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
 					{
 						NowPlayCode++;
@@ -1352,6 +1363,15 @@ public partial class ADVsys : MonoBehaviour
 					else if (ifCount <= 0)
 					{
 						break;
+					}
+					else
+					{
+						// A marker of a nested IF is stepped over; its ENDIF closes that level.
+						if (MessageData[NowPlayCode].Event == "ENDIF")
+						{
+							ifCount--;
+						}
+						NowPlayCode++;
 					}
 				}
 			}

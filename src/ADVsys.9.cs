@@ -506,28 +506,30 @@ public partial class ADVsys : MonoBehaviour
 
         string[] temp = calcStr.Split(splitCode, StringSplitOptions.None);
         ret = temp[0];
+        int pos = temp[0].Length;
 
         if (temp.Length > 1)
         {
             for (int i = 1; i < temp.Length; i++)
             {
-                // The operator for each operand is read from the character just before where that
-                // operand's text first appears. For "//", that character is the second slash,
-                // which is why a single "/" is tested. There is no precedence: "2+3*4" gives 5
-                // first, then 20.
-                if (calcStr.Substring(calcStr.IndexOf(temp[i]) - 1, 1) == "+")
+                // The operator for each operand is read just after the text taken so far; "//" is
+                // two characters, so a single "/" is tested and pos steps over both. There is no
+                // precedence: "2+3*4" gives 5 first, then 20.
+                string op = calcStr.Substring(pos, 1);
+                pos += (op == "/" ? 2 : 1) + temp[i].Length;
+                if (op == "+")
                 {
                     ret = (int.Parse(ret) + int.Parse(temp[i])).ToString();
                 }
-                else if (calcStr.Substring(calcStr.IndexOf(temp[i]) - 1, 1) == "-")
+                else if (op == "-")
                 {
                     ret = (int.Parse(ret) - int.Parse(temp[i])).ToString();
                 }
-                else if (calcStr.Substring(calcStr.IndexOf(temp[i]) - 1, 1) == "*")
+                else if (op == "*")
                 {
                     ret = (int.Parse(ret) * int.Parse(temp[i])).ToString();
                 }
-                else if (calcStr.Substring(calcStr.IndexOf(temp[i]) - 1, 1) == "/")
+                else if (op == "/")
                 {
                     ret = (int.Parse(ret) / int.Parse(temp[i])).ToString();
                 }

@@ -749,7 +749,7 @@ public partial class ADVsys : MonoBehaviour
 
                         if (moveFlag)
                         {
-                            ChoiceWindow.GetChild(beforeIndex).gameObject.GetComponent<ChoiceButton>().PointerOff();
+                            if (beforeIndex >= 0) ChoiceWindow.GetChild(beforeIndex).gameObject.GetComponent<ChoiceButton>().PointerOff();
                             ChoiceWindow.GetChild(selectChoice).gameObject.GetComponent<Button>().Select();
                             ChoiceWindow.GetChild(selectChoice).gameObject.GetComponent<ChoiceButton>().PointerOn();
                         }

@@ -247,7 +247,8 @@ public static class Scenes
         Txt(choice, "Text");
         adv.ChoicePrefab = choice;
 
-        adv.LogBoxUIPanel = Inactive(Obj(canvas, "Backlog", typeof(ScrollRect)));
+        adv.LogBoxUIPanel = Inactive(Obj(canvas, "Backlog", typeof(Image), typeof(ScrollRect)));
+        adv.LogBoxUIPanel.GetComponent<Image>().sprite = Art("backlog");
         adv.LogBoxContentPanel = Obj(adv.LogBoxUIPanel, "LogContent", typeof(Image), typeof(VerticalLayoutGroup));
         adv.LogBoxUIPanel.GetComponent<ScrollRect>().content = (RectTransform)adv.LogBoxContentPanel.transform;
         var block = Asset(Obj(null, "LogBlock", typeof(Image)));

@@ -141,7 +141,7 @@ public static class Program
             if (selectable is Button) shown.Append(selectable.interactable ? " (button)" : " (button, off)");
             if (selectable is Toggle toggle) shown.Append(toggle.isOn ? " (on)" : " (off)");
             if (selectable is Slider slider) shown.Append(string.Format(CultureInfo.InvariantCulture, " (slider {0:0.##})", slider.value));
-            if (shown.Length > 0) sb.Append(g.name).Append(':').Append(shown.ToString().Replace("\n", "\\n")).Append('\n');
+            if (shown.Length > 0) sb.Append(g.name).Append(':').Append(shown.ToString().Replace("\r", "\\r").Replace("\n", "\\n")).Append('\n');
         }
         foreach (var g in Active())
             foreach (var source in g.GetComponents<AudioSource>())

@@ -373,7 +373,8 @@ public static class Scenes
         ui.SaveUIdetailtext = Txt(ui.saveloadUI, "SaveUIdetailtext").GetComponent<Text>();
         ui.thumnailDetail = Img(ui.saveloadUI, "thumnailDetail").GetComponent<Image>();
         Button(ui.saveloadUI, "SaveLoadClose", ui, "SAVELOADClose");
-        ui.QSAVEobj = Slot(ui, ui.saveloadUI, "QSAVE");
+        ui.QSAVEobj = Inactive(Slot(ui, ui.saveloadUI, "QSAVE"));
+        ui.QSAVEobj.GetComponent<SavePackAssign>().SaveUIno = "0";
         Set(ui, "saveObjs", Enumerable.Range(1, 100).Select(i => Slot(ui, ui.saveloadPanel, "Slot" + i)).ToArray());
     }
 
@@ -383,8 +384,6 @@ public static class Scenes
         var pack = slot.GetComponent<SavePackAssign>();
         var button = slot.GetComponent<DoubleClickButton>();
         button.onClick.AddPersistentListener(pack, "SaveDetail");
-        button.OnDoubleClick = new UnityEngine.Events.UnityEvent();
-        button.OnDoubleClick.AddPersistentListener(pack, "TypeApply");
         pack.MainSystem = ui.gameObject;
         pack.ScreenShotimg = Img(slot, "ScreenShot").GetComponent<Image>();
         pack.SaveDataText = Txt(slot, "SaveDataText").GetComponent<Text>();
@@ -468,12 +467,8 @@ public static class Scenes
         sound.SEAudioSource = Channel("SE");
         sound.BGSAudioSource = Channel("BGS");
         sound.VOICEAudioSource = Channel("VOICE");
-        sound.BGM01 = sound.BGMAudioSource[0];
-        sound.BGM02 = sound.BGMAudioSource[1];
-        sound.Environment = sound.BGSAudioSource[0];
-        sound.SE = sound.SEAudioSource[0];
-        sound.Voice = sound.VOICEAudioSource[0];
-        foreach (var name in new[] { "AdultSE", "AdultEnvironment" }) Set(sound, name, Obj(main, name, typeof(AudioSource)).GetComponent<AudioSource>());
+        foreach (var name in new[] { "BGM01", "BGM02", "Environment", "SE", "Voice", "AdultSE", "AdultEnvironment" })
+            Set(sound, name, Obj(main, name, typeof(AudioSource)).GetComponent<AudioSource>());
         Set(sound, "tempvol", new float[11]);
         Set(sound, "audioClips", new[] { new AudioClip { name = "enter" }, new AudioClip { name = "click" } });
     }

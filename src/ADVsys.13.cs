@@ -314,8 +314,8 @@ public partial class ADVsys : MonoBehaviour
         Debug.Log("選択肢数：" + data.Choices.Count);
 
         // 最終ログを格納
-        data.lastLog = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>()[1].text;
-        data.lastLogName = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>()[0].text;
+        data.lastLog = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[1].text;
+        data.lastLogName = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[0].text;
         
         // Loop and start points are saved so that BGM can resume inside the same loop.
         data.loopStartTime = this.GetComponent<SoundSys>().loop_start;

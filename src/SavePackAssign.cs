@@ -327,7 +327,7 @@ public class SavePackAssign : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             this.ScreenShotimg.enabled = false;
             // This needs a child named "Button". Otherwise Find returns null and this line throws.
             base.transform.Find("Button").gameObject.SetActive(false);
-            if (base.transform.name == ("QSAVE"))
+            if (base.gameObject == this.MainSystem.GetComponent<staticUIsystem>().QSAVEobj)
             {
                 this.MainSystem.GetComponent<staticUIsystem>().MenuQSAVEbutton.GetComponent<Button>().interactable = false;
                 this.MainSystem.GetComponent<staticUIsystem>().MenuQSAVEbutton.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);

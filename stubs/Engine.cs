@@ -58,6 +58,9 @@ namespace UnityEngine
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal int m_waitFrame;
+        /// <summary>When it last yielded: coroutines resume in the order they yielded.</summary>
+        internal long m_waitSeq;
+        static long s_seq;
         internal float m_waitUntil;
         internal bool m_done;
 
@@ -103,6 +106,7 @@ namespace UnityEngine
                 if (y is CustomYieldInstruction ci && !ci.keepWaiting) y = null;
                 m_wait = y;
                 m_waitFrame = Time.frameCount;
+                m_waitSeq = ++s_seq;
                 if (y is WaitForSeconds w) m_waitUntil = Time.time + w.m_seconds;
                 return;
             }
@@ -188,13 +192,13 @@ namespace UnityEngine
             }
             foreach (var mb in Live())
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
-            foreach (var co in s_coroutines.ToArray())
+            foreach (var co in s_coroutines.OrderBy(c => c.m_waitSeq).ToArray())
                 if (!co.m_done && co.Ready()) co.Resume();
             AudioSource.Tick();
             Video.VideoPlayer.Tick();
             foreach (var mb in Live())
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
-            foreach (var co in s_coroutines.ToArray())
+            foreach (var co in s_coroutines.OrderBy(c => c.m_waitSeq).ToArray())
                 if (!co.m_done && co.m_wait is WaitForEndOfFrame) co.Resume();
             foreach (var d in s_destroyQueue.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { s_destroyQueue.Remove(d); DestroyNow(d.Key); }

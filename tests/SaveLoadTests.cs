@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>Save, load, quick save and quick load, and deleting a save.</summary>
+public class SaveLoadTests
+{
+    static readonly string[] ToTheChoice = { "wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 1" };
+
+    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
+
+    [Fact]
+    public void ASaveLoadsInANewRunWithItsTextSoundChoicesAndVariables()
+    {
+        using (var player = new Player())
+        {
+            var saved = Screens(player.Run(ToTheChoice.Concat(new[] { "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1", "print" }).ToArray()));
+            Assert.Matches("SaveDataText: \"No.001 [0-9/]+ [0-9:]+\\\\r\\\\nPrologue\"", saved[0]);
+            Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE001.txt")));
+            Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE001ScreenShot.png")));
+
+            var loaded = Screens(player.Run("wait 12", "click Load", "wait 1", "click 001", "click 001", "wait 1", "click Yes", "wait 6", "print",
+                "click Choice(Clone) 2", "wait 2", "key return", "wait 2", "print"));
+            Assert.Contains("Text: \"Station\"", loaded[0]);
+            Assert.Contains("Text: \"Park\"", loaded[0]);
+            Assert.Contains("sound BGM0: bgm01 volume 0.24", loaded[0]);
+            Assert.Contains("sound BGS0: rain volume 0.56", loaded[0]);
+            Assert.DoesNotContain("TitleImage", loaded[0]);
+            Assert.Contains("The birds were singing.", loaded[1]);
+        }
+    }
+
+    [Fact]
+    public void QuickSaveLoadsFromTheMenuAndTheTitleAndDeletingItTurnsQuickLoadOff()
+    {
+        using (var player = new Player())
+        {
+            var s = Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1",
+                "key return", "wait 2", "click QLOAD", "click Yes", "wait 6", "print"));
+            Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
+            Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
+            Assert.Contains("QLOAD: [QLOAD] (button)", s[0]);
+
+            s = Screens(player.Run("wait 12", "click QuickLoad", "wait 6", "print", "key s", "wait 1", "click Button", "click Yes", "wait 1", "print"));
+            Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
+            Assert.Contains("QLOAD: [QLOAD] (button, off)", s[1]);
+            Assert.False(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
+        }
+    }
+}

@@ -155,6 +155,7 @@ public static class Scenes
         BuildConfig(ui, uiCanvas);
         BuildSaveLoad(ui, uiCanvas);
         BuildExtras(ui, uiCanvas);
+        sms.ChangeTitleObjs = new[] { ui.CGmodePanel, ui.MEMORYmodePanel, ui.BGMmodePanel };
         BuildSound(sound, main);
 
         Fill(adv, new Dictionary<string, int> { ["charaMaterials"] = 2 });
@@ -286,7 +287,6 @@ public static class Scenes
         Set(titleSys, "attentionImage", Img(titleCanvas, "Notice", "notice").GetComponent<Image>()).color = new Color(1, 1, 1, 0);
         Set(titleSys, "audioClips", new AudioClip[2]);
         sms.TitleSystem = title;
-        sms.ChangeTitleObjs = new GameObject[0];
         ui.TitleObj = title;
         ui.TitleCanvas = titleCanvas.GetComponent<Canvas>();
     }
@@ -396,7 +396,7 @@ public static class Scenes
     static void BuildExtras(staticUIsystem ui, GameObject canvas)
     {
         ui.CGmodePanel = Inactive(Img(canvas, "CGmode"));
-        ui.CG_BOX = Obj(ui.CGmodePanel, "CG_BOX");
+        ui.CG_BOX = Img(ui.CGmodePanel, "CG_BOX");
         ui.CGnextButtondelta = Button(ui.CGmodePanel, "CGnext", ui, "CGnextpage");
         ui.CGbackButtondelta = Button(ui.CGmodePanel, "CGback", ui, "CGbackpage");
         ui.TextCGpageText = Txt(ui.CGmodePanel, "CGpage").GetComponent<Text>();
@@ -422,14 +422,13 @@ public static class Scenes
         Button(ui.CGPanal, "CGviewerClose", ui, "CGplayClose");
 
         ui.MEMORYmodePanel = Inactive(Img(canvas, "MEMORYmode"));
-        ui.MEMORY_BOX = Obj(ui.MEMORYmodePanel, "MEMORY_BOX");
+        ui.MEMORY_BOX = Img(ui.MEMORYmodePanel, "MEMORY_BOX");
         ui.MEMORYnextButtondelta = Button(ui.MEMORYmodePanel, "MEMORYnext", ui, "MEMORYnextpage");
         ui.MEMORYbackButtondelta = Button(ui.MEMORYmodePanel, "MEMORYback", ui, "MEMORYbackpage");
         ui.TextMEMORYpageText = Txt(ui.MEMORYmodePanel, "MEMORYpage").GetComponent<Text>();
         ui.MEMORYPanal = Img(ui.MEMORYmodePanel, "MEMORYPanal").GetComponent<Image>();
         Button(ui.MEMORYmodePanel, "MEMORYmodeClose", ui, "Extramode", 100);
         var scene = Asset(Obj(null, "MEMORY_pack", typeof(Image)));
-        Img(scene, "MEMORYnew", "new");
         var sceneButton = Obj(scene, "MEMORYthumbnail", typeof(Button), typeof(MEMORYbutton));
         sceneButton.GetComponent<Button>().onClick.AddPersistentListener(sceneButton.GetComponent<MEMORYbutton>(), "MEMORYsumnailClick");
         ui.MEMORY_pack = scene;
@@ -448,12 +447,12 @@ public static class Scenes
         ui.BGMPlayDelta = Art("play");
         ui.BGMStopDelta = Art("stop");
         Button(ui.BGMmodePanel, "BGMmodeClose", ui, "Extramode", 100);
-        var track = Asset(Obj(null, "Track", typeof(Button), typeof(ExtraBGM)));
+        var track = Asset(Obj(null, "Track", typeof(Button), typeof(ExtraBGM), typeof(AudioSource)));
         track.GetComponent<Button>().onClick.AddPersistentListener(track.GetComponent<ExtraBGM>(), "Select");
         ui.BGMpackObj = track;
         var page = Asset(Obj(null, "TrackPage", typeof(Button), typeof(ExtraBGM)));
         page.GetComponent<ExtraBGM>().SliderButton = new[] { Art("page"), Art("page_selected") };
-        page.GetComponent<Button>().onClick.AddPersistentListener(page.GetComponent<ExtraBGM>(), "SelectNotPlay");
+        page.GetComponent<Button>().onClick.AddPersistentListener(page.GetComponent<ExtraBGM>(), "ButtonColorCheck");
         ui.BGMbuttonSliderObj = page;
         Set(ui, "titleSpritesOff", Enumerable.Range(0, 100).Select(i => Art("track" + i)).ToArray());
         Set(ui, "titleSpritesOn", Enumerable.Range(0, 100).Select(i => Art("track" + i + "_on")).ToArray());

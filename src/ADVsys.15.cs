@@ -86,7 +86,7 @@ public partial class ADVsys : MonoBehaviour
 			var CGnum = int.Parse(getSAVEnum.Substring(6, 2));
 
 			MessageData = ScenarioReader.ReadScenario(CSVDataManager.instance.listReplay[CGnum + 1][2]);
-			LoadScenario = CSVDataManager.instance.listReplay[CGnum][2];
+			LoadScenario = CSVDataManager.instance.listReplay[CGnum + 1][2];
 
 
 			NowPlayCode = FindStartMemory();

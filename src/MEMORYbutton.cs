@@ -33,7 +33,7 @@ public class MEMORYbutton : MonoBehaviour
 
         // Copies the clip and position for later. If BGM01 was idle, its clip was just cleared, so
         // ExtraBgm becomes null.
-        if (OnePlayDataManager.me.GetBoolList("extraBgm"))
+        if (OnePlayDataManager.me.GetBoolList("ExtraBgm"))
         {
             // 音源だけコピー
             OnePlayDataManager.me.ExtraBgm = MainSystem.GetComponent<SoundSys>().BGM01.clip;

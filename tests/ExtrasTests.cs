@@ -1,0 +1,109 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Unlocks from the story, kept across starts, and the extras: CG gallery, replay gallery, music room.</summary>
+public class ExtrasTests
+{
+    /// <summary>New game, the first story to its end (it unlocks CG 00, replay 00, tracks 00 and 02, eve_rel), back at the title.</summary>
+    static readonly string[] FirstStory =
+    {
+        "wait 12", "click NewGame", "wait 2", "key return", "wait 1", "key return", "wait 1", "key return", "wait 1",
+        "key down", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2",
+        "key return", "wait 2", "key return", "wait 2", "wait 4",
+    };
+
+    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
+
+    [Fact]
+    public void CgGalleryShowsTheUnlockedCgAndItsViewerStepsThroughTheImages()
+    {
+        using (var player = new Player())
+        {
+            var s = Screens(player.Run(FirstStory.Concat(new[]
+            {
+                "click CGMode", "wait 1", "print", "click 00 2", "wait 1", "print", "click Next", "print",
+                "scroll up", "print", "mouse right", "wait 1", "print",
+            }).ToArray()));
+            Assert.Contains("00: [cg00] (button)", s[0]);
+            Assert.Contains("01: (button, off)", s[0]);
+            Assert.Contains("CGview(Clone): [cg00a]", s[1]);
+            Assert.Contains("00_00: [number_selected] (button)", s[1]);
+            Assert.Contains("Next: [Next] (button)", s[1]);
+            Assert.Contains("CGview(Clone): [cg00b]", s[2]);
+            Assert.Contains("00_01: [number_selected] (button)", s[2]);
+            Assert.DoesNotContain("Next:", s[2]);
+            Assert.Contains("CGview(Clone): [cg00a]", s[3]);
+            Assert.DoesNotContain("CGview", s[4]);
+            Assert.Contains("00: [cg00] (button)", s[4]);
+        }
+    }
+
+    [Fact]
+    public void ReplayPlaysTheSceneAndReturnsToTheGalleryWithTheMusicRoomTrack()
+    {
+        using (var player = new Player())
+        {
+            var s = Screens(player.Run(FirstStory.Concat(new[]
+            {
+                "click MusicMode", "wait 1", "click Track(Clone)", "wait 1", "click ReplayMode", "wait 1", "print",
+                "click 00 2", "wait 3", "print", "key return", "wait 4", "print", "scroll down", "print", "mouse right", "wait 1", "print",
+            }).ToArray()));
+            Assert.Contains("00: [replay00] (button)", s[0]);
+            Assert.Contains("01: (button, off)", s[0]);
+            Assert.Contains("See you tomorrow.", s[1]);
+            Assert.Contains("sound BGM0: bgm02", s[1]);
+            Assert.DoesNotContain("replay00", s[1]);
+            Assert.DoesNotContain("TitleImage", s[1]);
+            Assert.Contains("00: [replay00] (button)", s[2]);
+            Assert.Contains("TitleImage: [title_01]", s[2]);
+            Assert.Contains("sound BGM0: track00", s[2]);
+            Assert.Contains("MEMORYback: [MEMORYback] (button)", s[2]);
+            Assert.DoesNotContain("MEMORYback", s[3]);
+            Assert.DoesNotContain("replay00", s[4]);
+            Assert.Contains("sound BGM0: bgm15", s[4]);
+        }
+    }
+
+    [Fact]
+    public void MusicRoomPlaysStopsAndStepsOverTheLockedTrack()
+    {
+        using (var player = new Player())
+        {
+            var s = Screens(player.Run(FirstStory.Concat(new[]
+            {
+                "click MusicMode", "wait 1", "print", "click Track(Clone)", "wait 1", "print", "click BGMnext", "print",
+                "click BGMstop", "print", "click BGMback", "click BGMplay", "print", "click BGMmodeClose", "wait 1", "print",
+            }).ToArray()));
+            Assert.Contains("Track(Clone): [track0] (button)\nTrack(Clone): [track1] (button, off)\nTrack(Clone): [track2] (button)", s[0]);
+            Assert.DoesNotContain("sound BGM0", s[0]);
+            Assert.Contains("Jacket: [jacket00]", s[1]);
+            Assert.Contains("BGMstop: [BGMstop] (button)", s[1]);
+            Assert.Contains("sound BGM0: track00", s[1]);
+            Assert.Contains("Jacket: [jacket02]", s[2]);
+            Assert.Contains("sound BGM0: track02", s[2]);
+            Assert.Contains("BGMplay: [play] (button)", s[3]);
+            Assert.DoesNotContain("sound BGM0", s[3]);
+            Assert.Contains("Jacket: [jacket00]", s[4]);
+            Assert.Contains("sound BGM0: track00", s[4]);
+            Assert.DoesNotContain("Jacket", s[5]);
+            Assert.Contains("sound BGM0: bgm15", s[5]);
+        }
+    }
+
+    [Fact]
+    public void UnlocksFromTheStoriesAreFoundAfterARestart()
+    {
+        using (var player = new Player())
+        {
+            player.Run(FirstStory.Concat(new[] { "click EVEButton", "wait 3", "key return", "wait 5", "quit" }).ToArray());
+            var s = Screens(player.Run("wait 12", "print", "click CGMode", "wait 1", "print", "click ReplayMode", "wait 1", "print",
+                "click MusicMode", "wait 1", "print"));
+            Assert.Contains("TitleImage: [title_02]", s[0]);
+            Assert.Contains("EVEButton: [EVEButton] (button)", s[0]);
+            Assert.Contains("00: [cg00] (button)", s[1]);
+            Assert.Contains("00: [replay00] (button)", s[2]);
+            Assert.Contains("01: [replay01] (button)", s[2]);
+            Assert.Contains("Track(Clone): [track2] (button)", s[3]);
+        }
+    }
+}

@@ -1424,7 +1424,7 @@ public class staticUIsystem : MonoBehaviour
 					this.SelectChildNumSet("Back");
 				}
 			}
-			if (this.MemoryMode)
+			if (this.MEMORYmode)
 			{
 				this.MEMORYbackpage();
 			}
@@ -1447,7 +1447,7 @@ public class staticUIsystem : MonoBehaviour
 					this.SelectChildNumSet("Next");
 				}
 			}
-			if (this.MemoryMode)
+			if (this.MEMORYmode)
 			{
 				this.MEMORYnextpage();
 			}

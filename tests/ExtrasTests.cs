@@ -56,7 +56,7 @@ public class ExtrasTests
             Assert.DoesNotContain("TitleImage", s[1]);
             Assert.Contains("00: [replay00] (button)", s[2]);
             Assert.Contains("TitleImage: [title_01]", s[2]);
-            Assert.Contains("sound BGM0: track00", s[2]);
+            Assert.Contains("sound BGM01: track00", s[2]);
             Assert.Contains("MEMORYback: [MEMORYback] (button)", s[2]);
             Assert.DoesNotContain("MEMORYback", s[3]);
             Assert.DoesNotContain("replay00", s[4]);
@@ -78,13 +78,13 @@ public class ExtrasTests
             Assert.DoesNotContain("sound BGM0", s[0]);
             Assert.Contains("Jacket: [jacket00]", s[1]);
             Assert.Contains("BGMstop: [BGMstop] (button)", s[1]);
-            Assert.Contains("sound BGM0: track00", s[1]);
+            Assert.Contains("sound BGM01: track00", s[1]);
             Assert.Contains("Jacket: [jacket02]", s[2]);
-            Assert.Contains("sound BGM0: track02", s[2]);
+            Assert.Contains("sound BGM01: track02", s[2]);
             Assert.Contains("BGMplay: [play] (button)", s[3]);
             Assert.DoesNotContain("sound BGM0", s[3]);
             Assert.Contains("Jacket: [jacket00]", s[4]);
-            Assert.Contains("sound BGM0: track00", s[4]);
+            Assert.Contains("sound BGM01: track00", s[4]);
             Assert.DoesNotContain("Jacket", s[5]);
             Assert.Contains("sound BGM0: bgm15", s[5]);
         }

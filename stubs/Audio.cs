@@ -30,7 +30,8 @@ namespace UnityEngine
             m_playing = true;
             if (!s_playing.Contains(this)) s_playing.Add(this);
         }
-        public void Stop() { m_playing = false; time = 0; }
+        /// <summary>Stops the clip and the one-shots still sounding.</summary>
+        public void Stop() { m_playing = false; time = 0; oneShots.Clear(); }
         public void Pause() => m_playing = false;
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
         public void PlayOneShot(AudioClip c, float volumeScale)

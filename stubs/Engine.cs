@@ -295,7 +295,7 @@ namespace UnityEngine
         {
             if (s_building > 0) return;
             if (active) Activate(go);
-            else foreach (var g in go.Walk(false).ToArray()) foreach (var c in g.m_components.ToArray()) Sleep(c);
+            else foreach (var g in go.transform.m_children.SelectMany(t => t.gameObject.Walk(false)).Prepend(go).ToArray()) foreach (var c in g.m_components.ToArray()) Sleep(c);
         }
 
         internal static void EnabledChanged(Behaviour b, bool enabled)

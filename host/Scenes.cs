@@ -208,13 +208,13 @@ public static class Scenes
     static void BuildMessage(ADVsys adv, staticUIsystem ui, GameObject canvas)
     {
         adv.BaseMessagePanel = Obj(canvas, "BaseMessagePanel");
-        adv.BaseMessageWaku = Img(adv.BaseMessagePanel, "BaseMessageWaku");
-        adv.BaseMessageWaku2 = Img(adv.BaseMessagePanel, "BaseMessageWaku2");
+        adv.BaseMessageWaku = Img(adv.BaseMessagePanel, "BaseMessageWaku", "BaseMessageWaku");
+        adv.BaseMessageWaku2 = Img(adv.BaseMessagePanel, "BaseMessageWaku2", "BaseMessageWaku2");
         adv.NameUI = Obj(adv.BaseMessagePanel, "Name", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         adv.MaintextUI = Obj(adv.BaseMessagePanel, "Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         var baseCross = Img(adv.BaseMessagePanel, "NextMark", "next").GetComponent<Image>();
         adv.ALLMessagePanel = Inactive(Obj(canvas, "ALLMessagePanel"));
-        adv.ALLMessageWaku = Img(adv.ALLMessagePanel, "ALLMessageWaku");
+        adv.ALLMessageWaku = Img(adv.ALLMessagePanel, "ALLMessageWaku", "ALLMessageWaku");
         adv.ALLNameUI = Obj(adv.ALLMessagePanel, "AllName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         adv.ALLMaintextUI = Obj(adv.ALLMessagePanel, "AllText", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         Set(adv, "checkCross", new[] { baseCross, Img(adv.ALLMessagePanel, "AllNextMark", "next").GetComponent<Image>() });
@@ -291,6 +291,7 @@ public static class Scenes
         ui.TitleCanvas = titleCanvas.GetComponent<Canvas>();
     }
 
+    // The mutes 25–31 follow the volume sliders 4–10 (ADVsys plays no line voice with 31, all voices, on).
     static readonly string[] ToggleNames =
     {
         "Windowmode", "Screenmode", "FixScreenSizeXYper", "TPlink", "SkipSpeedHigh", "TextSpeedMax",
@@ -298,7 +299,7 @@ public static class Scenes
         "AutoCancelClick", "AutoStopChoices", "AutoStopEndChapter", "AutoStopScreenSaver", "AdultPlayerMute", "SpecialMute",
         "SaveCheckMessage", "LoadCheckMessage", "QSaveCheckMessage", "QLoadCheckMessage", "GoBackTitleCheckMessage",
         "QuitCheckMessage", "HideCursol", "GameBackEndPlay", "MASTERvolmute", "BGMvolmute", "Envirovolmute", "SEvolmute",
-        "AllVoicevolmute", "AdultEnvirovolmute", "AdultSEvolmute", "SystemBar", "TextColorYellow", "VoiceStopClick",
+        "AdultEnvirovolmute", "AdultSEvolmute", "AllVoicevolmute", "SystemBar", "TextColorYellow", "VoiceStopClick",
     };
     static readonly string[] ToggleDefaultsOn =
     {
@@ -306,15 +307,20 @@ public static class Scenes
         "SaveCheckMessage", "LoadCheckMessage", "QSaveCheckMessage", "QLoadCheckMessage", "GoBackTitleCheckMessage", "QuitCheckMessage",
         "VoiceStopClick",
     };
+    // Slider 1 is the base window's transparency and slider 0 the all-text window's: SliderValueChange previews them so.
     static readonly string[] SliderNames =
     {
-        "TPbase", "TPall", "TextSpeed", "AutoSpeed", "MASTERvol", "BGMvol", "Envirovol", "SEvol", "AdultEnvirovol", "AdultSEvol",
+        "TPall", "TPbase", "TextSpeed", "AutoSpeed", "MASTERvol", "BGMvol", "Envirovol", "SEvol", "AdultEnvirovol", "AdultSEvol",
         "AllVoicevol", "CharacterIndivisualVoicevol",
     };
+    // The sub-page (childUIset index, as PressConfigResetButton resets them) that holds each toggle and slider.
+    static readonly int[] TogglePage = { 0, 0, 0, 1, 2, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 4, 5, 6, 6, 6, 6, 6, 6, 6, 6, 4, 4, 4, 4, 4, 4, 4, 6, 6, 6 };
+    static readonly int[] SliderPage = { 1, 1, 2, 2, 4, 4, 4, 4, 4, 4, 4, 5 };
 
     /// <summary>
     /// The config screen: parentUIset[0] is its root, [1]–[4] the four pages and [6]–[9] their tabs;
-    /// the toggles and sliders are named by the settings keys, in the pages' index order.
+    /// childUIset[0]–[6] the sub-pages, each holding the toggles and sliders (named by the settings
+    /// keys, in the code's index order) that its reset restores.
     /// </summary>
     static void BuildConfig(staticUIsystem ui, GameObject canvas)
     {
@@ -323,34 +329,110 @@ public static class Scenes
         var tabs = Enumerable.Range(0, 4).Select(i => Button(config, "Tab" + i, ui, "GetparentSelect", i)).ToArray();
         ui.parentUIset = new[] { config }.Concat(pages).Concat(new[] { Obj(config, "ConfigUnused") }).Concat(tabs).ToArray();
         ui.childselectUIset = Enumerable.Range(0, 6).Select(i => Inactive(Button(pages[i / 2], "ChildTab" + i, ui, "GetchildSelect", i))).ToArray();
+        for (int i = 0; i < 6; i++) ui.childselectUIset[i].GetComponent<Button>().onClick.AddPersistentListener(ui, "SetPgae", i);
         ui.childUIset = Enumerable.Range(0, 7).Select(i => Inactive(Obj(pages[Math.Min(i / 2, 3)], "ConfigPage" + i))).ToArray();
-        ui.ToggleObjSet = ToggleNames.Select(n => Obj(config, n, typeof(Toggle))).ToArray();
-        Set(ui, "ToggleObjsDefault", ToggleNames.Select(n => ToggleDefaultsOn.Contains(n)).ToArray());
-        ui.SliderObjSet = SliderNames.Select(n => Obj(config, n, typeof(Slider))).ToArray();
-        foreach (var sl in ui.SliderObjSet.Select(g => g.GetComponent<Slider>())) { sl.maxValue = 100; sl.wholeNumbers = true; }
-        Set(ui, "SliderObjsDefault", SliderNames.Select(n => n.StartsWith("TP") || n.EndsWith("Speed") ? 50f : 80f).ToArray());
-        Button(config, "ConfigReset", ui, "PressConfigResetButton");
-        Button(config, "ConfigClose", ui, "GetparentSelect", 99);
-        ui.PreviewMessage = Txt(config, "PreviewMessage").GetComponent<Text>();
-        ui.MessagePreviewPanel = Obj(config, "MessagePreviewPanel");
+        var background = config.AddComponent<TexResize>();
+        var baseChange = config.AddComponent<ConfigBaseChange>();
+        Set(baseChange, "m_Image", config.GetComponent<Image>());
+        Set(baseChange, "m_TexResize", background);
+        Set(baseChange, "BaseSprites", new[] { Art("ConfigBaseGame"), Art("ConfigBaseTitle") });
+        Set(baseChange, "ChangedSprites", Enumerable.Range(0, 4).Select(i => Art("ConfigBaseChanged" + i)).ToArray());
+
+        // The sound page: a row a channel, its mute toggle and volume slider. ConfigSoundTest reads
+        // the row's first toggle and second slider, so a tested row holds a level gauge first.
+        var rows = new[] { (25, 4, -1), (26, 5, 0), (27, 6, 1), (28, 7, 2), (29, 8, 3), (30, 9, 4), (31, 10, 5) };
+        var toggleParent = ToggleNames.Select((n, i) => ui.childUIset[TogglePage[i]]).ToArray();
+        var sliderParent = SliderNames.Select((n, i) => ui.childUIset[SliderPage[i]]).ToArray();
+        foreach (var (t, s, test) in rows)
+        {
+            toggleParent[t] = sliderParent[s] = Obj(ui.childUIset[4], SliderNames[s] + "Row");
+            if (test >= 0) Obj(toggleParent[t], SliderNames[s] + "Gauge", typeof(Slider));
+        }
+        var toggleDefaults = ToggleNames.Select(n => ToggleDefaultsOn.Contains(n)).ToArray();
+        var sliderDefaults = SliderNames.Select(n => n.StartsWith("TP") || n.EndsWith("Speed") ? 50f : 80f).ToArray();
+        ui.ToggleObjSet = ToggleNames.Select((n, i) => Obj(toggleParent[i], n, typeof(Toggle))).ToArray();
+        Set(ui, "ToggleObjsDefault", toggleDefaults);
+        ui.SliderObjSet = SliderNames.Select((n, i) => Obj(sliderParent[i], n, typeof(Slider))).ToArray();
+        Set(ui, "SliderObjsDefault", sliderDefaults);
+        for (int i = 0; i < ToggleNames.Length; i++) ui.ToggleObjSet[i].GetComponent<Toggle>().isOn = toggleDefaults[i];
+        for (int i = 0; i < SliderNames.Length; i++)
+        {
+            var sl = ui.SliderObjSet[i].GetComponent<Slider>();
+            sl.maxValue = 100;
+            sl.wholeNumbers = true;
+            sl.value = sliderDefaults[i];
+        }
+        Toggle ToggleOf(string name) => ui.ToggleObjSet[Array.IndexOf(ToggleNames, name)].GetComponent<Toggle>();
+        Slider SliderOf(string name) => ui.SliderObjSet[Array.IndexOf(SliderNames, name)].GetComponent<Slider>();
+
+        // The window page: the mode toggles (kept exclusive by ToggleCon) switch the window.
+        foreach (var name in new[] { "Windowmode", "Screenmode", "FixScreenSizeXYper" }) ToggleOf(name).onValueChanged.AddPersistentListener(ui, "ToggleValueChange");
+        var modes = ui.childUIset[0].AddComponent<ToggleCon>();
+        Set(modes, "target1", ToggleOf("Windowmode"));
+        Set(modes, "target2", ToggleOf("Screenmode"));
+
+        // The message page: transparency sliders with the window previews.
+        SliderOf("TPbase").onValueChanged.AddPersistentListener(ui, "SliderValueChange", 0);
+        SliderOf("TPall").onValueChanged.AddPersistentListener(ui, "SliderValueChange", 1);
+        ui.MessagePreviewPanel = Obj(ui.childUIset[1], "MessagePreviewPanel");
         ui.BASEMessagePreviewPanel = Img(ui.MessagePreviewPanel, "BASEMessagePreviewPanel");
+        Img(ui.BASEMessagePreviewPanel, "BasePreviewWaku", "BaseMessageWaku");
+        Img(ui.BASEMessagePreviewPanel, "BasePreviewWaku2", "BaseMessageWaku2");
         Obj(ui.BASEMessagePreviewPanel, "BasePreviewText", typeof(TextMeshProUGUI));
         ui.ALLMessagePreviewPanelBack = Img(ui.MessagePreviewPanel, "ALLMessagePreviewPanelBack");
-        ui.ALLMessagePreviewPanel = Img(ui.MessagePreviewPanel, "ALLMessagePreviewPanel");
+        ui.ALLMessagePreviewPanel = Inactive(Img(ui.MessagePreviewPanel, "ALLMessagePreviewPanel"));
+        Img(ui.ALLMessagePreviewPanel, "AllPreviewWaku", "ALLMessageWaku");
         Obj(ui.ALLMessagePreviewPanel, "AllPreviewText", typeof(TextMeshProUGUI));
-        Set(ui, "UnknownObjects", new[]
+        Set(ui, "PreviewButton", new[] { true, false }.Select(b => Button(ui.childUIset[1], b ? "PreviewBase" : "PreviewAll", ui, "MessagePreviewPanelset", b).GetComponent<Image>()).ToArray());
+
+        // The speed page: the typing preview.
+        ui.PreviewMessage = Txt(ui.childUIset[2], "PreviewMessage").GetComponent<Text>();
+
+        // The sound page: a test sound a row, played at the row's volume.
+        var clips = new[] { "BGMs/bgm01", "se/rain", "se/door", "se/rain", "se/door", "voice/mio_001" };
+        foreach (var (t, s, test) in rows.Where(r => r.Item3 >= 0))
         {
-            ui.SliderObjSet[11], Img(config, "UnknownImage1"), ui.ToggleObjSet[16], Img(config, "UnknownImage3"),
-            Button(config, "TestVoice", ui, "IndivisualTestVoice"), Img(config, "UnknownImage5"), Obj(config, "UnknownMark6"), Obj(config, "UnknownMark7"),
-        });
-        ui.VoiceBox = Obj(config, "VoiceBox");
-        var thumb = Asset(Obj(null, "VoiceSumnail", typeof(Button), typeof(IndiVisualVoiceSys)));
+            var button = Obj(sliderParent[s], "SoundTest" + test, typeof(Button), typeof(AudioSource), typeof(ConfigSoundTest));
+            var soundTest = button.GetComponent<ConfigSoundTest>();
+            soundTest.MainSystem = ui.gameObject;
+            Set(soundTest, "master", SliderOf("MASTERvol"));
+            Set(soundTest, "sprites", new[] { Art("SoundTest"), Art("SoundTestPlaying") });
+            button.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>(clips[test]);
+            button.GetComponent<Button>().onClick.AddPersistentListener(soundTest, "SoundTest", test);
+            ui.ToggleObjSet[t].GetComponent<Toggle>().onValueChanged.AddPersistentListener(soundTest, "VolumeChange");
+            ui.SliderObjSet[s].GetComponent<Slider>().onValueChanged.AddPersistentListener(soundTest, "VolumeChange");
+        }
+
+        // The voice page: a thumbnail a character (two pages of the grid), the selected one's volume,
+        // mute and test voice.
+        var voicePage = ui.childUIset[5];
+        ui.VoiceBox = Img(voicePage, "VoiceBox");
+        var voicePages = voicePage.AddComponent<ConfigVoiceDelta>();
+        voicePages.VoiceBox = ui.VoiceBox.GetComponent<Image>();
+        Button(voicePage, "VoiceNext", voicePages, "Next");
+        Button(voicePage, "VoiceBack", voicePages, "Back");
+        var thumb = Asset(Obj(null, "VoiceSumnail", typeof(Button), typeof(IndiVisualVoiceSys), typeof(AudioSource)));
         thumb.GetComponent<Button>().onClick.AddPersistentListener(thumb.GetComponent<IndiVisualVoiceSys>(), "SelectVoiceChara");
         Img(thumb, "VoiceName");
         ui.VoiceSumnail = thumb;
-        ui.SelectedChara = Img(config, "SelectedChara");
-        ui.SelectedCharaName = Img(config, "SelectedCharaName");
-        ui.SelectedCharaVol = Txt(config, "SelectedCharaVol").GetComponent<Text>();
+        ui.SelectedChara = Img(voicePage, "SelectedChara");
+        ui.SelectedCharaName = Img(voicePage, "SelectedCharaName");
+        ui.SelectedCharaVol = Txt(voicePage, "SelectedCharaVol").GetComponent<Text>();
+        SliderOf("CharacterIndivisualVoicevol").onValueChanged.AddPersistentListener(ui, "IndivisualVoiceValueChange");
+        ToggleOf("SpecialMute").onValueChanged.AddPersistentListener(ui, "IndivisualVoiceToggleChange");
+        var testVoice = Button(voicePage, "TestVoice", ui, "SavePushName");
+        testVoice.GetComponent<Button>().onClick.AddPersistentListener(ui, "IndivisualTestVoice");
+        Set(ui, "UnknownObjects", new[]
+        {
+            ui.SliderObjSet[11], Img(voicePage, "UnknownImage1"), ui.ToggleObjSet[16], Img(voicePage, "UnknownImage3"),
+            testVoice, Img(voicePage, "UnknownImage5"), Obj(voicePage, "UnknownMark6"), Obj(voicePage, "UnknownMark7"),
+        });
+        // No character's volume is stored before one is selected.
+        ui.ChangeLock = true;
+
+        Button(config, "ConfigReset", ui, "PressConfigResetButton");
+        Button(config, "ConfigResetAll", ui, "ConfigReset");
+        Button(config, "ConfigClose", ui, "GetparentSelect", 99);
         Set(ui, "callTime", Obj(config, "CallWaitTime").AddComponent<CallWaitTime>());
     }
 

@@ -587,7 +587,7 @@ public class staticUIsystem : MonoBehaviour
 			base.GetComponent<ADVsys>().UpdateAlreadyList();
 			Debug.LogError("bbbb");
 			this.StaticFlagSave(true);
-			staticUIsystem.ToggleSet["Windowsmode"] = true;
+			staticUIsystem.ToggleSet["Windowmode"] = true;
 			Screen.SetResolution(PlayerPrefs.GetInt("Width", (int)((float)Screen.currentResolution.width * 0.66f)), PlayerPrefs.GetInt("Height", (int)((float)Screen.currentResolution.height * 0.66f)), false, 60);
 			WindowManager.windowManager.fullScreen = false;
 		}

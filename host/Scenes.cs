@@ -468,8 +468,9 @@ public static class Scenes
         sound.SEAudioSource = Channel("SE");
         sound.BGSAudioSource = Channel("BGS");
         sound.VOICEAudioSource = Channel("VOICE");
-        sound.BGM01 = sound.BGMAudioSource[0];
-        sound.BGM02 = sound.BGMAudioSource[1];
+        // BGM01 and BGM02 are players of their own (the music room's track), apart from the story's channels.
+        sound.BGM01 = Obj(main, "BGM01", typeof(AudioSource)).GetComponent<AudioSource>();
+        sound.BGM02 = Obj(main, "BGM02", typeof(AudioSource)).GetComponent<AudioSource>();
         sound.Environment = sound.BGSAudioSource[0];
         sound.SE = sound.SEAudioSource[0];
         sound.Voice = sound.VOICEAudioSource[0];

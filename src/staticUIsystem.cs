@@ -1364,19 +1364,19 @@ public class staticUIsystem : MonoBehaviour
 				// These indices depend on the child order of the menu bar: Image 2 is the skip
 				// button and Image 3 the auto button. SkipAutoSprites holds skip off/on at [0]/[1]
 				// and auto off/on at [2]/[3].
-				this.Menu.gameObject.GetComponentsInChildren<Image>()[2].sprite = this.SkipAutoSprites[1];
+				this.Menu.gameObject.GetComponentsInChildren<Image>(true)[2].sprite = this.SkipAutoSprites[1];
 			}
 			else
 			{
-				this.Menu.gameObject.GetComponentsInChildren<Image>()[2].sprite = this.SkipAutoSprites[0];
+				this.Menu.gameObject.GetComponentsInChildren<Image>(true)[2].sprite = this.SkipAutoSprites[0];
 			}
 			if (base.GetComponent<ADVsys>().AutoMode)
 			{
-				this.Menu.gameObject.GetComponentsInChildren<Image>()[3].sprite = this.SkipAutoSprites[3];
+				this.Menu.gameObject.GetComponentsInChildren<Image>(true)[3].sprite = this.SkipAutoSprites[3];
 			}
 			else
 			{
-				this.Menu.gameObject.GetComponentsInChildren<Image>()[3].sprite = this.SkipAutoSprites[2];
+				this.Menu.gameObject.GetComponentsInChildren<Image>(true)[3].sprite = this.SkipAutoSprites[2];
 			}
 		}
 		// CloseFlag records whether this right-click closed an overlay. If nothing was closed, the

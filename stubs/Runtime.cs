@@ -111,11 +111,16 @@ namespace UnityEngine
         public static bool runInBackground;
         public static int targetFrameRate = -1;
         public static bool isPlaying => true;
-        static bool s_cancel;
+        static bool s_cancel, s_quitting;
+        /// <summary>Sends OnApplicationQuit once and ends the host's loop unless a receiver called CancelQuit;
+        /// a Quit called by a receiver belongs to the quit under way.</summary>
         public static void Quit()
         {
+            if (s_quitting) return;
+            s_quitting = true;
             s_cancel = false;
             Engine.Broadcast("OnApplicationQuit");
+            s_quitting = false;
             if (!s_cancel) Engine.QuitRequested = true;
         }
         public static void CancelQuit() => s_cancel = true;

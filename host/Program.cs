@@ -5,6 +5,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -26,6 +27,14 @@ public static class Program
   print            print the screen
   quit             quit the game (as the window's close box)";
 
+    // The window, through the system's user32 (on Linux the stand-in stubs/user32.c).
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    static extern bool SetWindowText(IntPtr window, string text);
+    [DllImport("user32.dll")]
+    static extern IntPtr FindWindow(string className, string windowName);
+    [DllImport("user32.dll")]
+    static extern int GetWindowText(IntPtr window, StringBuilder text, int max);
+
     public static int Main(string[] args)
     {
         Console.OutputEncoding = new UTF8Encoding(false);
@@ -38,6 +47,7 @@ public static class Program
         Application.dataPath = Path.GetFullPath(data).Replace('\\', '/');
         Directory.CreateDirectory(Application.dataPath);
         Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        SetWindowText(FindWindow(null, null), Application.productName);
 
         Scenes.Register();
         Engine.LoadSceneNow("TITLE");
@@ -127,6 +137,9 @@ public static class Program
     {
         var sb = new StringBuilder();
         sb.AppendFormat(CultureInfo.InvariantCulture, "--- screen {0:F2}s\n", Time.time);
+        var caption = new StringBuilder(256);
+        GetWindowText(FindWindow(null, null), caption, caption.Capacity);
+        sb.AppendFormat("window: {0} {1}x{2}{3}\n", caption, Screen.width, Screen.height, Screen.fullScreen ? " full screen" : "");
         foreach (var g in Active())
         {
             if (!Visible(g)) continue;

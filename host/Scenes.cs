@@ -166,6 +166,13 @@ public static class Scenes
         Fill(sound);
 
         Obj(null, "OnePlayData").AddComponent<OnePlayDataManager>();
+
+        // The window: the tool bar that comes down in full screen (child 1 is the bar) and the caption.
+        var toolBar = Obj(null, "ToolBar", typeof(Canvas));
+        Obj(toolBar, "ToolBarArea");
+        Obj(toolBar, "Bar");
+        toolBar.AddComponent<ToolBarManager>();
+        root.AddComponent<TitleBarSample>();
     }
 
     /// <summary>The picture: backgrounds, the five character slots, effect layers, fades and the date bar.</summary>

@@ -505,8 +505,17 @@ public static class Scenes
         var number = Asset(Obj(null, "Number", typeof(Button), typeof(NumberButton)));
         number.GetComponent<NumberButton>().sprites = new[] { Art("number"), Art("number_selected") };
         ui.NumberButton = number;
-        Set(ui, "cgPlayNext", Button(ui.CGPanal, "Next", ui, "SelectChildNumSet", "Next"));
-        Set(ui, "cgPlayBack", Button(ui.CGPanal, "Back", ui, "SelectChildNumSet", "Back"));
+        foreach (var step in new[] { "Next", "Back" })
+        {
+            // The arrows step through NumberButton, which hands its argument to SelectChildNumSet.
+            var arrow = Obj(ui.CGPanal, "cgPlay" + step, typeof(Button), typeof(NumberButton));
+            var numberButton = arrow.GetComponent<NumberButton>();
+            numberButton.MainSystem = ui.gameObject;
+            numberButton.OwnNumber = -1;
+            numberButton.sprites = new[] { Art(step), Art(step) };
+            arrow.GetComponent<Button>().onClick.AddPersistentListener(numberButton, "SelectChildNum", step);
+            Set(ui, step == "Next" ? "cgPlayNext" : "cgPlayBack", arrow);
+        }
         Set(ui, "cgPlayChild", Obj(ui.CGPanal, "cgPlayChild"));
         Button(ui.CGPanal, "CGviewerClose", ui, "CGplayClose");
 

@@ -11,8 +11,8 @@ public class NumberButton : MonoBehaviour
 
     public void SelectChildNum(string get)
     {
-        // Passes the object name. OwnNumber and the get argument are not used.
-        MainSystem.GetComponent<staticUIsystem>().SelectChildNumSet(transform.name);
+        // get is the step, "Next" or "Back".
+        MainSystem.GetComponent<staticUIsystem>().SelectChildNumSet(get);
 
 
 

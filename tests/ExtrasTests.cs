@@ -21,17 +21,17 @@ public class ExtrasTests
         {
             var s = Screens(player.Run(FirstStory.Concat(new[]
             {
-                "click CGMode", "wait 1", "print", "click 00 2", "wait 1", "print", "click Next", "print",
+                "click CGMode", "wait 1", "print", "click 00 2", "wait 1", "print", "click cgPlayNext", "print",
                 "scroll up", "print", "mouse right", "wait 1", "print",
             }).ToArray()));
             Assert.Contains("00: [cg00] (button)", s[0]);
             Assert.Contains("01: (button, off)", s[0]);
             Assert.Contains("CGview(Clone): [cg00a]", s[1]);
             Assert.Contains("00_00: [number_selected] (button)", s[1]);
-            Assert.Contains("Next: [Next] (button)", s[1]);
+            Assert.Contains("cgPlayNext: [Next] (button)", s[1]);
             Assert.Contains("CGview(Clone): [cg00b]", s[2]);
             Assert.Contains("00_01: [number_selected] (button)", s[2]);
-            Assert.DoesNotContain("Next:", s[2]);
+            Assert.DoesNotContain("cgPlayNext:", s[2]);
             Assert.Contains("CGview(Clone): [cg00a]", s[3]);
             Assert.DoesNotContain("CGview", s[4]);
             Assert.Contains("00: [cg00] (button)", s[4]);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's assets: Resources read from the project's Resources folder, TextAsset,
 // Sprite, Texture2D and RenderTexture as plain pixel buffers (EncodeToPNG/LoadImage read and write
-// real PNG), Camera and Material that hold values and render nothing, AudioClip with its length.
+// real PNG), Camera and Material that hold values and render nothing, AudioClip and VideoClip with
+// their lengths.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,7 +82,7 @@ namespace UnityEngine
         }
 
         static void WriteBig(BinaryWriter w, uint v) => w.Write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v });
-        static uint ReadBig(byte[] d, int i) => (uint)(d[i] << 24 | d[i + 1] << 16 | d[i + 2] << 8 | d[i + 3]);
+        internal static uint ReadBig(byte[] d, int i) => (uint)(d[i] << 24 | d[i + 1] << 16 | d[i + 2] << 8 | d[i + 3]);
 
         /// <summary>An RGBA PNG of the texture's pixels (rows bottom-up in the buffer, top-down in the file).</summary>
         public static byte[] EncodeToPNG(this Texture2D tex)
@@ -167,7 +168,12 @@ namespace UnityEngine
         public void SetFloat(string prop, float value) => m_floats[prop] = value;
         public Texture GetTexture(string prop) => m_textures.TryGetValue(prop, out var t) ? t : null;
         public void SetTexture(string prop, Texture value) => m_textures[prop] = value;
+        /// <summary>The names of the properties set so far, of the type asked for.</summary>
+        public string[] GetPropertyNames(MaterialPropertyType type) =>
+            (type == MaterialPropertyType.Float ? m_floats.Keys : type == MaterialPropertyType.Texture ? m_textures.Keys : Enumerable.Empty<string>()).ToArray();
     }
+
+    public enum MaterialPropertyType { Float = 0, Texture = 4 }
 
     public class Camera : Behaviour
     {
@@ -228,7 +234,7 @@ namespace UnityEngine
             Object asset;
             if (s_text.Contains(ext)) asset = new TextAsset(File.ReadAllBytes(file));
             else if (s_audio.Contains(ext)) asset = new AudioClip { length = WavLength(file) };
-            else if (s_video.Contains(ext)) asset = new Video.VideoClip();
+            else if (s_video.Contains(ext)) asset = new Video.VideoClip { length = Mp4Length(file) };
             else if (s_font.Contains(ext)) asset = new Font();
             else
             {
@@ -248,6 +254,19 @@ namespace UnityEngine
             for (int i = 12; i + 8 <= d.Length; i += 8 + BitConverter.ToInt32(d, i + 4))
                 if (Encoding.ASCII.GetString(d, i, 4) == "data") return byteRate == 0 ? 0f : BitConverter.ToInt32(d, i + 4) / (float)byteRate;
             return 0f;
+        }
+
+        /// <summary>A video's length from the duration and time scale of its MP4 movie header (mvhd, version 0); 0 for any other file.</summary>
+        static double Mp4Length(string file)
+        {
+            var d = File.ReadAllBytes(file);
+            for (int i = 0; i + 24 <= d.Length; i++)
+                if (d[i] == 'm' && Encoding.ASCII.GetString(d, i, 4) == "mvhd")
+                {
+                    uint scale = ImageConversion.ReadBig(d, i + 16), duration = ImageConversion.ReadBig(d, i + 20);
+                    return scale == 0 ? 0 : duration / (double)scale;
+                }
+            return 0;
         }
 
         public static Object Load(string path) => Load(path, typeof(Object));

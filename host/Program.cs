@@ -122,6 +122,35 @@ public static class Program
 
     static bool Visible(GameObject g) => g.GetComponentsInParent<CanvasGroup>().All(c => c.alpha > 0);
 
+    /// <summary>
+    /// How an image that shows something is drawn, where that differs from the default: how opaque
+    /// its sprite is, what its material holds, and where it lands on its canvas (place, size and
+    /// angle, through those of its parents).
+    /// </summary>
+    static string Drawn(Image image)
+    {
+        var s = new StringBuilder();
+        var m = image.material;
+        var props = m == null ? new string[0] : m.GetPropertyNames(MaterialPropertyType.Texture).Where(p => m.GetTexture(p) != null).Select(p => p + " " + m.GetTexture(p).name)
+            .Concat(m.GetPropertyNames(MaterialPropertyType.Float).Select(p => string.Format(CultureInfo.InvariantCulture, "{0} {1:0.###}", p, m.GetFloat(p)))).OrderBy(p => p).ToArray();
+        if (image.sprite == null && props.Length == 0) return "";
+        if (image.sprite != null && image.color.a < 1) s.AppendFormat(CultureInfo.InvariantCulture, " alpha {0:0.##}", image.color.a);
+        if (props.Length > 0) s.Append(" (" + m.name + ": " + string.Join(", ", props) + ")");
+        Vector2 at = Vector2.zero, scale = Vector2.one;
+        float angle = 0;
+        for (var t = image.rectTransform; t != null; t = t.parent as RectTransform)
+        {
+            double r = t.localEulerAngles.z * Math.PI / 180, x = at.x * t.localScale.x, y = at.y * t.localScale.y;
+            at = new Vector2((float)(x * Math.Cos(r) - y * Math.Sin(r)), (float)(x * Math.Sin(r) + y * Math.Cos(r))) + t.anchoredPosition;
+            scale = new Vector2(scale.x * t.localScale.x, scale.y * t.localScale.y);
+            angle += t.localEulerAngles.z;
+        }
+        if (at != Vector2.zero) s.AppendFormat(CultureInfo.InvariantCulture, " at ({0:0.#}, {1:0.#})", at.x, at.y);
+        if (scale != Vector2.one) s.AppendFormat(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", scale.x, scale.y);
+        if (angle != 0) s.AppendFormat(CultureInfo.InvariantCulture, " rotate {0:0.#}", angle);
+        return s.ToString();
+    }
+
     /// <summary>The plain renderer and speaker: what shows, in tree order, and what sounds.</summary>
     static void Print()
     {
@@ -141,6 +170,7 @@ public static class Program
             if (selectable is Button) shown.Append(selectable.interactable ? " (button)" : " (button, off)");
             if (selectable is Toggle toggle) shown.Append(toggle.isOn ? " (on)" : " (off)");
             if (selectable is Slider slider) shown.Append(string.Format(CultureInfo.InvariantCulture, " (slider {0:0.##})", slider.value));
+            if (image != null && image.enabled && image.color.a > 0) shown.Append(Drawn(image));
             if (shown.Length > 0) sb.Append(g.name).Append(':').Append(shown.ToString().Replace("\n", "\\n")).Append('\n');
         }
         foreach (var g in Active())
@@ -149,6 +179,9 @@ public static class Program
                 if (source.isPlaying) sb.AppendFormat(CultureInfo.InvariantCulture, "sound {0}: {1} volume {2:0.###}\n", g.name, source.clip.name, source.volume);
                 foreach (var shot in source.oneShots) sb.AppendFormat("sound {0}: {1} (once)\n", g.name, shot.Key.name);
             }
+        foreach (var g in Active())
+            foreach (var video in g.GetComponents<UnityEngine.Video.VideoPlayer>())
+                if (video.isPlaying) sb.AppendFormat("movie {0}: {1}\n", g.name, video.clip != null ? video.clip.name : "none");
         sb.Append("---");
         Console.WriteLine(sb);
     }

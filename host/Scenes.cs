@@ -158,6 +158,7 @@ public static class Scenes
         BuildSound(sound, main);
 
         Fill(adv, new Dictionary<string, int> { ["charaMaterials"] = 2 });
+        adv.BlurPanel = null; // the first [blur] makes it
         Fill(ui, new Dictionary<string, int>
         {
             ["rects"] = 3, ["BackMemorySprites"] = 4, ["PreviewButton"] = 2, ["PreviewButtonSpr"] = 4, ["SkipAutoSprites"] = 4,
@@ -168,20 +169,28 @@ public static class Scenes
         Obj(null, "OnePlayData").AddComponent<OnePlayDataManager>();
     }
 
-    /// <summary>The picture: backgrounds, the five character slots, effect layers, fades and the date bar.</summary>
+    /// <summary>
+    /// The picture: a backdrop for shakes, then ZoomPanel (the camera's and the shake's target)
+    /// holding the backgrounds, the effect layers from -15 at the back to 15 at the front with the
+    /// five character slots between -1 and 1, then the date bar, fades and the movie.
+    /// </summary>
     static void BuildStage(ADVsys adv, GameObject canvas)
     {
+        adv.ScreenSize = new Vector2(1920, 1080);
         adv.ShakeBack = Img(canvas, "ShakeBack").GetComponent<Image>();
-        adv.BG01 = Img(canvas, "BG01").GetComponent<Image>();
-        adv.BG02 = Img(canvas, "BG02").GetComponent<Image>();
-        adv.EffectLayorA = Enumerable.Range(0, 15).Select(i => Img(canvas, "EffectLayorA" + i).GetComponent<Image>()).ToArray();
-        adv.LLchara = Img(canvas, "LLchara").GetComponent<Image>();
-        adv.Lchara = Img(canvas, "Lchara").GetComponent<Image>();
-        adv.CTRchara = Img(canvas, "CTRchara").GetComponent<Image>();
-        adv.Rchara = Img(canvas, "Rchara").GetComponent<Image>();
-        adv.RRchara = Img(canvas, "RRchara").GetComponent<Image>();
-        adv.EffectLayorB = Enumerable.Range(0, 15).Select(i => Img(canvas, "EffectLayorB" + i).GetComponent<Image>()).ToArray();
-        foreach (var name in new[] { "BlurPanel", "ShockPanel", "GlowPanel", "ZoomPanel" })
+        adv.ZoomPanel = Img(canvas, "ZoomPanel").GetComponent<Image>();
+        var stage = adv.ZoomPanel.gameObject;
+        adv.BG01 = Img(stage, "BG01").GetComponent<Image>();
+        adv.BG02 = Img(stage, "BG02").GetComponent<Image>();
+        adv.EffectLayorB = Enumerable.Range(0, 15).Reverse().Select(i => Img(stage, "EffectLayorB" + i).GetComponent<Image>()).Reverse().ToArray();
+        var charas = Obj(stage, "Characters");
+        adv.LLchara = Img(charas, "LLchara").GetComponent<Image>();
+        adv.Lchara = Img(charas, "Lchara").GetComponent<Image>();
+        adv.CTRchara = Img(charas, "CTRchara").GetComponent<Image>();
+        adv.Rchara = Img(charas, "Rchara").GetComponent<Image>();
+        adv.RRchara = Img(charas, "RRchara").GetComponent<Image>();
+        adv.EffectLayorA = Enumerable.Range(0, 15).Select(i => Img(stage, "EffectLayorA" + i).GetComponent<Image>()).ToArray();
+        foreach (var name in new[] { "ShockPanel", "GlowPanel" })
             Set(adv, name, Img(canvas, name).GetComponent<Image>());
         var bar = Img(canvas, "BarFrame");
         foreach (var name in new[] { "BarFrame", "BarDay", "BarMonth", "BarDays", "BarMonths" })
@@ -195,9 +204,14 @@ public static class Scenes
         Button(video, "MovieSkip", adv, "VideoSkipClick");
         adv.BK_FADEpanel = Inactive(Img(canvas, "BK_FADEpanel", "black")).GetComponent<Image>();
 
+        // The wipe rules in the order the code's rule codes pick them.
+        adv.RuleSprite = new[] { "lr", "rl", "ud", "du", "dlur", "drul", "uldr", "urdl", "ctr" }.Select(c => Art("rule_" + c)).ToArray();
+        var blur = Set(adv, "blurValueMaterial", new Material { name = "blur" });
         adv.CGPrefab = Asset(Obj(null, "CG", typeof(Image)));
         adv.BlurEffectPrefab = Asset(Obj(null, "Blur", typeof(Image)));
-        adv.ImgEffectPrefab = Asset(Obj(null, "ImgEffect", typeof(Image), typeof(EffectStatus)));
+        adv.BlurEffectPrefab.GetComponent<Image>().material = blur;
+        // A placed effect is found again by its name "ImgEffect00" plus "Prefab".
+        adv.ImgEffectPrefab = Asset(Obj(null, "ImgEffect00Prefab", typeof(Image), typeof(EffectStatus)));
         adv.ShockEffectPrefab = Asset(Obj(null, "ShockEffect", typeof(Image), typeof(EffectStatus)));
         adv.CharaShockEffectPrefab = Asset(Obj(null, "CharaShockEffect", typeof(Image), typeof(EffectStatus)));
         foreach (var prefab in new[] { adv.ImgEffectPrefab, adv.ShockEffectPrefab, adv.CharaShockEffectPrefab })

@@ -8,6 +8,9 @@ using System.Linq;
 
 public partial class ADVsys : MonoBehaviour
 {
+    // The running BarShow, so that Bar_Del can stop it.
+    IEnumerator barShow;
+
     public IEnumerator BarShow(float time, List<string> parameterNames, List<string> parameters) {
         float elapsedTime = 0.0f;
         string monthText = "0";
@@ -165,7 +168,7 @@ public partial class ADVsys : MonoBehaviour
             elapsedTime += Time.deltaTime;
             yield return null;
         }
-        StopCoroutine("BarShow");
+        if (barShow != null) StopCoroutine(barShow);
         BarFrame.color = new Color(1, 1, 1, 0);
         BarDay.color = new Color(1, 1, 1, 0);
         BarMonth.color = new Color(1, 1, 1, 0);

@@ -585,6 +585,7 @@ public partial class ADVsys : MonoBehaviour
 								{
 									waitFlag = true;
 									yield return StartCoroutine(BLUR(TS, degree));
+									waitFlag = false;
 								}
 								else
 								{
@@ -1486,7 +1487,7 @@ public partial class ADVsys : MonoBehaviour
 							{
 								TS = 200;
 							}
-							StartCoroutine(BarShow(TS / 100f, ParameterNames, Parameters));
+							StartCoroutine(barShow = BarShow(TS / 100f, ParameterNames, Parameters));
 						}
 
 						else if (EVENT == "BAR_RST")

@@ -1080,7 +1080,7 @@ public partial class ADVsys : MonoBehaviour
 			{
 				TimeScaleCount = 200;
 			}
-			StartCoroutine(BarShow((float)TimeScaleCount / 100f, ParameterNames, Parameters));
+			StartCoroutine(barShow = BarShow((float)TimeScaleCount / 100f, ParameterNames, Parameters));
 		}
 		else if (EVENT == "BAR_RST")
 		{

@@ -521,7 +521,7 @@ public partial class ADVsys : MonoBehaviour
 
         //並列して同じスクリプトが動いても大丈夫なように
         int meCount = 0;
-        string tempPosCode = posCode.ToUpper();
+        string tempPosCode = posCode?.ToUpper();
 
         // -1 means the sibling order is left unchanged.
         int targetzindex = -1;
@@ -687,7 +687,7 @@ public partial class ADVsys : MonoBehaviour
 
         //meCountを1め続けて処理することで、他のスクリプトの同時作用を防ぐ
         int meCount = 0;
-        string tempPosCode = PosCode.ToUpper();
+        string tempPosCode = PosCode?.ToUpper();
         // From here on this run is queued with any CharacterEffect on the same code.
         PosiLists.Add(tempPosCode);
         meCount = PosiLists.Count(item => item == tempPosCode);

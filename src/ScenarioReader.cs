@@ -1149,7 +1149,7 @@ public partial class ScenarioReader
                     NowScene = new CustumMessageClass();
                 }
                 //[wait]
-                else if (lines[i].StartsWith("[wait"))
+                else if (lines[i].StartsWith("[wait") && !lines[i].StartsWith("[wait_camera"))
                 {
                     // [wait keeps time twice: once as the raw string parameter and once as
                     // TimeScale. Here TimeScale is not divided by 1000, so time=500 gives 500,
@@ -1785,7 +1785,7 @@ public partial class ScenarioReader
                 //[wait_camera]
                 else if (lines[i].StartsWith("[wait_camera"))
                 {
-                    NowScene.Event = "CAMERAWAIT";
+                    NowScene.Event = "CAMERA_WAIT";
                     scenario.Add(NowScene);
                     NowScene = new CustumMessageClass();
                 }

@@ -46,7 +46,9 @@ public class StoryTests
         {
             var steps = NewGame.Concat(new[] { "key return", "wait 1", "key return", "wait 1", "key return", "wait 1", "print",
                 "key down", "key return", "wait 2", "print" }).ToList();
-            for (int i = 0; i < 5; i++) steps.AddRange(new[] { "key return", "wait 2", "print" });
+            for (int i = 0; i < 3; i++) steps.AddRange(new[] { "key return", "wait 2", "print" });
+            for (int i = 0; i < 8; i++) steps.AddRange(new[] { "key return", "wait 6" }); // through the evening's staging
+            steps.AddRange(new[] { "print", "key return", "wait 2", "print" });
             steps.AddRange(new[] { "wait 4", "click EVEButton", "wait 3", "print" });
             var s = Screens(player.Run(steps.ToArray()));
             Assert.Contains("Text: \"Station\"", s[0]);

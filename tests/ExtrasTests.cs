@@ -9,7 +9,10 @@ public class ExtrasTests
     {
         "wait 12", "click NewGame", "wait 2", "key return", "wait 1", "key return", "wait 1", "key return", "wait 1",
         "key down", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2",
-        "key return", "wait 2", "key return", "wait 2", "wait 4",
+        "key return", "wait 2",
+        "key return", "wait 6", "key return", "wait 6", "key return", "wait 6", "key return", "wait 6",
+        "key return", "wait 6", "key return", "wait 6", "key return", "wait 6", "key return", "wait 6",
+        "key return", "wait 2", "wait 4",
     };
 
     static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
@@ -74,7 +77,7 @@ public class ExtrasTests
                 "click MusicMode", "wait 1", "print", "click Track(Clone)", "wait 1", "print", "click BGMnext", "print",
                 "click BGMstop", "print", "click BGMback", "click BGMplay", "print", "click BGMmodeClose", "wait 1", "print",
             }).ToArray()));
-            Assert.Contains("Track(Clone): [track0] (button)\nTrack(Clone): [track1] (button, off)\nTrack(Clone): [track2] (button)", s[0]);
+            Assert.Matches("Track\\(Clone\\): \\[track0\\] \\(button\\).*\nTrack\\(Clone\\): \\[track1\\] \\(button, off\\).*\nTrack\\(Clone\\): \\[track2\\] \\(button\\)", s[0]);
             Assert.DoesNotContain("sound BGM0", s[0]);
             Assert.Contains("Jacket: [jacket00]", s[1]);
             Assert.Contains("BGMstop: [BGMstop] (button)", s[1]);

@@ -442,10 +442,10 @@ public partial class ADVsys : MonoBehaviour
                         var storVoice = MessageData[displayLength].EventParameters[p];
                         var voiceint = int.Parse(MessageData[displayLength].EventParameterNames[p].Remove(0, 7)) - 1; ;
 
-                        var volumenum = MessageData[displayLength].EventParameterNames[p].IndexOf("volume" + MessageData[displayLength].EventParameterNames[p].Remove(0, 7));
+                        var volumenum = MessageData[displayLength].EventParameterNames.IndexOf("volume" + MessageData[displayLength].EventParameterNames[p].Remove(0, 7));
                         if (volumenum != -1)
                         {
-                            volumeNames[volumenum - 1] = MessageData[displayLength].EventParameters[volumenum];
+                            volumeNames[voiceint] = MessageData[displayLength].EventParameters[volumenum];
                         }
                         voiceStorage[voiceint] = storVoice;
                     }

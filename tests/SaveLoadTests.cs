@@ -10,23 +10,32 @@ public class SaveLoadTests
     static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
 
     [Fact]
-    public void ASaveLoadsInANewRunWithItsTextSoundChoicesAndVariables()
+    public void SavesLoadInANewRunWithTheirStageTextSoundChoicesAndVariables()
     {
         using (var player = new Player())
         {
-            var saved = Screens(player.Run(ToTheChoice.Concat(new[] { "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1", "print" }).ToArray()));
+            var saved = Screens(player.Run(ToTheChoice.Concat(new[] { "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1", "print",
+                "click SaveLoadClose", "key down", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2",
+                "key return", "wait 5", "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1" }).ToArray()));
             Assert.Matches("SaveDataText: \"No.001 [0-9/]+ [0-9:]+\\\\r\\\\nPrologue\"", saved[0]);
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE001.txt")));
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE001ScreenShot.png")));
+            Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE002.txt")));
 
-            var loaded = Screens(player.Run("wait 12", "click Load", "wait 1", "click 001", "click 001", "wait 1", "click Yes", "wait 6", "print",
+            var loaded = Screens(player.Run("wait 12", "click Load", "wait 1", "click 002", "click 002", "wait 1", "click Yes", "wait 6", "print",
+                "key l", "wait 1", "click 001", "click 001", "wait 1", "click Yes", "wait 6", "print",
                 "click Choice(Clone) 2", "wait 2", "key return", "wait 2", "print"));
-            Assert.Contains("Text: \"Station\"", loaded[0]);
-            Assert.Contains("Text: \"Park\"", loaded[0]);
-            Assert.Contains("sound BGM0: bgm01 volume 0.24", loaded[0]);
-            Assert.Contains("sound BGS0: rain volume 0.56", loaded[0]);
+            Assert.Contains("CGroom: [room]", loaded[0]);
+            Assert.Contains("Lchara: [normal] at (-240, 450)", loaded[0]);
+            Assert.Contains("LLchara: [normal] at (-720, 450)", loaded[0]);
+            Assert.Contains("Text: \"The room was warm.\"", loaded[0]);
             Assert.DoesNotContain("TitleImage", loaded[0]);
-            Assert.Contains("The birds were singing.", loaded[1]);
+            Assert.Contains("Text: \"Station\"", loaded[1]);
+            Assert.Contains("Text: \"Park\"", loaded[1]);
+            Assert.Contains("sound BGM0: bgm01 volume 0.24", loaded[1]);
+            Assert.Contains("sound BGS0: rain volume 0.56", loaded[1]);
+            Assert.DoesNotContain("CGroom", loaded[1]);
+            Assert.Contains("The birds were singing.", loaded[2]);
         }
     }
 

@@ -21,7 +21,7 @@ namespace UnityEngine
     }
 
     public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { ARGB32 = 5, RGBA32 = 4, RGB24 = 3 }
+    public enum TextureFormat { ARGB32 = 5 }
 
     public class Texture : Object
     {

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, OGGVORBIS = 14, WAV = 20, MPEG = 13 }
+    public enum AudioType { OGGVORBIS = 14, WAV = 20 }
 
     public class AudioSource : Behaviour
     {
@@ -66,7 +66,6 @@ namespace UnityEngine.Audio
     {
         readonly Dictionary<string, float> m_values = new Dictionary<string, float>();
         public bool SetFloat(string name, float value) { m_values[name] = value; return true; }
-        public bool GetFloat(string name, out float value) => m_values.TryGetValue(name, out value);
     }
 }
 
@@ -115,7 +114,7 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError }
         internal string m_url;
         internal AudioClip m_clip;
         public string error { get; private set; }

@@ -11,17 +11,10 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float m_seconds;
         public WaitForSeconds(float seconds) { m_seconds = seconds; }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_until;
-        public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < m_until;
     }
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -36,25 +29,15 @@ namespace UnityEngine
         public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
         public override bool keepWaiting => !m_predicate();
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting => m_predicate();
-    }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone => true;
-        public float progress => 1f;
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed { add => value(this); remove { } }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_root;
-        internal readonly string m_method;
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal int m_waitFrame;
@@ -64,9 +47,9 @@ namespace UnityEngine
         internal float m_waitUntil;
         internal bool m_done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            m_owner = owner; m_root = routine; m_method = method;
+            m_owner = owner; m_root = routine;
             m_stack.Push(routine);
         }
 
@@ -242,7 +225,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
@@ -250,17 +233,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(owner, routine, method);
+            var co = new Coroutine(owner, routine);
             owner.m_coroutines.Add(co);
             s_coroutines.Add(co);
             co.Resume();
             return co;
-        }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Call(mb, method);
         }
 
         static void Wake(Component c)
@@ -405,7 +382,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name) { m_active = source.m_active, tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name) { m_active = source.m_active };
             map[source] = go;
             map[source.transform] = go.transform;
             foreach (var c in source.m_components)

@@ -10,15 +10,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)] public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
     public class Object
     {
@@ -28,7 +19,6 @@ namespace UnityEngine
         internal bool m_destroyed;
 
         public virtual string name { get => m_name; set => m_name = value; }
-        public int GetInstanceID() => m_id;
         public override string ToString() => name;
         public override int GetHashCode() => m_id;
         public override bool Equals(object other) => ReferenceEquals(this, other);
@@ -50,39 +40,21 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.m_keep = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = new List<Object>();
-            foreach (var root in Engine.Roots())
-                foreach (var go in root.Walk(false))
-                    if (type == typeof(GameObject)) found.Add(go);
-                    else found.AddRange(go.m_components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)));
-            return found.ToArray();
-        }
+        /// <summary>The first enabled component of the type on an active object.</summary>
+        public static T FindObjectOfType<T>() where T : Object =>
+            Engine.Roots().SelectMany(r => r.Walk(false)).SelectMany(g => g.m_components).OfType<T>()
+                .FirstOrDefault(c => !(c is Behaviour b) || b.enabled);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Engine.Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var copy = Engine.Clone(original, null, false);
-            var go = copy as GameObject ?? (copy as Component)?.gameObject;
-            if (go != null) go.transform.position = position;
-            return (T)copy;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var copy = Engine.Clone(original, parent, true);
             var go = copy as GameObject ?? (copy as Component)?.gameObject;
             if (go != null) go.transform.position = position;
             return (T)copy;
@@ -111,9 +83,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => m_active;
         public bool activeInHierarchy => m_active && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy);
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -137,8 +106,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => m_components.FirstOrDefault(c => type.IsInstanceOfType(c) && IsAlive(c));
-        public Component GetComponent(string type) => m_components.FirstOrDefault(c => c.GetType().Name == type);
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => m_components.Where(c => c is T && IsAlive(c)).Cast<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -194,14 +161,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => Engine.Roots().SelectMany(r => r.Walk(false)).FirstOrDefault(g => g.tag == tag);
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (var c in m_components.ToArray())
-                Engine.Call(c, methodName, value == null ? new object[0] : new[] { value });
-        }
     }
 
     public class Component : Object
@@ -210,11 +169,8 @@ namespace UnityEngine
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.m_transform;
         public override string name { get => m_gameObject?.name; set { if (m_gameObject != null) m_gameObject.name = value; } }
-        public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => m_gameObject.GetComponentInChildren<T>(includeInactive);
@@ -222,8 +178,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>() => m_gameObject.GetComponentsInParent<T>();
-        public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
     }
 
     public class Transform : Component, IEnumerable
@@ -242,10 +196,6 @@ namespace UnityEngine
             get => m_parent == null ? localPosition : m_parent.position + localPosition;
             set => localPosition = m_parent == null ? value : value - m_parent.position;
         }
-        public Quaternion localRotation { get => Quaternion.Euler(localEulerAngles); set => localEulerAngles = value.eulerAngles; }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
-        public Vector3 lossyScale => m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -274,7 +224,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 
         /// <summary>Finds a child by name, or by a path of names joined by '/'; inactive children too.</summary>
         public Transform Find(string n)
@@ -287,12 +236,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
-
-        public void Translate(Vector3 v) => localPosition += v;
-        public void Rotate(Vector3 euler) => localEulerAngles += euler;
-        public void Rotate(float x, float y, float z) => localEulerAngles += new Vector3(x, y, z);
-        public void LookAt(Transform target) { }
 
         public IEnumerator GetEnumerator() => m_children.ToList().GetEnumerator();
     }
@@ -306,25 +249,11 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
-            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
-        }
         public Vector2 offsetMax
         {
             get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
             set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
         }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var p = position; var r = rect;
-            corners[0] = p + new Vector3(r.x, r.y); corners[1] = p + new Vector3(r.x, r.y + r.height);
-            corners[2] = p + new Vector3(r.x + r.width, r.y + r.height); corners[3] = p + new Vector3(r.x + r.width, r.y);
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     public static class RectTransformUtility
@@ -358,21 +287,11 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
         [NonSerialized] internal bool m_awoken, m_started, m_live, m_destroyedSoon;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? new object[0] : new[] { value });
-            return Engine.StartCoroutine(this, routine, methodName);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) { foreach (var c in m_coroutines.ToArray()) if (c.m_root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(string methodName) { foreach (var c in m_coroutines.ToArray()) if (c.m_method == methodName) c.Stop(); }
+        /// <summary>Stops the coroutines started by that method's name; those started from an IEnumerator are not.</summary>
+        public void StopCoroutine(string methodName) { }
         public void StopAllCoroutines() { foreach (var c in m_coroutines.ToArray()) c.Stop(); }
-
-        public void Invoke(string methodName, float time) => Engine.StartCoroutine(this, Engine.InvokeLater(this, methodName, time), null);
-        public void CancelInvoke() { }
-        public static void print(object message) => Debug.Log(message);
     }
 }

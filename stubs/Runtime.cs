@@ -20,8 +20,6 @@ namespace UnityEngine
         public const float FrameLength = 1f / 60f;
         public static float time { get; private set; }
         public static float deltaTime => FrameLength;
-        public static float unscaledDeltaTime => FrameLength;
-        public static float realtimeSinceStartup => time;
         public static int frameCount { get; private set; }
         internal static void Advance() { frameCount++; time = frameCount * FrameLength; }
     }
@@ -81,7 +79,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => s_down.Contains(name);
         public static bool GetKeyUp(KeyCode key) => s_up.Contains(KeyName(key));
         public static bool GetKeyUp(string name) => s_up.Contains(name);
-        public static bool GetMouseButton(int button) => s_mouseHeld[button];
         public static bool GetMouseButtonDown(int button) => s_mouseDown[button];
         public static bool GetMouseButtonUp(int button) => s_mouseUp[button];
         public static bool anyKey => s_held.Count > 0 || s_mouseHeld.Any(b => b);
@@ -89,13 +86,10 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? scrollWheel : 0f;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     /// <summary>The player's log: standard error, never the screen output.</summary>
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
@@ -110,7 +104,6 @@ namespace UnityEngine
         public static string productName = "Game";
         public static bool runInBackground;
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
         static bool s_cancel, s_quitting;
         /// <summary>Sends OnApplicationQuit once and ends the host's loop unless a receiver called CancelQuit;
         /// a Quit called by a receiver belongs to the quit under way.</summary>
@@ -131,14 +124,13 @@ namespace UnityEngine
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; }
-        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 };
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static void SetResolution(int w, int h, bool full)
         {

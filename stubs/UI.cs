@@ -52,7 +52,6 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction> m_calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_calls.Add(call);
         public void RemoveListener(UnityAction call) => m_calls.Remove(call);
-        public void RemoveAllListeners() => m_calls.Clear();
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -66,7 +65,6 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => m_calls.Add(call);
         public void RemoveListener(UnityAction<T0> call) => m_calls.Remove(call);
-        public void RemoveAllListeners() => m_calls.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -92,8 +90,6 @@ namespace UnityEngine.EventSystems
         public enum InputButton { Left, Right, Middle }
         public Vector2 position;
         public InputButton button;
-        public int clickCount = 1;
-        public GameObject pointerEnter;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
@@ -109,7 +105,6 @@ namespace UnityEngine.EventSystems
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
-        public virtual bool IsActive() => isActiveAndEnabled;
     }
 
     /// <summary>The pointer is where the host put it: over the object it last clicked, or over nothing.</summary>
@@ -129,12 +124,11 @@ namespace UnityEngine.EventSystems
             for (var t = pointerOver != null && pointerOver.activeInHierarchy ? pointerOver.transform : null; t != null; t = t.parent)
                 raycastResults.Add(new RaycastResult { gameObject = t.gameObject });
         }
-        public bool IsPointerOverGameObject() => pointerOver != null && pointerOver.activeInHierarchy;
 
         /// <summary>Moves the pointer onto an object and clicks it: exit, enter, then click handlers, as a player's click.</summary>
         public void Click(GameObject target, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
         {
-            var data = new PointerEventData(this) { position = Input.mousePosition, button = button, pointerEnter = target };
+            var data = new PointerEventData(this) { position = Input.mousePosition, button = button };
             if (pointerOver != target)
             {
                 if (pointerOver != null) foreach (var h in pointerOver.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
@@ -185,8 +179,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     public class Text : MaskableGraphic
@@ -219,10 +211,8 @@ namespace UnityEngine.UI
         public SpriteState spriteState;
         public Graphic targetGraphic;
         public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
-        public static Selectable currentSelected;
-        public virtual void Select() => currentSelected = this;
-        /// <summary>A click reaches the control only while it and its CanvasGroups allow it.</summary>
-        public bool IsInteractable() => interactable && GetComponentsInParent<CanvasGroup>().All(g => g.interactable);
+        /// <summary>Selection only changes how a control is drawn.</summary>
+        public void Select() { }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -231,24 +221,18 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !interactable) return;
             onClick.Invoke();
         }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        public bool allowSwitchOff;
     }
 
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group;
         [SerializeField] bool m_IsOn;
 
-        /// <summary>A change raises onValueChanged; turning one toggle of a group on turns the others off.</summary>
+        /// <summary>A change raises onValueChanged.</summary>
         public bool isOn
         {
             get => m_IsOn;
@@ -256,17 +240,13 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (value && group != null)
-                    foreach (var other in FindObjectsOfType<Toggle>().Where(t => t != this && t.group == group && t.m_IsOn)) other.isOn = false;
                 onValueChanged.Invoke(value);
             }
         }
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
-            if (isOn && group != null && !group.allowSwitchOff) return;
+            if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !interactable) return;
             isOn = !isOn;
         }
     }
@@ -304,7 +284,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public float verticalNormalizedPosition = 1f;
-        public float horizontalNormalizedPosition;
     }
 
     public class CanvasScaler : UIBehaviour
@@ -324,7 +303,6 @@ namespace UnityEngine.UI
     }
 
     public class VerticalLayoutGroup : LayoutGroup { }
-    public class HorizontalLayoutGroup : LayoutGroup { }
 }
 
 namespace TMPro
@@ -333,9 +311,8 @@ namespace TMPro
 
     public class TMP_FontAsset : Object
     {
-        public Font sourceFont { get; private set; }
         public static TMP_FontAsset CreateFontAsset(Font font, int samplingPointSize, int atlasPadding, UnityEngine.TextCore.LowLevel.GlyphRenderMode renderMode, int atlasWidth, int atlasHeight)
-            => new TMP_FontAsset { sourceFont = font, name = font.name };
+            => new TMP_FontAsset { name = font.name };
     }
 
     public abstract class TMP_Text : UnityEngine.UI.MaskableGraphic

@@ -6,14 +6,12 @@ public class BacklogTests
 {
     static readonly string[] ThreeLines = { "wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 4" };
 
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     [Fact]
     public void BacklogShowsTheLinesWithTheirSpeakersReplaysTheVoiceAndOpensAndClosesByKeyWheelClickAndMenu()
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(ThreeLines.Concat(new[]
+            var s = Player.Screens(player.Run(ThreeLines.Concat(new[]
             {
                 "key b", "run 2", "print",
                 "click LogLine(Clone) 1", "run 3", "print",
@@ -44,7 +42,7 @@ public class BacklogTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(new[]
+            var s = Player.Screens(player.Run(new[]
             {
                 "wait 12", "click NewGame", "wait 2", "key return", "wait 2",
                 "mouse right", "run 2", "print", "key return", "wait 2", "print",

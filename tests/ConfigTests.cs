@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>The config screen: settings applied on closing, kept in ConfigSetting.txt and loaded on the next start.</summary>
 public class ConfigTests
 {
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     /// <summary>The four fields of ConfigSetting.txt: toggles, sliders, per-character volumes and mutes.</summary>
     static string[] Saved(Player player) =>
         File.ReadAllText(Path.Combine(player.SaveFolder, "ConfigSetting.txt")).Split('／').Select(f => JsonAesConvert.DecryptStringFromString_Aes(f.Trim())).ToArray();
@@ -16,7 +14,7 @@ public class ConfigTests
     {
         using (var player = new Player())
         {
-            var first = Screens(player.Run("wait 12", "click Config", "click Tab2", "slider BGMvol 50", "slider AllVoicevol 50",
+            var first = Player.Screens(player.Run("wait 12", "click Config", "click Tab2", "slider BGMvol 50", "slider AllVoicevol 50",
                 "click Tab1", "slider TextSpeed 100", "click Tab3", "click VoiceStopClick", "click ConfigClose", "run 3", "print", "quit"));
             Assert.Contains("sound BGM0: bgm15 volume 0.15", first[0]);
             var saved = Saved(player);
@@ -25,7 +23,7 @@ public class ConfigTests
             Assert.Contains("\"BGMvol\":50", saved[1]);
             Assert.Contains("\"TextSpeed\":100", saved[1]);
 
-            var s = Screens(player.Run("wait 12", "print", "click Config", "click Tab3", "print", "click ConfigClose",
+            var s = Player.Screens(player.Run("wait 12", "print", "click Config", "click Tab3", "print", "click ConfigClose",
                 "click NewGame", "wait 2", "key return", "wait 0.3", "print", "key return", "wait 0.5", "key return", "run 5", "print",
                 "key c", "print", "key c"));
             Assert.Contains("sound BGM0: bgm15 volume 0.15", s[0]);
@@ -44,7 +42,7 @@ public class ConfigTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run("wait 12", "click Config", "click Screenmode", "run 2", "print", "click Screenmode", "run 2", "print",
+            var s = Player.Screens(player.Run("wait 12", "click Config", "click Screenmode", "run 2", "print", "click Screenmode", "run 2", "print",
                 "click Tab1", "slider TextSpeed 10", "click ChildTab3", "click SkipStopChoices", "print", "click ConfigReset", "print",
                 "click ChildTab2", "print"));
             Assert.Contains("Windowmode: (off)\nScreenmode: (on)", s[0]);
@@ -60,7 +58,7 @@ public class ConfigTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run("wait 12", "click NewGame", "wait 2", "key c", "click Tab2", "click MASTERvolmute", "click AllVoicevolmute",
+            var s = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key c", "click Tab2", "click MASTERvolmute", "click AllVoicevolmute",
                 "run 3", "print", "key c", "key return", "wait 1", "key return", "wait 1", "print",
                 "key c", "click Tab2", "click ChildTab5", "slider CharacterIndivisualVoicevol 60", "click TestVoice", "wait 0.5", "print",
                 "click s", "print", "click kazu", "click SpecialMute", "run 2", "click TestVoice", "wait 0.5", "print", "key c"));

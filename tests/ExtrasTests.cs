@@ -15,14 +15,12 @@ public class ExtrasTests
         "key return", "wait 2", "wait 4",
     };
 
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     [Fact]
     public void CgGalleryShowsTheUnlockedCgAndItsViewerStepsThroughTheImages()
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(FirstStory.Concat(new[]
+            var s = Player.Screens(player.Run(FirstStory.Concat(new[]
             {
                 "click CGMode", "wait 1", "print", "click 00 2", "wait 1", "print", "click cgPlayNext", "print",
                 "scroll up", "print", "mouse right", "wait 1", "print",
@@ -46,7 +44,7 @@ public class ExtrasTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(FirstStory.Concat(new[]
+            var s = Player.Screens(player.Run(FirstStory.Concat(new[]
             {
                 "click MusicMode", "wait 1", "click Track(Clone)", "wait 1", "click ReplayMode", "wait 1", "print",
                 "click 00 2", "wait 3", "print", "key return", "wait 4", "print", "scroll down", "print", "mouse right", "wait 1", "print",
@@ -72,7 +70,7 @@ public class ExtrasTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(FirstStory.Concat(new[]
+            var s = Player.Screens(player.Run(FirstStory.Concat(new[]
             {
                 "click MusicMode", "wait 1", "print", "click Track(Clone)", "wait 1", "print", "click BGMnext", "print",
                 "click BGMstop", "print", "click BGMback", "click BGMplay", "print", "click BGMmodeClose", "wait 1", "print",
@@ -99,7 +97,7 @@ public class ExtrasTests
         using (var player = new Player())
         {
             player.Run(FirstStory.Concat(new[] { "click EVEButton", "wait 3", "key return", "wait 5", "quit" }).ToArray());
-            var s = Screens(player.Run("wait 12", "print", "click CGMode", "wait 1", "print", "click ReplayMode", "wait 1", "print",
+            var s = Player.Screens(player.Run("wait 12", "print", "click CGMode", "wait 1", "print", "click ReplayMode", "wait 1", "print",
                 "click MusicMode", "wait 1", "print"));
             Assert.Contains("TitleImage: [title_02]", s[0]);
             Assert.Contains("EVEButton: [EVEButton] (button)", s[0]);

@@ -33,8 +33,8 @@ public sealed class Player : IDisposable
         }
     }
 
-    /// <summary>The last printed screen in an output.</summary>
-    public static string LastScreen(string output) => output.Split(new[] { "--- screen" }, StringSplitOptions.None).Last();
+    /// <summary>The printed screens in an output, in order.</summary>
+    public static string[] Screens(string output) => output.Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
 
     public void Dispose()
     {

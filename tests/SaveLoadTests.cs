@@ -7,14 +7,12 @@ public class SaveLoadTests
 {
     static readonly string[] ToTheChoice = { "wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 1" };
 
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     [Fact]
     public void SavesLoadInANewRunWithTheirStageTextSoundChoicesAndVariables()
     {
         using (var player = new Player())
         {
-            var saved = Screens(player.Run(ToTheChoice.Concat(new[] { "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1", "print",
+            var saved = Player.Screens(player.Run(ToTheChoice.Concat(new[] { "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1", "print",
                 "click SaveLoadClose", "key down", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2",
                 "key return", "wait 5", "key s", "wait 1", "click NEWSAVE", "click NEWSAVE", "wait 1" }).ToArray()));
             Assert.Matches("SaveDataText: \"No.001 [0-9/]+ [0-9:]+\\\\r\\\\nPrologue\"", saved[0]);
@@ -22,7 +20,7 @@ public class SaveLoadTests
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE001ScreenShot.png")));
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVE002.txt")));
 
-            var loaded = Screens(player.Run("wait 12", "click Load", "wait 1", "click 002", "click 002", "wait 1", "click Yes", "wait 6", "print",
+            var loaded = Player.Screens(player.Run("wait 12", "click Load", "wait 1", "click 002", "click 002", "wait 1", "click Yes", "wait 6", "print",
                 "key l", "wait 1", "click 001", "click 001", "wait 1", "click Yes", "wait 6", "print",
                 "click Choice(Clone) 2", "wait 2", "key return", "wait 2", "print"));
             Assert.Contains("CGroom: [room]", loaded[0]);
@@ -44,13 +42,13 @@ public class SaveLoadTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1",
+            var s = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1",
                 "key return", "wait 2", "click QLOAD", "click Yes", "wait 6", "print"));
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
             Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
             Assert.Contains("QLOAD: [QLOAD] (button)", s[0]);
 
-            s = Screens(player.Run("wait 12", "click QuickLoad", "wait 6", "print", "key s", "wait 1", "click Button", "click Yes", "wait 1", "print"));
+            s = Player.Screens(player.Run("wait 12", "click QuickLoad", "wait 6", "print", "key s", "wait 1", "click Button", "click Yes", "wait 1", "print"));
             Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
             Assert.Contains("QLOAD: [QLOAD] (button, off)", s[1]);
             Assert.False(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));

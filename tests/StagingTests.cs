@@ -15,7 +15,7 @@ public class StagingTests
     static string[] Screens(params string[] steps)
     {
         using (var player = new Player())
-            return player.Run(ToTheEvening.Concat(steps).ToArray()).Split(new[] { "--- screen" }, StringSplitOptions.None).Skip(1).ToArray();
+            return Player.Screens(player.Run(ToTheEvening.Concat(steps).ToArray()));
     }
 
     [Fact]

@@ -7,14 +7,12 @@ public class StoryTests
 {
     static readonly string[] NewGame = { "wait 12", "click NewGame", "wait 2" };
 
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     [Fact]
     public void TextShowsSpeakerTypesOutBreaksClearsAndSwitchesWindows()
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(NewGame.Concat(new[]
+            var s = Player.Screens(player.Run(NewGame.Concat(new[]
             {
                 "print", "key return", "wait 0.3", "print", "wait 2", "print", "key return", "wait 2", "print",
             }).ToArray()));
@@ -34,7 +32,7 @@ public class StoryTests
         using (var player = new Player())
         {
             player.Run(NewGame.Concat(new[] { "key return", "wait 1", "key return", "wait 1" }).ToArray());
-            var again = Screens(player.Run(NewGame.Concat(new[] { "print" }).ToArray()));
+            var again = Player.Screens(player.Run(NewGame.Concat(new[] { "print" }).ToArray()));
             Assert.Contains("Text: \"Good morning.\\n\"", again[0]);
         }
     }
@@ -50,7 +48,7 @@ public class StoryTests
             for (int i = 0; i < 8; i++) steps.AddRange(new[] { "key return", "wait 6" }); // through the evening's staging
             steps.AddRange(new[] { "print", "key return", "wait 2", "print" });
             steps.AddRange(new[] { "wait 4", "click EVEButton", "wait 3", "print" });
-            var s = Screens(player.Run(steps.ToArray()));
+            var s = Player.Screens(player.Run(steps.ToArray()));
             Assert.Contains("Text: \"Station\"", s[0]);
             Assert.Contains("Text: \"Park\"", s[0]);
             Assert.Contains("We went to the station.", s[1]);
@@ -69,7 +67,7 @@ public class StoryTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(NewGame.Concat(new[] { "key return", "wait 1", "key return", "wait 1", "key return", "wait 1",
+            var s = Player.Screens(player.Run(NewGame.Concat(new[] { "key return", "wait 1", "key return", "wait 1", "key return", "wait 1",
                 "click Choice(Clone) 2", "wait 2", "key return", "wait 2", "print" }).ToArray()));
             Assert.Contains("The birds were singing.", s[0]);
         }
@@ -80,7 +78,7 @@ public class StoryTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run(NewGame.Concat(new[] { "print", "key return", "wait 1", "key return", "wait 1", "print",
+            var s = Player.Screens(player.Run(NewGame.Concat(new[] { "print", "key return", "wait 1", "key return", "wait 1", "print",
                 "key return", "print", "key down", "key return", "run 5", "print",
                 "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "print" }).ToArray()));
             Assert.Contains("sound BGM0: bgm01 volume 0.24", s[0]);
@@ -98,10 +96,10 @@ public class StoryTests
     {
         using (var player = new Player())
         {
-            var auto = Screens(player.Run(NewGame.Concat(new[] { "key a", "wait 7", "print", "wait 6", "print" }).ToArray()));
+            var auto = Player.Screens(player.Run(NewGame.Concat(new[] { "key a", "wait 7", "print", "wait 6", "print" }).ToArray()));
             Assert.Contains("Good morning.\\nIt is a fine day.", auto[0]);
             Assert.Contains("Shall we go out?", auto[1]);
-            var skip = Screens(player.Run(NewGame.Concat(new[] { "hold left ctrl", "wait 2", "print" }).ToArray()));
+            var skip = Player.Screens(player.Run(NewGame.Concat(new[] { "hold left ctrl", "wait 2", "print" }).ToArray()));
             Assert.Contains("Text: \"Station\"", skip[0]);
         }
     }

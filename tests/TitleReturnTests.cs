@@ -4,14 +4,12 @@ using Xunit;
 /// <summary>Going back to the title from the menu, and quitting with Escape or the title's Exit.</summary>
 public class TitleReturnTests
 {
-    static string[] Screens(string output) => output.Split(new[] { "--- screen" }, System.StringSplitOptions.None).Skip(1).ToArray();
-
     [Fact]
     public void TitleButtonAsksFadesToTheTitleWithItsMusicAndANewGameStartsAgain()
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click TITLE", "wait 1", "print",
+            var s = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click TITLE", "wait 1", "print",
                 "click Yes", "wait 4", "print", "click Config", "print", "mouse right", "print", "click NewGame", "wait 2", "print"));
             Assert.Contains("CheckMessage: [title?]", s[0]);
             Assert.Contains("sound BGM0: bgm01", s[0]);
@@ -31,7 +29,7 @@ public class TitleReturnTests
     {
         using (var player = new Player())
         {
-            var s = Screens(player.Run("wait 12", "click Exit", "print", "click No", "wait 1", "print",
+            var s = Player.Screens(player.Run("wait 12", "click Exit", "print", "click No", "wait 1", "print",
                 "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "key escape", "print", "click Yes", "print"));
             Assert.Contains("CheckMessage: [quit?]", s[0]);
             Assert.DoesNotContain("CheckMessage", s[1]);
@@ -39,7 +37,7 @@ public class TitleReturnTests
             Assert.Contains("CheckMessage: [quit?]", s[2]);
             Assert.Contains("Shall we go out?", s[2]);
             Assert.Equal(3, s.Length);
-            var again = Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "print"));
+            var again = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "print"));
             Assert.Contains("Text: \"Shall we go out?\"", again[0]);
         }
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class TitleTests
@@ -11,7 +12,7 @@ public class TitleTests
             var output = player.Run("run 5", "print", "wait 12", "print");
             var intro = output.Split(new[] { "--- screen" }, System.StringSplitOptions.None)[1];
             Assert.Contains("Logo: [logo]", intro);
-            var title = Player.LastScreen(output);
+            var title = Player.Screens(output).Last();
             Assert.DoesNotContain("Logo", title);
             Assert.Contains("TitleImage: [title_01]", title);
             Assert.Contains("NewGame: [NewGame] (button)", title);
@@ -27,7 +28,7 @@ public class TitleTests
         {
             Directory.CreateDirectory(player.SaveFolder);
             File.WriteAllText(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt"), "");
-            var title = Player.LastScreen(player.Run("mouse", "mouse", "wait 2", "print"));
+            var title = Player.Screens(player.Run("mouse", "mouse", "wait 2", "print")).Last();
             Assert.Contains("QuickLoad: [QuickLoad] (button)", title);
         }
     }

@@ -105,8 +105,6 @@ public static class Scenes
                         arr.SetValue(Plain(type.GetElementType(), f.Name + i, c.gameObject), i);
                 f.SetValue(c, arr);
             }
-            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value == null)
-                f.SetValue(c, Activator.CreateInstance(type));
             else if (typeof(UnityEngine.Object).IsAssignableFrom(type) && (value == null || ((UnityEngine.Object)value) == null))
                 f.SetValue(c, Plain(type, f.Name, c.gameObject));
         }

@@ -170,7 +170,7 @@ public static class Scenes
         // The window: the tool bar that comes down in full screen (child 1 is the bar) and the caption.
         var toolBar = Obj(null, "ToolBar", typeof(Canvas));
         Obj(toolBar, "ToolBarArea");
-        Obj(toolBar, "Bar");
+        Img(toolBar, "Bar", "toolbar");
         toolBar.AddComponent<ToolBarManager>();
         root.AddComponent<TitleBarSample>();
     }

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Going back to the title from the menu, and quitting with Escape or the title's Exit.</summary>
+/// <summary>Going back to the title from the menu, quitting with Escape or the title's Exit, and the window.</summary>
 public class TitleReturnTests
 {
     [Fact]
@@ -39,6 +39,21 @@ public class TitleReturnTests
             Assert.Equal(3, s.Length);
             var again = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "key return", "wait 2", "print"));
             Assert.Contains("Text: \"Shall we go out?\"", again[0]);
+        }
+    }
+
+    [Fact]
+    public void FullScreenAndWindowSizeTheWindowAndTheToolBarComesDownOnlyInFullScreen()
+    {
+        using (var player = new Player())
+        {
+            var s = Player.Screens(player.Run("wait 12", "click Config", "wait 1", "click Screenmode", "wait 1", "move 960 1070", "wait 0.5", "print",
+                "click Windowmode", "wait 1", "print"));
+            Assert.Matches("window: .* 1920x1080 full screen", s[0]);
+            Assert.DoesNotContain("window: Game ", s[0]);
+            Assert.Contains("Bar: [toolbar] at (0, 11)", s[0]);
+            Assert.Matches("window: .* 1267x712\n", s[1]);
+            Assert.Contains("Bar: [toolbar] at (0, 50)", s[1]);
         }
     }
 }

@@ -183,14 +183,14 @@ namespace UnityEngine
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
             foreach (var co in s_coroutines.OrderBy(c => c.m_waitSeq).ToArray())
                 if (!co.m_done && co.m_wait is WaitForEndOfFrame) co.Resume();
-            foreach (var d in s_destroyQueue.ToArray())
-                if (d.Value <= Time.time + 1e-4f) { s_destroyQueue.Remove(d); DestroyNow(d.Key); }
             if (s_pendingScene != null)
             {
                 var name = s_pendingScene;
                 s_pendingScene = null;
                 LoadSceneNow(name);
             }
+            foreach (var d in s_destroyQueue.ToArray())
+                if (d.Value <= Time.time + 1e-4f) { s_destroyQueue.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();
         }
 

@@ -57,7 +57,7 @@ public class StagingTests
         Assert.Contains("CGroom: [room]\n", s[2]);
         Assert.Contains("BarDay: [1]\n", s[2]);
         Assert.DoesNotContain("BK_FADEpanel", s[2]);
-        Assert.DoesNotContain("BarFrame", s[3]);
+        Assert.DoesNotMatch("Bar(Frame|Day|Month)", s[3]);
         Assert.Contains("ImgEffect00: (ImgEffect00Prefab: BlurPower 0, Float 25, Progress 0.", s[4]);
         Assert.Contains("Rule rule_lr, ShockIMG flash)", s[4]);
         Assert.Contains("Progress 1, Rule rule_lr, ShockIMG flash) at (1", s[5]);

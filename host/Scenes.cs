@@ -21,7 +21,7 @@ public static class Scenes
         Engine.RegisterScene("rebuild", () => { });
     }
 
-    // ---- helpers ----
+    // ---- building blocks ----
 
     public static GameObject Obj(GameObject parent, string name, params Type[] components)
     {

@@ -1044,7 +1044,7 @@ public partial class ADVsys : MonoBehaviour
 								}
 
 							}
-							StartCoroutine(GetComponent<SoundSys>().BgmFadeout(time, StageTarget, StageIntarget));
+							StartCoroutine(GetComponent<SoundSys>().BgmFadeout(time, StageIntarget, StageTarget));
 
 						}
 						else if (EVENT == "BGS_PLAY")

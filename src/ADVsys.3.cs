@@ -668,7 +668,7 @@ public partial class ADVsys : MonoBehaviour
 					in_ = int.Parse(Parameters[i].Remove(0, 7)) - 1;
 				}
 			}
-			StartCoroutine(GetComponent<SoundSys>().BgmFadeout(time, out_, in_));
+			StartCoroutine(GetComponent<SoundSys>().BgmFadeout(time, in_, out_));
 		}
 		else if (EVENT == "BGS_PLAY")
 		{

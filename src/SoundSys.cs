@@ -452,8 +452,8 @@ public class SoundSys : MonoBehaviour
             }
             if(in_no!=-1){
             if(inFlag){
-                   if(!BGSAudioSource[in_no].isPlaying){
-                                 BGSAudioSource[in_no].Play();
+                   if(!BGMAudioSource[in_no].isPlaying){
+                                 BGMAudioSource[in_no].Play();
                    }
                 BGMAudioSource[in_no].volume = (elapsedTime / time) * staticUIsystem.SliderSet["BGMvol"] * 0.01f * 0.3f * mute;
                 BGMVolumes[in_no]=true;
@@ -474,8 +474,8 @@ public class SoundSys : MonoBehaviour
         if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute_=0;}
         if(staticUIsystem.ToggleSet["BGMvolmute"]){mute_=0;}
         if(in_no!=-1){
-               if(!BGSAudioSource[in_no].isPlaying){
-                BGSAudioSource[in_no].Play();
+               if(!BGMAudioSource[in_no].isPlaying){
+                BGMAudioSource[in_no].Play();
                 }
             BGMAudioSource[in_no].volume =staticUIsystem.SliderSet["BGMvol"] * 0.01f * 0.3f * mute_;
             BGMVolumes[in_no]=true;

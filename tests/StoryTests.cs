@@ -56,6 +56,8 @@ public class StoryTests
             Assert.Contains("I wrote it down in my diary.", s[3]);
             Assert.Contains("AllText: \"<color=#FFFFFF>The day went by.</color>\"", s[4]);
             Assert.Contains("See you tomorrow.", s[5]);
+            Assert.Contains("sound BGM0: bgm02 volume 0.24", s[5]);
+            Assert.DoesNotContain("BGS0", s[5]);
             Assert.Contains("EVEButton: [EVEButton] (button)", s[6]);
             Assert.Contains("Name: \"Eve\"", s[7]);
             Assert.Contains("Another day begins.", s[7]);

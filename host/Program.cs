@@ -17,11 +17,12 @@ public static class Program
     const string Help = @"commands:
   run N            run N frames (1/60 s each)
   wait S           run S seconds
-  click NAME [I]   click the active object NAME (the I-th of that name, from 1)
+  click NAME [I]   move the pointer onto the active object NAME (the I-th of that name, from 1)
+                   and click the left button there
   key KEY          press a key for one frame (a, b, return, space, escape, up, down, left ctrl, ...)
   hold KEY         hold a key down      release KEY   let it go
   mouse [right]    click the mouse button where the pointer is
-  move X Y         move the pointer
+  move X Y         move the pointer to X Y, off whatever it was over
   scroll up|down   turn the mouse wheel
   slider NAME V    set the slider NAME to V
   print            print the screen
@@ -85,8 +86,9 @@ public static class Program
                     var name = nth > 1 || (words.Length > 1 && int.TryParse(words.Last(), out _)) ? string.Join(" ", words.Take(words.Length - 1)) : arg;
                     var target = Active().Where(g => g.name == name).Skip(nth - 1).FirstOrDefault()
                         ?? throw new Exception("no active object " + arg);
-                    EventSystem.current.Click(target);
-                    Frames(1);
+                    EventSystem.current.MovePointer(target);
+                    Input.SetMouseButton(0, true); Frames(1);
+                    Input.SetMouseButton(0, false); Frames(1);
                     break;
                 }
             case "key":
@@ -106,6 +108,7 @@ public static class Program
                 {
                     var xy = arg.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
                     Input.mousePosition = new Vector3(xy[0], xy[1], 0);
+                    EventSystem.current.MovePointer(null);
                     Frames(1);
                     break;
                 }

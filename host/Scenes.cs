@@ -204,8 +204,9 @@ public static class Scenes
         adv.MemoryPanel = Obj(canvas, "MemoryPanel", typeof(CanvasGroup));
         adv.MemoryPanel.GetComponent<CanvasGroup>().alpha = 0;
         adv.MemoryArea = Img(adv.MemoryPanel, "MemoryArea").GetComponent<Image>();
-        var video = Inactive(Obj(canvas, "Movie", typeof(VideoPlayer)));
-        adv.videoPlayer = video.GetComponent<VideoPlayer>();
+        // A click on the movie goes to VideoCliked; child 0 is the overlay it shows in a choice movie.
+        var video = Inactive(Button(canvas, "Movie", adv, "VideoCliked"));
+        adv.videoPlayer = video.AddComponent<VideoPlayer>();
         adv.videoPlayer.targetTexture = new RenderTexture(1920, 1080, 24);
         Button(video, "MovieSkip", adv, "VideoSkipClick");
         adv.BK_FADEpanel = Inactive(Img(canvas, "BK_FADEpanel", "black")).GetComponent<Image>();
@@ -227,20 +228,24 @@ public static class Scenes
     /// <summary>The message windows, the menu bar, choices, the backlog and the confirmation panel.</summary>
     static void BuildMessage(ADVsys adv, staticUIsystem ui, GameObject canvas)
     {
-        adv.BaseMessagePanel = Obj(canvas, "BaseMessagePanel");
+        // In plain play one child of UICanvas is active (staticUIsystem.GetActiveUiCount): the
+        // windows, the menu bar and the mouse panel share it; each overlay is a child of its own.
+        // The message window is hidden until [window].
+        var play = Obj(canvas, "MessageUI");
+        adv.BaseMessagePanel = Inactive(Obj(play, "BaseMessagePanel"));
         adv.BaseMessageWaku = Img(adv.BaseMessagePanel, "BaseMessageWaku", "BaseMessageWaku");
         adv.BaseMessageWaku2 = Img(adv.BaseMessagePanel, "BaseMessageWaku2", "BaseMessageWaku2");
         adv.NameUI = Obj(adv.BaseMessagePanel, "Name", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         adv.MaintextUI = Obj(adv.BaseMessagePanel, "Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         var baseCross = Img(adv.BaseMessagePanel, "NextMark", "next").GetComponent<Image>();
-        adv.ALLMessagePanel = Inactive(Obj(canvas, "ALLMessagePanel"));
+        adv.ALLMessagePanel = Inactive(Obj(play, "ALLMessagePanel"));
         adv.ALLMessageWaku = Img(adv.ALLMessagePanel, "ALLMessageWaku", "ALLMessageWaku");
         adv.ALLNameUI = Obj(adv.ALLMessagePanel, "AllName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         adv.ALLMaintextUI = Obj(adv.ALLMessagePanel, "AllText", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         Set(adv, "checkCross", new[] { baseCross, Img(adv.ALLMessagePanel, "AllNextMark", "next").GetComponent<Image>() });
 
         // The menu bar: the order of its images matters (image 2 skip, image 3 auto).
-        ui.Menu = Img(canvas, "Menu").GetComponent<Image>();
+        ui.Menu = Img(play, "Menu").GetComponent<Image>();
         var menu = ui.Menu.gameObject;
         var qsave = Button(menu, "QSAVE", adv, "MenuButton", "QSAVE");
         ui.MenuQSAVEbutton = Button(menu, "QLOAD", adv, "MenuButton", "QLOAD");
@@ -258,7 +263,7 @@ public static class Scenes
         var close = Button(menu, "CLOSE", adv, "MenuButton", "CLOSE");
         Set(ui, "GoTitleButton", Button(menu, "TITLE", ui, "TILTEbackButtonClass"));
         ui.MenuButtons = new[] { qsave, ui.MenuQSAVEbutton, save, load, skip, auto, log, config, close }.Select(b => b.GetComponent<Button>()).ToArray();
-        ui.MousePanel = Img(canvas, "MousePanel").GetComponent<Image>();
+        ui.MousePanel = Img(play, "MousePanel").GetComponent<Image>();
         Set(adv, "MenuBacks", new List<GameObject> { menu });
 
         adv.ChoiceWindow = Inactive(Obj(canvas, "ChoiceWindow", typeof(ChoiceWindow))).transform;
@@ -512,15 +517,19 @@ public static class Scenes
         var content = Obj(ui.CGPanal, "CGcontent");
         ui.CGPanal.GetComponent<SimpleScrollSnap>().content = (RectTransform)content.transform;
         Set(ui, "cgScrollTransform", content.transform);
-        Set(ui, "CGprefab", Asset(Obj(null, "CGview", typeof(Image))));
-        ui.NumberBox = Obj(ui.CGPanal, "NumberBox");
+        var cg = Asset(Obj(null, "CGview", typeof(Button), typeof(CGScript)));
+        cg.GetComponent<Button>().onClick.AddPersistentListener(cg.GetComponent<CGScript>(), "Click");
+        Set(ui, "CGprefab", cg);
+        // The viewer's controls, which a click on the CG hides and shows.
+        var controls = Set(ui, "cgPlayChild", Obj(ui.CGPanal, "cgPlayChild"));
+        ui.NumberBox = Obj(controls, "NumberBox");
         var number = Asset(Obj(null, "Number", typeof(Button), typeof(NumberButton)));
         number.GetComponent<NumberButton>().sprites = new[] { Art("number"), Art("number_selected") };
         ui.NumberButton = number;
         foreach (var step in new[] { "Next", "Back" })
         {
             // The arrows step through NumberButton, which hands its argument to SelectChildNumSet.
-            var arrow = Obj(ui.CGPanal, "cgPlay" + step, typeof(Button), typeof(NumberButton));
+            var arrow = Obj(controls, "cgPlay" + step, typeof(Button), typeof(NumberButton));
             var numberButton = arrow.GetComponent<NumberButton>();
             numberButton.MainSystem = ui.gameObject;
             numberButton.OwnNumber = -1;
@@ -528,8 +537,7 @@ public static class Scenes
             arrow.GetComponent<Button>().onClick.AddPersistentListener(numberButton, "SelectChildNum", step);
             Set(ui, step == "Next" ? "cgPlayNext" : "cgPlayBack", arrow);
         }
-        Set(ui, "cgPlayChild", Obj(ui.CGPanal, "cgPlayChild"));
-        Button(ui.CGPanal, "CGviewerClose", ui, "CGplayClose");
+        Button(controls, "CGviewerClose", ui, "CGplayClose");
 
         ui.MEMORYmodePanel = Inactive(Img(canvas, "MEMORYmode"));
         ui.MEMORY_BOX = Img(ui.MEMORYmodePanel, "MEMORY_BOX");

@@ -421,14 +421,14 @@ public partial class ADVsys : MonoBehaviour
         foreach (var keyValue in FontManager.instance.m_fonts) {
             switch (keyValue.Key) {
                 case "BaseMainText":
-                    // Every TextMeshPro child of the panel gets the font, the name label included.
-                    var BaseMainTexts = BaseMessagePanel.GetComponentsInChildren<TextMeshProUGUI>();
+                    // Every TextMeshPro child of the panel, shown or hidden, gets the font, the name label included.
+                    var BaseMainTexts = BaseMessagePanel.GetComponentsInChildren<TextMeshProUGUI>(true);
                     for(var i = 0; i < BaseMainTexts.Length; i++){
                         BaseMainTexts[i].font = keyValue.Value;
                     }
                     break;
                 case "AllMainText":
-                    var AllMainTexts = ALLMessagePanel.GetComponentsInChildren<TextMeshProUGUI>();
+                    var AllMainTexts = ALLMessagePanel.GetComponentsInChildren<TextMeshProUGUI>(true);
                     for (var i = 0; i < AllMainTexts.Length; i++)
                     {
                         AllMainTexts[i].font = keyValue.Value;

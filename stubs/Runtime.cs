@@ -125,16 +125,20 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
+    /// <summary>A 1920x1080 display; the window starts in the size and mode it last had, kept in PlayerPrefs.</summary>
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; }
+        public static int width { get; private set; } = PlayerPrefs.GetInt("Screenmanager Resolution Width", 1920);
+        public static int height { get; private set; } = PlayerPrefs.GetInt("Screenmanager Resolution Height", 1080);
+        public static bool fullScreen { get; set; } = PlayerPrefs.GetInt("Screenmanager Fullscreen mode") == 1;
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 };
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static void SetResolution(int w, int h, bool full)
         {
             width = w; height = h; fullScreen = full;
+            PlayerPrefs.SetInt("Screenmanager Resolution Width", w);
+            PlayerPrefs.SetInt("Screenmanager Resolution Height", h);
+            PlayerPrefs.SetInt("Screenmanager Fullscreen mode", full ? 1 : 0);
         }
         public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
     }

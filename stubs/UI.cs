@@ -107,12 +107,16 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDestroy() { }
     }
 
-    /// <summary>The pointer is where the host put it: over the object it last clicked, or over nothing.</summary>
+    /// <summary>
+    /// The pointer is over the object the host put it on, or over nothing. A left press and release
+    /// over the same object is a click on it, handled in this behaviour's Update.
+    /// </summary>
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_current;
         public static EventSystem current { get => s_current != null ? s_current : null; set => s_current = value; }
         [NonSerialized] public GameObject pointerOver;
+        [NonSerialized] GameObject m_pressed;
 
         protected override void OnEnable() { if (s_current == null) s_current = this; }
         protected override void OnDisable() { if (s_current == this) s_current = null; }
@@ -125,17 +129,22 @@ namespace UnityEngine.EventSystems
                 raycastResults.Add(new RaycastResult { gameObject = t.gameObject });
         }
 
-        /// <summary>Moves the pointer onto an object and clicks it: exit, enter, then click handlers, as a player's click.</summary>
-        public void Click(GameObject target, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
+        /// <summary>Moves the pointer onto an object, or off all (null): exit, then enter.</summary>
+        public void MovePointer(GameObject target)
         {
-            var data = new PointerEventData(this) { position = Input.mousePosition, button = button };
-            if (pointerOver != target)
-            {
-                if (pointerOver != null) foreach (var h in pointerOver.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
-                pointerOver = target;
-                if (target != null) foreach (var h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
-            }
-            if (target == null || !target.activeInHierarchy) return;
+            if (pointerOver == target) return;
+            var data = new PointerEventData(this) { position = Input.mousePosition };
+            if (pointerOver != null) foreach (var h in pointerOver.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
+            pointerOver = target;
+            if (target != null) foreach (var h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
+        }
+
+        void Update()
+        {
+            var target = pointerOver != null && pointerOver.activeInHierarchy ? pointerOver : null;
+            if (Input.GetMouseButtonDown(0)) m_pressed = target;
+            if (!Input.GetMouseButtonUp(0) || target == null || target != m_pressed) return;
+            var data = new PointerEventData(this) { position = Input.mousePosition, button = PointerEventData.InputButton.Left };
             foreach (var h in target.GetComponents<IPointerClickHandler>())
                 if (!(h is Behaviour b) || b.enabled) h.OnPointerClick(data);
         }

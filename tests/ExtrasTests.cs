@@ -16,14 +16,14 @@ public class ExtrasTests
     };
 
     [Fact]
-    public void CgGalleryShowsTheUnlockedCgAndItsViewerStepsThroughTheImages()
+    public void CgGalleryShowsTheUnlockedCgAndItsViewerStepsThroughTheImagesAndHidesItsControls()
     {
         using (var player = new Player())
         {
             var s = Player.Screens(player.Run(FirstStory.Concat(new[]
             {
                 "click CGMode", "wait 1", "print", "click 00 2", "wait 1", "print", "click cgPlayNext", "print",
-                "scroll up", "print", "mouse right", "wait 1", "print",
+                "click CGview(Clone)", "print", "click CGview(Clone)", "scroll up", "print", "mouse right", "wait 1", "print",
             }).ToArray()));
             Assert.Contains("00: [cg00] (button)", s[0]);
             Assert.Contains("01: (button, off)", s[0]);
@@ -33,9 +33,12 @@ public class ExtrasTests
             Assert.Contains("CGview(Clone): [cg00b]", s[2]);
             Assert.Contains("00_01: [number_selected] (button)", s[2]);
             Assert.DoesNotContain("cgPlayNext:", s[2]);
-            Assert.Contains("CGview(Clone): [cg00a]", s[3]);
-            Assert.DoesNotContain("CGview", s[4]);
-            Assert.Contains("00: [cg00] (button)", s[4]);
+            Assert.DoesNotContain("00_01:", s[3]);
+            Assert.DoesNotContain("CGviewerClose", s[3]);
+            Assert.Contains("CGview(Clone): [cg00a]", s[4]);
+            Assert.Contains("CGviewerClose", s[4]);
+            Assert.DoesNotContain("CGview", s[5]);
+            Assert.Contains("00: [cg00] (button)", s[5]);
         }
     }
 

@@ -77,11 +77,11 @@ public class StagingTests
     }
 
     [Fact]
-    public void CameraBlurAndShakeMoveThePictureAndTheMovieEndResumesTheStory()
+    public void CameraBlurAndShakeMoveThePictureAndAClickEndsTheMovieAndResumesTheStory()
     {
         var s = Screens("wait 4", "key return", "wait 4", "key return", "wait 4", "key return", "wait 6", "key return", "wait 1.9", "print", "wait 2.5", "print",
             "key return", "wait 3", "print", "key b", "wait 0.5", "print", "key b", "wait 0.5", "key return", "wait 1", "print", "wait 4.5", "print",
-            "key return", "wait 1.5", "print", "wait 3.5", "print");
+            "key return", "wait 1.5", "print", "click Movie", "wait 1", "print");
         Assert.Contains("CGroom: [room] at (-100, -50) scale (2.", s[0]);
         Assert.DoesNotContain("The room came", s[0]);
         Assert.Contains("CGroom: [room] at (-100, -50) scale (3, 3) rotate 5", s[1]);
@@ -96,7 +96,7 @@ public class StagingTests
         Assert.Contains("The floor stopped shaking.", s[5]);
         Assert.Contains("movie Movie: op", s[6]);
         Assert.DoesNotContain("Text:", s[6]);
-        Assert.Contains("See you tomorrow.", s[7]);
+        Assert.Contains("See you", s[7]);
         Assert.DoesNotContain("movie", s[7]);
     }
 }

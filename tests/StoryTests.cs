@@ -14,7 +14,7 @@ public class StoryTests
         {
             var s = Player.Screens(player.Run(NewGame.Concat(new[]
             {
-                "print", "key return", "wait 0.3", "print", "wait 2", "print", "key return", "wait 2", "print",
+                "print", "mouse", "wait 0.3", "print", "mouse", "print", "mouse", "wait 2", "print",
             }).ToArray()));
             Assert.Contains("Name: \"Kazu\" (font MainFont)", s[0]);
             Assert.Contains("Text: \"<color=#FFFFFF>Good morning.\\n</color>\" (font MainFont)", s[0]);
@@ -98,9 +98,12 @@ public class StoryTests
     {
         using (var player = new Player())
         {
-            var auto = Player.Screens(player.Run(NewGame.Concat(new[] { "key a", "wait 7", "print", "wait 6", "print" }).ToArray()));
+            var auto = Player.Screens(player.Run(NewGame.Concat(new[] { "key a", "wait 7", "print", "wait 6", "print",
+                "key return", "print", "click AUTO", "wait 0.2", "print" }).ToArray()));
             Assert.Contains("Good morning.\\nIt is a fine day.", auto[0]);
             Assert.Contains("Shall we go out?", auto[1]);
+            Assert.Contains("AUTO: [SkipAutoSprites2]", auto[2]);
+            Assert.Contains("AUTO: [SkipAutoSprites3]", auto[3]);
             var skip = Player.Screens(player.Run(NewGame.Concat(new[] { "hold left ctrl", "wait 2", "print" }).ToArray()));
             Assert.Contains("Text: \"Station\"", skip[0]);
         }

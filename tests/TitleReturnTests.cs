@@ -54,6 +54,7 @@ public class TitleReturnTests
             Assert.Contains("Bar: [toolbar] at (0, 11)", s[0]);
             Assert.Matches("window: .* 1267x712\n", s[1]);
             Assert.Contains("Bar: [toolbar] at (0, 50)", s[1]);
+            Assert.Matches("window: .* 1267x712\n", Player.Screens(player.Run("wait 1", "print"))[0]);
         }
     }
 }

@@ -18,6 +18,8 @@ public class TitleTests
             Assert.Contains("NewGame: [NewGame] (button)", title);
             Assert.Contains("QuickLoad: [QuickLoad] (button, off)", title);
             Assert.Contains("sound BGM0: bgm15 volume 0.24", title);
+            Assert.DoesNotContain("BaseMessageWaku", title);
+            Assert.DoesNotContain("QSAVE", title);
         }
     }
 

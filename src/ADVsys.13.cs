@@ -35,6 +35,8 @@ public partial class ADVsys : MonoBehaviour
         data.Hmute = HmuteMode;
 
         data.fileName = LoadScenario;
+        data.CallScenario = CallScenario;
+        data.CallNo = CallNo;
         Debug.LogError("SaveText:" + tempMassega);
         // MainText is overwritten below from the visible text UI, while saveTempMessage keeps
         // tempMassega.
@@ -314,8 +316,11 @@ public partial class ADVsys : MonoBehaviour
         Debug.Log("選択肢数：" + data.Choices.Count);
 
         // 最終ログを格納
-        data.lastLog = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[1].text;
-        data.lastLogName = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[0].text;
+        if (LogBoxContentPanel.transform.childCount > 0)
+        {
+            data.lastLog = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[1].text;
+            data.lastLogName = LogBoxContentPanel.transform.GetChild(LogBoxContentPanel.transform.childCount - 1).GetComponentsInChildren<Text>(true)[0].text;
+        }
         
         // Loop and start points are saved so that BGM can resume inside the same loop.
         data.loopStartTime = this.GetComponent<SoundSys>().loop_start;

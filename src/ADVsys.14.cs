@@ -640,6 +640,8 @@ public partial class ADVsys : MonoBehaviour
         public bool isWaiting;
         public string preMessage;
         public string fileName = string.Empty;
+        public string CallScenario = "";
+        public int CallNo;
         public Dictionary<string, string> Values = new Dictionary<string, string>();
         public string[] BGMs = new string[10];
         public string[] BGSs = new string[10];

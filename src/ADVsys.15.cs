@@ -127,6 +127,8 @@ public partial class ADVsys : MonoBehaviour
 		
 
 		LoadScenario = obj.fileName;
+		CallScenario = obj.CallScenario;
+		CallNo = obj.CallNo;
 		MessageData = ScenarioReader.ReadScenario(LoadScenario);
 		UnityEngine.Debug.Log(MessageData[NowPlayCode].MainText);
 
@@ -613,6 +615,8 @@ public partial class ADVsys : MonoBehaviour
 					}
 				}
 			}
+			// A save made before anything is in the backlog draws its line again from the start.
+			if (obj.lastLog == null) { tempMassega = ""; }
 
 			if (Allmode)
 			{

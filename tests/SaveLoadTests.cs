@@ -42,15 +42,22 @@ public class SaveLoadTests
     {
         using (var player = new Player())
         {
-            var s = Player.Screens(player.Run("wait 12", "click NewGame", "wait 2", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1",
-                "key return", "wait 2", "click QLOAD", "click Yes", "wait 6", "print"));
+            var s = Player.Screens(player.Run("wait 12", "click NewGame", "wait 0.2", "click QSAVE", "click Yes", "wait 1", "key return", "wait 2",
+                "click QLOAD", "click Yes", "wait 6", "print", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1",
+                "key return", "wait 2", "click QLOAD", "click Yes", "wait 6", "print", "key return", "wait 2", "key return", "wait 1",
+                "click Choice(Clone) 2", "wait 2", "key return", "wait 2", "key return", "wait 2", "click QSAVE", "click Yes", "wait 1", "key return", "wait 3",
+                "key return", "wait 5", "click QLOAD", "click Yes", "wait 6", "key return", "wait 3", "print"));
             Assert.True(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
-            Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
-            Assert.Contains("QLOAD: [QLOAD] (button)", s[0]);
+            Assert.Contains("Text: \"Good morning.\\n\"", s[0]);
+            Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[1]);
+            Assert.Contains("QLOAD: [QLOAD] (button)", s[1]);
+            Assert.Contains("AllText: \"The day went by.\"", s[2]);
 
-            s = Player.Screens(player.Run("wait 12", "click QuickLoad", "wait 6", "print", "key s", "wait 1", "click Button", "click Yes", "wait 1", "print"));
-            Assert.Contains("Text: \"Good morning.\\nIt is a fine day.\"", s[0]);
-            Assert.Contains("QLOAD: [QLOAD] (button, off)", s[1]);
+            s = Player.Screens(player.Run("wait 12", "click QuickLoad", "wait 6", "print", "key return", "wait 3", "print",
+                "key s", "wait 1", "click Button", "click Yes", "wait 1", "print"));
+            Assert.Contains("Text: \"I wrote it down in my diary.\"", s[0]);
+            Assert.Contains("AllText: \"The day went by.\"", s[1]);
+            Assert.Contains("QLOAD: [QLOAD] (button, off)", s[2]);
             Assert.False(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
         }
     }

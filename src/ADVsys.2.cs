@@ -101,6 +101,7 @@ public partial class ADVsys : MonoBehaviour
 				}
 
 				bool loopifFlag = false;
+				int playedCode = NowPlayCode;
 				// Ensures the IndexOf checks in the advance test below have a string to search.
 				if (prevText == null) { prevText = ""; }
 				// Advances when any of these holds: a click or downward scroll inside the screen,
@@ -2070,16 +2071,16 @@ public partial class ADVsys : MonoBehaviour
 
 					//ここから画像とボイスの移動
 
-					if (!SceneManagementSys.SAVENAME.Contains("MEMORY") && !loopifFlag)
+					if (!SceneManagementSys.SAVENAME.Contains("MEMORY"))
 					{
-						// Read marks are added only outside memory replays, and not when a branch
-						// scan has just moved NowPlayCode.
+						// Read marks are added only outside memory replays. When a branch scan has
+						// moved NowPlayCode, the entry the scan started from is marked.
 						if (MessageData != null)
 						{
 							Debug.Log("既読追加");
 							Debug.Log(NowPlayCode);
 							Debug.Log(MessageData[NowPlayCode].MainText);
-							AlreadyReadNum.Add(NowPlayCode);
+							AlreadyReadNum.Add(loopifFlag ? playedCode : NowPlayCode);
 
 							UpdateAlreadyList();
 						}

@@ -1520,7 +1520,7 @@ public class staticUIsystem : MonoBehaviour
 				this.BASEMessagePreviewPanel.GetComponentsInChildren<Image>()[2].color = new Color(1f, 1f, 1f, 1f * this.SliderObjSet[1].GetComponent<Slider>().value / 100f);
 				return;
 			case 1:
-				this.ALLMessagePreviewPanel.GetComponentsInChildren<Image>()[1].color = new Color(1f, 1f, 1f, 1f * this.SliderObjSet[0].GetComponent<Slider>().value / 100f);
+				this.ALLMessagePreviewPanel.GetComponentsInChildren<Image>(true)[1].color = new Color(1f, 1f, 1f, 1f * this.SliderObjSet[0].GetComponent<Slider>().value / 100f);
 				break;
 			default:
 				return;
@@ -3037,7 +3037,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = this.NowPlayngBGMnum + 1; i < this.BGMpack.Count; i++)
+		for (int i = (this.NowPlayngBGMnum + 1) % this.BGMpack.Count; i < this.BGMpack.Count; i++)
 		{
 			if (this.BGMpack[i].GetComponent<Button>().interactable)
 			{
@@ -3063,7 +3063,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = this.NowPlayngBGMnum - 1; i >= 0; i--)
+		for (int i = (this.NowPlayngBGMnum + this.BGMpack.Count - 1) % this.BGMpack.Count; i >= 0; i--)
 		{
 			if (this.BGMpack[i].GetComponent<Button>().interactable)
 			{

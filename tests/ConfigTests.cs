@@ -25,7 +25,8 @@ public class ConfigTests
 
             var s = Player.Screens(player.Run("wait 12", "print", "click Config", "click Tab3", "print", "click ConfigClose",
                 "click NewGame", "wait 2", "key return", "wait 0.3", "print", "key return", "wait 0.5", "key return", "run 5", "print",
-                "key c", "print", "key c"));
+                "key c", "print", "click Tab2", "click ChildTab5", "click s", "slider CharacterIndivisualVoicevol 40", "run 2", "print",
+                "click SpecialMute", "run 2", "print"));
             Assert.Contains("sound BGM0: bgm15 volume 0.15", s[0]);
             Assert.Contains("Config: [ConfigBaseTitle]", s[1]);
             Assert.Contains("VoiceStopClick: (off)", s[1]);
@@ -34,6 +35,8 @@ public class ConfigTests
             Assert.Contains("Text: \"Station\"", s[3]);
             Assert.Contains("sound VOICE0: mio_001 volume 0.25", s[3]);
             Assert.Contains("Config: [ConfigBaseGame]", s[4]);
+            Assert.Contains("sound VOICE0: mio_001 volume 0.2\n", s[5]);
+            Assert.Contains("sound VOICE0: mio_001 volume 0\n", s[6]);
         }
     }
 
@@ -44,12 +47,13 @@ public class ConfigTests
         {
             var s = Player.Screens(player.Run("wait 12", "click Config", "click Screenmode", "run 2", "print", "click Screenmode", "run 2", "print",
                 "click Tab1", "slider TextSpeed 10", "click ChildTab3", "click SkipStopChoices", "print", "click ConfigReset", "print",
-                "click ChildTab2", "print"));
+                "click ChildTab2", "print", "click Tab0", "click ChildTab1", "slider TPall 30"));
             Assert.Contains("Windowmode: (off)\nScreenmode: (on)", s[0]);
             Assert.Contains("Windowmode: (on)\nScreenmode: (off)", s[1]);
             Assert.Contains("SkipStopChoices: (off)", s[2]);
             Assert.Contains("SkipStopChoices: (on)", s[3]);
             Assert.Contains("TextSpeed: (slider 10)", s[4]);
+            Assert.DoesNotContain("Exception", player.Log);
         }
     }
 

@@ -66,14 +66,14 @@ public class ExtrasTests
     }
 
     [Fact]
-    public void MusicRoomPlaysStopsAndStepsOverTheLockedTrack()
+    public void MusicRoomPlaysStopsStepsOverTheLockedTrackAndWrapsRound()
     {
         using (var player = new Player())
         {
             var s = Player.Screens(player.Run(FirstStory.Concat(new[]
             {
-                "click MusicMode", "wait 1", "print", "click Track(Clone)", "wait 1", "print", "click BGMnext", "print",
-                "click BGMstop", "print", "click BGMback", "click BGMplay", "print", "click BGMmodeClose", "wait 1", "print",
+                "click MusicMode", "wait 1", "print", "click Track(Clone)", "wait 1", "print", "click BGMnext", "print", "click BGMnext", "print",
+                "click BGMback", "print", "click BGMstop", "print", "click BGMback", "click BGMplay", "print", "click BGMmodeClose", "wait 1", "print",
             }).ToArray()));
             Assert.Matches("Track\\(Clone\\): \\[track0\\] \\(button\\).*\nTrack\\(Clone\\): \\[track1\\] \\(button, off\\).*\nTrack\\(Clone\\): \\[track2\\] \\(button\\)", s[0]);
             Assert.DoesNotContain("sound BGM0", s[0]);
@@ -82,12 +82,14 @@ public class ExtrasTests
             Assert.Contains("sound BGM01: track00", s[1]);
             Assert.Contains("Jacket: [jacket02]", s[2]);
             Assert.Contains("sound BGM01: track02", s[2]);
-            Assert.Contains("BGMplay: [play] (button)", s[3]);
-            Assert.DoesNotContain("sound BGM0", s[3]);
-            Assert.Contains("Jacket: [jacket00]", s[4]);
-            Assert.Contains("sound BGM01: track00", s[4]);
-            Assert.DoesNotContain("Jacket", s[5]);
-            Assert.Contains("sound BGM0: bgm15", s[5]);
+            Assert.Contains("sound BGM01: track00", s[3]);
+            Assert.Contains("sound BGM01: track02", s[4]);
+            Assert.Contains("BGMplay: [play] (button)", s[5]);
+            Assert.DoesNotContain("sound BGM0", s[5]);
+            Assert.Contains("Jacket: [jacket00]", s[6]);
+            Assert.Contains("sound BGM01: track00", s[6]);
+            Assert.DoesNotContain("Jacket", s[7]);
+            Assert.Contains("sound BGM0: bgm15", s[7]);
         }
     }
 

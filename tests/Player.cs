@@ -10,6 +10,9 @@ public sealed class Player : IDisposable
 
     public string SaveFolder => Path.Combine(Data, "SaveData");
 
+    /// <summary>What the last run wrote to standard error: the game's log.</summary>
+    public string Log { get; private set; }
+
     /// <summary>Starts the game on this player's data folder, runs the commands, and returns what it printed.</summary>
     public string Run(params string[] commands)
     {
@@ -29,6 +32,7 @@ public sealed class Player : IDisposable
             var output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             error.Wait();
+            Log = error.Result;
             return output;
         }
     }

@@ -94,15 +94,19 @@ public class StoryTests
     }
 
     [Fact]
-    public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextToTheChoice()
+    public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextAndPassedOverBranchesToTheFirstUnread()
     {
         using (var player = new Player())
         {
             var auto = Player.Screens(player.Run(NewGame.Concat(new[] { "key a", "wait 7", "print", "wait 6", "print" }).ToArray()));
             Assert.Contains("Good morning.\\nIt is a fine day.", auto[0]);
             Assert.Contains("Shall we go out?", auto[1]);
-            var skip = Player.Screens(player.Run(NewGame.Concat(new[] { "hold left ctrl", "wait 2", "print" }).ToArray()));
+            var toChoice = new[] { "hold left ctrl", "wait 2", "print", "release left ctrl", "key down", "key return" };
+            var skip = Player.Screens(player.Run(NewGame.Concat(toChoice).Concat(new[]
+                { "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2" }).ToArray()));
             Assert.Contains("Text: \"Station\"", skip[0]);
+            var again = Player.Screens(player.Run(NewGame.Concat(toChoice).Concat(new[] { "hold left ctrl", "wait 5", "print" }).ToArray()));
+            Assert.Contains("Text: \"<color=#FFFFFF>The room was warm.</color>\"", again[1]);
         }
     }
 

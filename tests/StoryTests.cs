@@ -94,7 +94,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextToTheChoice()
+    public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextAndPassedOverBranchesToTheFirstUnread()
     {
         using (var player = new Player())
         {
@@ -104,8 +104,12 @@ public class StoryTests
             Assert.Contains("Shall we go out?", auto[1]);
             Assert.Contains("AUTO: [SkipAutoSprites2]", auto[2]);
             Assert.Contains("AUTO: [SkipAutoSprites3]", auto[3]);
-            var skip = Player.Screens(player.Run(NewGame.Concat(new[] { "hold left ctrl", "wait 2", "print" }).ToArray()));
+            var toChoice = new[] { "hold left ctrl", "wait 2", "print", "release left ctrl", "key down", "key return" };
+            var skip = Player.Screens(player.Run(NewGame.Concat(toChoice).Concat(new[]
+                { "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2" }).ToArray()));
             Assert.Contains("Text: \"Station\"", skip[0]);
+            var again = Player.Screens(player.Run(NewGame.Concat(toChoice).Concat(new[] { "hold left ctrl", "wait 5", "print" }).ToArray()));
+            Assert.Contains("Text: \"<color=#FFFFFF>The room was warm.</color>\"", again[1]);
         }
     }
 

@@ -81,7 +81,7 @@ public partial class ADVsys : MonoBehaviour
                 /// その場合キャラじゃなくて、描画された他の物もブラーさせないといけない
                 ///----------------
 
-                for (int i = int.Parse(TargetLayor); i > -16; i--)
+                for (int i = TargetLayor != null ? int.Parse(TargetLayor) : 15; i > -16; i--)
                 {
                     if (i > 0)
                     {

@@ -213,6 +213,7 @@ public partial class ADVsys : MonoBehaviour
         videoPlayer.transform.GetChild(0).gameObject.SetActive(false);
         isChoiced = true;
         selectChoice = -1;
+        videoPlayer.loopPointReached -= LoopPointReached;
         videoPlayer.loopPointReached += LoopPointReached;
         int mv = 1;
         {

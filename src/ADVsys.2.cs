@@ -530,14 +530,14 @@ public partial class ADVsys : MonoBehaviour
 						//立ち絵順番指定
 						if (EVENT == "FRONT")
 						{
-							// SetAsFirstSibling makes this image render behind its siblings in
-							// Unity UI. SetAsLastSibling below puts it in front.
-							tempCharaObj.transform.SetAsFirstSibling();
+							// The last sibling is drawn over the others in Unity UI, and the first
+							// behind them.
+							tempCharaObj.transform.SetAsLastSibling();
 						}
 
 						if (EVENT == "BACK")
 						{
-							tempCharaObj.transform.SetAsLastSibling();
+							tempCharaObj.transform.SetAsFirstSibling();
 						}
 
 						//立ち絵移動
@@ -573,10 +573,8 @@ public partial class ADVsys : MonoBehaviour
 							float degree = defBlurValue;
 							if (ParameterNames.Contains("degree"))
 							{
-								// The degree value is read from the first parameter, so "degree"
-								// must be listed first. It is a percentage of defBlurValue: 50
-								// gives half.
-								degree = ((float.Parse(Parameters[0])) / 100f) * defBlurValue;
+								// degree is a percentage of defBlurValue: 50 gives half.
+								degree = ((float.Parse(Parameters[ParameterNames.IndexOf("degree")])) / 100f) * defBlurValue;
 							}
 							// A BLUR while a blur panel already exists does nothing.
 							if (BlurPanel == null)

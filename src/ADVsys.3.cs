@@ -194,11 +194,11 @@ public partial class ADVsys : MonoBehaviour
 		}
 		if (EVENT == "FRONT")
 		{
-			tempCharaObj.transform.SetAsFirstSibling();
+			tempCharaObj.transform.SetAsLastSibling();
 		}
 		if (EVENT == "BACK")
 		{
-			tempCharaObj.transform.SetAsLastSibling();
+			tempCharaObj.transform.SetAsFirstSibling();
 		}
 		else if (EVENT == "MOVE")
 		{
@@ -231,9 +231,8 @@ public partial class ADVsys : MonoBehaviour
 			float DegreeRablel = defBlurValue;
 			if (ParameterNames.Contains("degree"))
 			{
-				// The degree is read from Parameters[0], so "degree" must be the first parameter.
-				// It is a percentage of defBlurValue: 50 gives half.
-				DegreeRablel = float.Parse(Parameters[0]) / 100f * defBlurValue;
+				// The degree is a percentage of defBlurValue: 50 gives half.
+				DegreeRablel = float.Parse(Parameters[ParameterNames.IndexOf("degree")]) / 100f * defBlurValue;
 			}
 			// Blur is built and started only when no BlurPanel exists. A repeated BLUR while one
 			// is up does nothing.
@@ -1114,6 +1113,7 @@ public partial class ADVsys : MonoBehaviour
 				if (EventWait)
 				{
 					waitFlag = true;
+					yield return StartCoroutine(Shake("SHAKEfadeSmall", count, pos, time));
 					waitFlag = false;
 				}
 				else
@@ -1126,6 +1126,7 @@ public partial class ADVsys : MonoBehaviour
 				if (EventWait)
 				{
 					waitFlag = true;
+					yield return StartCoroutine(Shake("SHAKEfadeBig", count, pos, time));
 					waitFlag = false;
 				}
 				else
@@ -1139,6 +1140,7 @@ public partial class ADVsys : MonoBehaviour
 				if (EventWait)
 				{
 					waitFlag = true;
+					yield return StartCoroutine(Shake("SHAKE", count, pos, time));
 					waitFlag = false;
 				}
 				else

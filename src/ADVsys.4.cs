@@ -141,7 +141,8 @@ public partial class ADVsys : MonoBehaviour
                     Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
                     foreach (Image temp in imgs)
                     {
-                        temp.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
+                        // The layer panel's own Image keeps its colour; only what it holds fades.
+                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
                     }
 
 
@@ -151,7 +152,7 @@ public partial class ADVsys : MonoBehaviour
                     Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
                     foreach (Image temp in imgs)
                     {
-                        temp.color = new Color(1, 1, 1,1- 1 * (float)i / (float)time);
+                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1,1- 1 * (float)i / (float)time);
                     }
 
 
@@ -218,13 +219,14 @@ public partial class ADVsys : MonoBehaviour
             }
 
 
-            // The list is taken once before the fade and includes the panel's own Image.
+            // The list is taken once before the fade and includes the panel's own Image, which
+            // keeps its colour.
             Image[] imgs = TargetLayorPanel.transform.GetComponentsInChildren<Image>();
             for (int i = 0; i < time; i++)
             {
                 foreach (Image img in imgs)
                 {
-                    img.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
+                    if (img.gameObject != TargetLayorPanel.gameObject) img.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
                 }
                 if (!(HighSkip && SkipMode))
                 {

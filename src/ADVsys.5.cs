@@ -32,10 +32,11 @@ public partial class ADVsys : MonoBehaviour {
                 strage = parameters[i];
             }
             else if (parameterNames[i] == "zindex") {
-                // On a parse failure TryParse writes 0 and sorting stays true, so a bad zindex
-                // falls back to automatic layering.
-                if (int.TryParse(parameters[i], out zindex))
+                // On a parse failure zindex keeps its default and sorting stays true, so a bad
+                // zindex falls back to automatic layering.
+                if (int.TryParse(parameters[i], out int parsedZindex))
                 {
+                    zindex = parsedZindex;
                     sorting = false;
                 }
                 else {
@@ -130,9 +131,9 @@ public partial class ADVsys : MonoBehaviour {
             Debug.Log(debugtext);
         }
         // Size precedence is the script value, then the character data, then the sprite's own
-        // size. Zero counts as unset.
-        if (characterDates.Find(n => n.name == name).width != 0 && width == 0) width = characterDates.Find(n => n.name == name).width;
-        if (characterDates.Find(n => n.name == name).height != 0 && height == 0) height = characterDates.Find(n => n.name == name).height;
+        // size. Zero counts as unset, and so does a name that is not in the character data.
+        if ((characterDates.Find(n => n.name == name)?.width ?? 0) != 0 && width == 0) width = characterDates.Find(n => n.name == name).width;
+        if ((characterDates.Find(n => n.name == name)?.height ?? 0) != 0 && height == 0) height = characterDates.Find(n => n.name == name).height;
 
         #endregion
 

@@ -594,7 +594,8 @@ public partial class ADVsys : MonoBehaviour
         }
 
         //同じエフェクトがある場合は変形のみ
-        if (Check != null&& Check.transform.name + "Prefab" == ImgEffectPrefab.transform.name)
+        // Image effects are named "ImgEffect" and their code, or "ImgEffect" alone after a load.
+        if (Check != null&& Check.transform.name.StartsWith("ImgEffect"))
         {
 
 
@@ -639,6 +640,7 @@ public partial class ADVsys : MonoBehaviour
                     }
                 }
 
+                Destroy(TempShock.GetComponent<Image>().material);
                 DestroyImmediate(TempShock.gameObject);
             }
             else
@@ -756,9 +758,8 @@ public partial class ADVsys : MonoBehaviour
             for (int i = 0; i < TimeScaleCount; ++i)
 
             {
-                // Progress grows by 0.01 per step whatever TimeScaleCount is: 100 steps end at
-                // 0.99, 50 steps at 0.49.
-                temp.GetComponent<Image>().material.SetFloat("Progress", 0 + (i * 0.01f));
+                // Progress runs from 0 over the TimeScaleCount steps and is set to 1 after them.
+                temp.GetComponent<Image>().material.SetFloat("Progress", 1f * i / TimeScaleCount);
 
                 //読み飛ばし
                 if (!HighSkip || !SkipMode)
@@ -766,6 +767,7 @@ public partial class ADVsys : MonoBehaviour
                     yield return WaitForSecondsCache.Wait(0.01f);
                 }
             }
+            temp.GetComponent<Image>().material.SetFloat("Progress", 1f);
         }
         
     }

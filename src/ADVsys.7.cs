@@ -168,7 +168,7 @@ public partial class ADVsys : MonoBehaviour
                     // Amplitude shrinks linearly from posY toward 0 over count*10 steps.
                     tempY = Mathf.Sin(i * sinRate * Mathf.Deg2Rad) * Mathf.Min(posY * (1f - (i * 1f / (1f * count * 10))), posY);
                     tempTime2 = StanTime - 0.0015f;
-                    tempTime2 += 0.003f - ((1f * i) / (1f * count)) * 0.003f;
+                    tempTime2 += 0.003f - ((1f * i) / (1f * count * 10)) * 0.003f;
                 }
                 else
                 {
@@ -260,7 +260,7 @@ public partial class ADVsys : MonoBehaviour
             Lchara.rectTransform.anchoredPosition = new Vector2((-1 * ScreenSize.x / 8) * 1, 450);
             Rchara.rectTransform.anchoredPosition = new Vector2((1 * ScreenSize.x / 8) * 2, 450);
         }
-        else if (!LLchara.sprite && Lchara.sprite && !Rchara.sprite && RRchara.sprite)
+        else if (LLchara.sprite && Lchara.sprite && !Rchara.sprite && RRchara.sprite)
         {
             Vector2 StartLLPos = LLchara.rectTransform.anchoredPosition;
             Vector2 StartLPos = Lchara.rectTransform.anchoredPosition;

@@ -91,9 +91,9 @@ public partial class ADVsys : MonoBehaviour
             }
         }
 
-        // An existing effect is recognised when its name plus "Prefab" equals the prefab's name.
-        // Renaming spawned effects (see "ImgEffect00") would break this match.
-        if (Check !=null && Check.transform.name+"Prefab" == ImgEffectPrefab.transform.name)
+        // An existing effect is recognised by its name: "ImgEffect00" here, "ImgEffect" and its
+        // code from EffectIMGSet, or "ImgEffect" alone after a load.
+        if (Check !=null && Check.transform.name.StartsWith("ImgEffect"))
         {
             if(mode=="shock")
             {
@@ -138,6 +138,7 @@ public partial class ADVsys : MonoBehaviour
                 }
                 // The shock copy exists only for the length of the animation; the original Check
                 // is left where it was.
+                Destroy(tempShock.GetComponent<Image>().material);
                 DestroyImmediate(tempShock.gameObject);
             }
             else
@@ -161,6 +162,7 @@ public partial class ADVsys : MonoBehaviour
         }
         else if(Check==null || Check == ImgEffectPrefab)
         {
+            GetComponent<staticUIsystem>().ImageCanvas.worldCamera = ShockCamera;
             ShockCamera.targetTexture = ShockTexture;
             yield return null;
             ShockCamera.targetTexture = null;

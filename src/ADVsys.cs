@@ -272,6 +272,9 @@ public partial class ADVsys : MonoBehaviour
 
     public void Awake()
     {
+        // The scenarios, saves and settings write numbers with a decimal point, whatever the
+        // player's locale.
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         prevText = "";
 
 

@@ -57,8 +57,8 @@ public partial class ADVsys : MonoBehaviour
             // Walks from the target layer down through every negative layer to -15, skipping 0,
             // and gives each Image the blur-side material. For example, "3" covers
             // EffectLayorA[2], [1] and [0], then all of EffectLayorB[0] to [14], so everything at
-            // or below the target is drawn with charaMaterials[1].
-            for (int i = int.Parse(TargetLayor); i > -16; i--)
+            // or below the target is drawn with charaMaterials[1]. With no layer it starts at 15.
+            for (int i = TargetLayor != null ? int.Parse(TargetLayor) : 15; i > -16; i--)
             {
                 if (i > 0)
                 {
@@ -365,6 +365,7 @@ public partial class ADVsys : MonoBehaviour
             yield return null;
             ShockCamera.targetTexture = null;
             GetComponent<staticUIsystem>().ImageCanvas.worldCamera = Camera.main;
+            Destroy(tempBack);
             temp.GetComponent<Image>().material.SetTexture("ShockIMG", ShockTexture);
             temp.gameObject.transform.SetParent(TargetLayorPanel.gameObject.transform);
             temp.GetComponent<EffectStatus>().EffectNum = 101;

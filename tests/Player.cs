@@ -10,6 +10,9 @@ public sealed class Player : IDisposable
 
     public string SaveFolder => Path.Combine(Data, "SaveData");
 
+    /// <summary>The player's locale (LC_ALL), when not the machine's.</summary>
+    public string Locale;
+
     /// <summary>What the last run wrote to standard error: the game's log.</summary>
     public string Log { get; private set; }
 
@@ -24,6 +27,7 @@ public sealed class Player : IDisposable
             RedirectStandardError = true,
             UseShellExecute = false,
         };
+        if (Locale != null) start.EnvironmentVariables["LC_ALL"] = Locale;
         using (var p = Process.Start(start))
         {
             var error = p.StandardError.ReadToEndAsync();

@@ -25,6 +25,7 @@ public class StagingTests
             "key return", "wait 0.75", "print", "wait 1", "print", "wait 1", "print", "wait 3", "key return", "wait 0.3", "print", "wait 0.6", "print", "wait 0.5", "print");
         Assert.Contains("Lchara: [normal] at (-240, 450)", s[0]);
         Assert.Contains("LLchara: [normal] at (-720, 450)", s[0]);
+        Assert.Contains("CTRchara: [normal] at (0, 450)", s[0]);
         Assert.Matches(@"Lchara: \[smile\] alpha 0\.\d+ at \(\d", s[1]);
         Assert.Contains("Lchara: [smile] at (-240, 4", s[2]);
         Assert.DoesNotContain("Lchara: [smile] at (-240, 450)", s[2]);
@@ -40,6 +41,16 @@ public class StagingTests
         Assert.DoesNotContain("LLchara", s[8]);
         Assert.Contains("Lchara: [smile] alpha", s[8]);
         Assert.DoesNotContain("chara: [", s[9]);
+    }
+
+    [Fact]
+    public void ScalesWithADecimalPointHoldOnADecimalCommaLocale()
+    {
+        using (var player = new Player { Locale = "de_DE.UTF-8" })
+        {
+            var s = Player.Screens(player.Run(ToTheEvening.Concat(new[] { "wait 4", "key return", "wait 4", "print" }).ToArray()));
+            Assert.Contains("LLchara: [normal] at (-700, 450) scale (1.2, 1.2)", s[0]);
+        }
     }
 
     [Fact]

@@ -46,7 +46,7 @@ public class SoundSys : MonoBehaviour
     public float loop_start=0;
     public float loop_end=0;
     public float play_start=0;
-    float prevFrameTime;
+    float[] prevFrameTime = new float[10];
     private bool[] logVoices=new bool[10];
     public string[] VOICENames=new string[15];
 
@@ -58,18 +58,20 @@ public class SoundSys : MonoBehaviour
     public void Update(){
         // Looping runs only when both points are positive; the -1 defaults of BgmPlay turn it off.
         if(loop_start>0 && loop_end>0 ) {//再生中の時
+            int num=0;
             foreach(var a in BGMAudioSource){
              if(a.isPlaying){
                 // A playhead earlier than last frame's means the clip wrapped on its own, so it is
                 // sent to loop_start just as when it passes loop_end.
-                if (a.time >= loop_end || a.time < prevFrameTime) {
+                if (a.time >= loop_end || a.time < prevFrameTime[num]) {
                 //直前のフレームの時刻よりも小さければ、ループしたと判断する
                 a.time = loop_start;//条件を満たしていたらループ開始地点へ戻す
                 }
-                // One prevFrameTime is shared by every BGM channel, so the wrap check compares
-                // against whichever playing source was read last.
-                prevFrameTime = a.time;
+                // Each BGM channel keeps its own last time, so two channels at different
+                // positions, as in a crossfade, do not take each other's time for a wrap.
+                prevFrameTime[num] = a.time;
              }
+             num++;
             }
         }
     }
@@ -340,7 +342,7 @@ public class SoundSys : MonoBehaviour
         else { BGMAudioSource[no].time = 0; }
         // Reset so a new clip starting below the old track's last time is not taken for a wrap in
         // Update and sent to loop_start.
-        prevFrameTime = 0;
+        prevFrameTime[no] = 0;
 
 
             BGMAudioSource[no].Play();
@@ -378,7 +380,7 @@ public class SoundSys : MonoBehaviour
 
         if (play_start_ > 0) { BGMAudioSource[no].time = play_start_; }
         else { BGMAudioSource[no].time = 0; }
-        prevFrameTime = 0;
+        prevFrameTime[no] = 0;
 
 
             BGMAudioSource[no].Play();
@@ -398,7 +400,7 @@ public class SoundSys : MonoBehaviour
         // reused.
         if (play_start > 0) { BGMAudioSource[no].time = play_start; }
         else { BGMAudioSource[no].time = 0; }
-        prevFrameTime = 0;
+        prevFrameTime[no] = 0;
 
 
             BGMAudioSource[no].Play();

@@ -94,6 +94,29 @@ public class StoryTests
     }
 
     [Fact]
+    public void BgmLoopPointsHoldForEachOfTwoChannelsPlayingAtOnce()
+    {
+        SoundSys sound = null;
+        Engine.Build(() =>
+        {
+            var g = new GameObject();
+            sound = g.AddComponent<SoundSys>();
+            sound.BGMAudioSource = new[] { g.AddComponent<AudioSource>(), g.AddComponent<AudioSource>() };
+        });
+        sound.loop_start = 2f;
+        sound.loop_end = 60f;
+        foreach (var a in sound.BGMAudioSource) { a.clip = new AudioClip(); a.Play(); }
+        sound.BGMAudioSource[0].time = 30f; // the first track is well in when the second one fades in
+        for (int frame = 0; frame < 60; frame++)
+        {
+            foreach (var a in sound.BGMAudioSource) a.time += Time.deltaTime;
+            sound.Update();
+        }
+        Assert.Equal(31f, sound.BGMAudioSource[0].time, 2);
+        Assert.Equal(1f, sound.BGMAudioSource[1].time, 2);
+    }
+
+    [Fact]
     public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextAndPassedOverBranchesToTheFirstUnread()
     {
         using (var player = new Player())

@@ -498,6 +498,7 @@ public class SoundSys : MonoBehaviour
             int a=1;if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
             if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a=0;}
             if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a=0;}
+        if(volume){
             if(h==true){
                                 // Ambience is scaled to 70% of its slider, e.g. 50 gives 0.35; h
                                 // picks the adult slider and adult mute toggle.
@@ -506,8 +507,11 @@ public class SoundSys : MonoBehaviour
             }else{
             BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
             }
+        }else{
+            BGSAudioSource[no].volume =0;
+        }
             BGSAudioSource[no].loop =true;
-            BGSVolumes[no]=true;
+            BGSVolumes[no]=volume;
         if(bgsStopFlag==false){
             BGSAudioSource[no].Play();
         }

@@ -268,6 +268,7 @@ public static class Scenes
 
         adv.ChoiceWindow = Inactive(Obj(canvas, "ChoiceWindow", typeof(ChoiceWindow))).transform;
         var choice = Asset(Obj(null, "Choice", typeof(Button), typeof(ChoiceButton)));
+        choice.GetComponent<Image>().sprite = Art("choice");
         choice.GetComponent<Button>().onClick.AddPersistentListener(choice.GetComponent<ChoiceButton>(), "Click");
         Txt(choice, "Text");
         adv.ChoicePrefab = choice;

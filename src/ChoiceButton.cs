@@ -38,13 +38,16 @@ public class ChoiceButton : MonoBehaviour
         aDVsys = FindObjectOfType<ADVsys>();
         soundSys = FindObjectOfType<SoundSys>();
         Color color;
-        // The parse result is not checked, so the image color is set even when m_color does not
-        // parse.
-        ColorUtility.TryParseHtmlString(m_color, out color);
-        GetComponent<Image>().color = color;
+        // A colour that is absent or does not parse keeps the prefab's colour.
+        if (ColorUtility.TryParseHtmlString(m_color, out color))
+        {
+            GetComponent<Image>().color = color;
+        }
         Color fontcolor;
-        ColorUtility.TryParseHtmlString(m_font_color, out fontcolor);
-        GetComponentInChildren<Text>().color = fontcolor;
+        if (ColorUtility.TryParseHtmlString(m_font_color, out fontcolor))
+        {
+            GetComponentInChildren<Text>().color = fontcolor;
+        }
         GetComponentInChildren<Text>().text = m_text;
         GetComponentInChildren<Text>().fontSize = m_size;
         // Position and size come straight from m_x, m_y, m_width and m_height, 150 by 30 by
@@ -54,6 +57,10 @@ public class ChoiceButton : MonoBehaviour
         if (m_graphic != null)
         {
             GetComponent<Image>().sprite = m_graphic;
+        }
+        else
+        {
+            m_graphic = GetComponent<Image>().sprite;
         }
         // With m_selection false, the choice is shown but cannot be clicked.
         GetComponent<Button>().interactable = m_selection;

@@ -51,6 +51,7 @@ public class StoryTests
             var s = Player.Screens(player.Run(steps.ToArray()));
             Assert.Contains("Text: \"Station\"", s[0]);
             Assert.Contains("Text: \"Park\"", s[0]);
+            Assert.Contains("Choice(Clone): [choice] (button)", s[0]);
             Assert.Contains("We went to the station.", s[1]);
             Assert.Contains("The trains were late.", s[2]);
             Assert.Contains("I wrote it down in my diary.", s[3]);

@@ -19,6 +19,16 @@ public class MEMORYbutton : MonoBehaviour
 
 
 
+        // Copies the clip and position for later, before BGM01 is stopped or cleared below.
+        if (OnePlayDataManager.me.GetBoolList("ExtraBgm"))
+        {
+            // 音源だけコピー
+            OnePlayDataManager.me.ExtraBgm = MainSystem.GetComponent<SoundSys>().BGM01.clip;
+
+            //再生ポイントをコピー
+            OnePlayDataManager.me.SetFloatList("extraBgmTime", MainSystem.GetComponent<SoundSys>().BGM01.time);
+        }
+
         // A playing BGM01 is stopped but keeps its clip. An idle BGM01 has its clip cleared.
         if (MainSystem.GetComponent<SoundSys>().BGM01.isPlaying == true)
         {
@@ -29,17 +39,6 @@ public class MEMORYbutton : MonoBehaviour
         {
             MainSystem.GetComponent<SoundSys>().BGM01.clip = null;
 
-        }
-
-        // Copies the clip and position for later. If BGM01 was idle, its clip was just cleared, so
-        // ExtraBgm becomes null.
-        if (OnePlayDataManager.me.GetBoolList("ExtraBgm"))
-        {
-            // 音源だけコピー
-            OnePlayDataManager.me.ExtraBgm = MainSystem.GetComponent<SoundSys>().BGM01.clip;
-
-            //再生ポイントをコピー
-            OnePlayDataManager.me.SetFloatList("extraBgmTime", MainSystem.GetComponent<SoundSys>().BGM01.time);
         }
 
         // The scene name is "MEMORY" plus this object's name.

@@ -2207,7 +2207,10 @@ public class staticUIsystem : MonoBehaviour
 					dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
 					dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
 					dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-					dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+					if (array.Length > 5)
+					{
+						dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+					}
 					string[] array2 = JsonAesConvert.DecryptStringFromString_Aes(array[3]).Split(new char[]
 					{
 						'＊'
@@ -2222,7 +2225,10 @@ public class staticUIsystem : MonoBehaviour
 						list.Add(item);
 					}
 					Dictionary<string, bool> dictionary7 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+					if (array.Length > 6)
+					{
+						dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+					}
 					staticUIsystem.CGopenFlag = dictionary;
 					staticUIsystem.MemoryOpenFlag = dictionary2;
 					staticUIsystem.VoiceOpenFlag = dictionary3;
@@ -2485,9 +2491,11 @@ public class staticUIsystem : MonoBehaviour
 			}
 		}
 		this.CGPanal.GetComponent<SimpleScrollSnap>().Setup();
-		// Old number buttons are destroyed before new ones are built. Each new button takes the
-		// next mask character, and '1' makes it interactable. The first such button becomes the
-		// shown image.
+		// Panels were made for the unlocked images alone, so the locked images' '0's are dropped
+		// from the mask. Old number buttons are destroyed before new ones are built. Each new
+		// button takes the next mask character, and '1' makes it interactable. The first such
+		// button becomes the shown image.
+		tempData = tempData.Replace("0", "");
 		for (int k = 0; k < this.NumberBox.transform.childCount; k++)
 		{
 			UnityEngine.Object.Destroy(this.NumberBox.transform.GetChild(k).gameObject);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -103,13 +104,29 @@ public class ExtrasTests
         {
             player.Run(FirstStory.Concat(new[] { "click EVEButton", "wait 3", "key return", "wait 5", "quit" }).ToArray());
             var s = Player.Screens(player.Run("wait 12", "print", "click CGMode", "wait 1", "print", "click ReplayMode", "wait 1", "print",
-                "click MusicMode", "wait 1", "print"));
+                "click MusicMode", "wait 1", "print", "click CGMode", "wait 1", "click 01 2", "wait 1", "print"));
             Assert.Contains("TitleImage: [title_02]", s[0]);
             Assert.Contains("EVEButton: [EVEButton] (button)", s[0]);
             Assert.Contains("00: [cg00] (button)", s[1]);
             Assert.Contains("00: [replay00] (button)", s[2]);
             Assert.Contains("01: [replay01] (button)", s[2]);
             Assert.Contains("Track(Clone): [track2] (button)", s[3]);
+            Assert.Contains("CGview(Clone): [cg01b]", s[4]);
+            Assert.Contains("01_00: [number_selected] (button)", s[4]);
+            Assert.DoesNotContain("cgPlayNext", s[4]);
+        }
+    }
+
+    [Fact]
+    public void AFlagFileOfFivePartsKeepsItsUnlocks()
+    {
+        using (var player = new Player())
+        {
+            player.Run("quit");
+            var parts = new[] { "{\"CG00\":\"11\"}", "{}", "{}", "", "{}" }.Select(JsonAesConvert.EncryptStringToString_Aes);
+            File.WriteAllText(Path.Combine(player.SaveFolder, "FlagSave.txt"), string.Join("／", parts));
+            var s = Player.Screens(player.Run("wait 12", "click CGMode", "wait 1", "print"));
+            Assert.Contains("00: [cg00] (button)", s[0]);
         }
     }
 }

@@ -298,6 +298,7 @@ public partial class ADVsys : MonoBehaviour
                 // GetValue returns null when the value is absent. A value that is not a string
                 // makes this cast throw.
                 string TemproPath = (string)key.GetValue("SaveDataPath");
+                key.Close();
                 if (TemproPath == null) {
                     BuildSavePath = Application.dataPath;
                     BuildSavePath = BuildSavePath + "/" + "SaveData" + "/";

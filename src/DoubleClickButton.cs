@@ -21,8 +21,8 @@ public class DoubleClickButton : Button
         {
             // 所定のクリック時間よりも早い場合、DoubleClickイベントを呼び出す
             OnDoubleClick.Invoke();
-            // lastClickTime is not updated here, so a third quick click is timed from the first
-            // and can fire again.
+            // A third quick click starts a new pair rather than firing again.
+            lastClickTime = 0;
             return;
         }
         lastClickTime = Time.time;
@@ -31,11 +31,13 @@ public class DoubleClickButton : Button
     // クリック時に呼ばれる関数を追加・解除する
     protected override void OnEnable()
     {
+        base.OnEnable();
         // Added on each enable and removed on each disable, so it is never registered twice.
         onClick.AddListener(DoubleClicked);
     }
     protected override void OnDisable()
     {
+        base.OnDisable();
         onClick.RemoveListener(DoubleClicked);
     }
 }

@@ -373,6 +373,8 @@ public class staticUIsystem : MonoBehaviour
 
     private bool corflag;
 
+    private Coroutine testVoiceCor;
+
     public string NowSelectIndivisualVoiceChara;
 
     public bool ChangeLock;
@@ -483,6 +485,7 @@ public class staticUIsystem : MonoBehaviour
 			else
 			{
 				string text = (string)registryKey.GetValue("SaveDataPath");
+				registryKey.Close();
 				if (text == null)
 				{
 					this.BuildSavePath = Application.dataPath;
@@ -1597,6 +1600,7 @@ public class staticUIsystem : MonoBehaviour
 				{
 					StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 					string value = streamReader.ReadToEnd();
+					streamReader.Close();
 					ADVsys.SavedataSet savedata = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 					this.ScreenShotGet(i, URL, savedata, "LOAD", i);
 					int num = SaveExistNum;
@@ -1651,6 +1655,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 			string value = streamReader.ReadToEnd();
+			streamReader.Close();
 			ADVsys.SavedataSet savedataSet = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 			GameObject gameObject = this.QSAVEobj;
 			gameObject.GetComponent<SavePackAssign>().MainSystem = base.transform.gameObject;
@@ -2832,12 +2837,15 @@ public class staticUIsystem : MonoBehaviour
 		if (this.tempPrevPlayObj != null)
 		{
 			this.tempPrevPlayObj.GetComponent<AudioSource>().Stop();
-			base.StopCoroutine(this.IndivisualTestVoiceCor());
+			if (this.testVoiceCor != null)
+			{
+				base.StopCoroutine(this.testVoiceCor);
+			}
 		}
 		if (this.tempPrevPlayObj != staticUIsystem.NowSelectVoiceObj || (!staticUIsystem.NowSelectVoiceObj.GetComponent<AudioSource>().isPlaying && this.tempPrevPlayObj == staticUIsystem.NowSelectVoiceObj))
 		{
 			staticUIsystem.NowSelectVoiceObj.GetComponent<AudioSource>().Stop();
-			base.StartCoroutine(this.IndivisualTestVoiceCor());
+			this.testVoiceCor = base.StartCoroutine(this.IndivisualTestVoiceCor());
 			this.corflag = true;
 		}
 	}
@@ -3576,6 +3584,7 @@ public class staticUIsystem : MonoBehaviour
 		else
 		{
 			string text2 = (string)registryKey.GetValue("SaveDataPath");
+			registryKey.Close();
 			if (text2 == null)
 			{
 				text = Application.dataPath;
@@ -3692,7 +3701,10 @@ public class staticUIsystem : MonoBehaviour
 	{
 		this.callTime.isOnce = false;
 		this.callTime.textureTime = false;
-		base.StopCoroutine(this.IndivisualTestVoiceCor());
+		if (this.testVoiceCor != null)
+		{
+			base.StopCoroutine(this.testVoiceCor);
+		}
 		if (b)
 		{
 			this.UnknownObjects[0].GetComponent<Slider>().interactable = true;

@@ -373,6 +373,8 @@ public class staticUIsystem : MonoBehaviour
 
     private bool corflag;
 
+    private Coroutine testVoiceCor;
+
     public string NowSelectIndivisualVoiceChara;
 
     public bool ChangeLock;
@@ -483,6 +485,7 @@ public class staticUIsystem : MonoBehaviour
 			else
 			{
 				string text = (string)registryKey.GetValue("SaveDataPath");
+				registryKey.Close();
 				if (text == null)
 				{
 					this.BuildSavePath = Application.dataPath;
@@ -1597,6 +1600,7 @@ public class staticUIsystem : MonoBehaviour
 				{
 					StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 					string value = streamReader.ReadToEnd();
+					streamReader.Close();
 					ADVsys.SavedataSet savedata = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 					this.ScreenShotGet(i, URL, savedata, "LOAD", i);
 					int num = SaveExistNum;
@@ -1651,6 +1655,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 			string value = streamReader.ReadToEnd();
+			streamReader.Close();
 			ADVsys.SavedataSet savedataSet = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 			GameObject gameObject = this.QSAVEobj;
 			gameObject.GetComponent<SavePackAssign>().MainSystem = base.transform.gameObject;
@@ -2207,7 +2212,10 @@ public class staticUIsystem : MonoBehaviour
 					dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
 					dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
 					dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-					dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+					if (array.Length > 5)
+					{
+						dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+					}
 					string[] array2 = JsonAesConvert.DecryptStringFromString_Aes(array[3]).Split(new char[]
 					{
 						'＊'
@@ -2222,7 +2230,10 @@ public class staticUIsystem : MonoBehaviour
 						list.Add(item);
 					}
 					Dictionary<string, bool> dictionary7 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+					if (array.Length > 6)
+					{
+						dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+					}
 					staticUIsystem.CGopenFlag = dictionary;
 					staticUIsystem.MemoryOpenFlag = dictionary2;
 					staticUIsystem.VoiceOpenFlag = dictionary3;
@@ -2485,9 +2496,11 @@ public class staticUIsystem : MonoBehaviour
 			}
 		}
 		this.CGPanal.GetComponent<SimpleScrollSnap>().Setup();
-		// Old number buttons are destroyed before new ones are built. Each new button takes the
-		// next mask character, and '1' makes it interactable. The first such button becomes the
-		// shown image.
+		// Panels were made for the unlocked images alone, so the locked images' '0's are dropped
+		// from the mask. Old number buttons are destroyed before new ones are built. Each new
+		// button takes the next mask character, and '1' makes it interactable. The first such
+		// button becomes the shown image.
+		tempData = tempData.Replace("0", "");
 		for (int k = 0; k < this.NumberBox.transform.childCount; k++)
 		{
 			UnityEngine.Object.Destroy(this.NumberBox.transform.GetChild(k).gameObject);
@@ -2824,12 +2837,15 @@ public class staticUIsystem : MonoBehaviour
 		if (this.tempPrevPlayObj != null)
 		{
 			this.tempPrevPlayObj.GetComponent<AudioSource>().Stop();
-			base.StopCoroutine(this.IndivisualTestVoiceCor());
+			if (this.testVoiceCor != null)
+			{
+				base.StopCoroutine(this.testVoiceCor);
+			}
 		}
 		if (this.tempPrevPlayObj != staticUIsystem.NowSelectVoiceObj || (!staticUIsystem.NowSelectVoiceObj.GetComponent<AudioSource>().isPlaying && this.tempPrevPlayObj == staticUIsystem.NowSelectVoiceObj))
 		{
 			staticUIsystem.NowSelectVoiceObj.GetComponent<AudioSource>().Stop();
-			base.StartCoroutine(this.IndivisualTestVoiceCor());
+			this.testVoiceCor = base.StartCoroutine(this.IndivisualTestVoiceCor());
 			this.corflag = true;
 		}
 	}
@@ -3568,6 +3584,7 @@ public class staticUIsystem : MonoBehaviour
 		else
 		{
 			string text2 = (string)registryKey.GetValue("SaveDataPath");
+			registryKey.Close();
 			if (text2 == null)
 			{
 				text = Application.dataPath;
@@ -3684,7 +3701,10 @@ public class staticUIsystem : MonoBehaviour
 	{
 		this.callTime.isOnce = false;
 		this.callTime.textureTime = false;
-		base.StopCoroutine(this.IndivisualTestVoiceCor());
+		if (this.testVoiceCor != null)
+		{
+			base.StopCoroutine(this.testVoiceCor);
+		}
 		if (b)
 		{
 			this.UnknownObjects[0].GetComponent<Slider>().interactable = true;

@@ -50,7 +50,8 @@ public partial class ScenarioReader
             // Tags are tested with StartsWith in the order written, and the first match wins. A
             // longer tag that shares a prefix with a shorter one has to be tested before it, as
             // with [cg_delete before [cg, [mask_off before [mask and [chara_hide_all before
-            // [chara_hide. Only the start of the line is examined, so a second tag later on the
+            // [chara_hide, or be kept out of the shorter one's test, as [wait_camera and
+            // [cg_effect are. Only the start of the line is examined, so a second tag later on the
             // same line is never read.
             if (lines[i][0] == '[')
             {
@@ -942,7 +943,7 @@ public partial class ScenarioReader
                 }
                 // WAIT keeps time= as a raw string parameter with no division by 1000. Without
                 // time= the entry has no parameters.
-                if (lines[i].StartsWith("[wait"))
+                if (lines[i].StartsWith("[wait") && !lines[i].StartsWith("[wait_camera"))
                 {
                     custumMessageClass.Event = "WAIT";
                     if (lines[i].Contains("time="))
@@ -997,7 +998,6 @@ public partial class ScenarioReader
                         var removechara2 = new char[] { '"', ']' };
                         custumMessageClass.Name = str.Remove(str.IndexOfAny(removechara2));
                     }
-                    custumMessageClass.Name = lines[i];
 
                     customMessageClass.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
@@ -1049,7 +1049,7 @@ public partial class ScenarioReader
                 }
                 // storage= is read without a Contains check, so every [cg line is expected to
                 // carry it. scaling is optional and stays text.
-                if (lines[i].StartsWith("[cg"))
+                if (lines[i].StartsWith("[cg") && !lines[i].StartsWith("[cg_effect"))
                 {
                     custumMessageClass.Event = "CG_SHOW";
                     string str;
@@ -1331,7 +1331,7 @@ public partial class ScenarioReader
                 }
                 if (lines[i].StartsWith("[wait_camera"))
                 {
-                    custumMessageClass.Event = "CAMERAWAIT";
+                    custumMessageClass.Event = "CAMERA_WAIT";
                     customMessageClass.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
@@ -2001,6 +2001,7 @@ public partial class ScenarioReader
                     {
                         str = lines[i];
                         str = str.Remove(0, str.IndexOf("layer=") + 6);
+                        if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.TargetLayor = str.Remove(str.IndexOfAny(removechara));
                     }
                     else
@@ -2153,10 +2154,11 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add((float.Parse(str.Remove(str.IndexOfAny(removechara))) / 1000).ToString());
                     }
 
-                    if (lines[i].Contains("time="))
+                    // The leading space keeps " time=" from matching inside "ef_time=".
+                    if (lines[i].Contains(" time="))
                     {
                         str = lines[i];
-                        str = str.Remove(0, str.IndexOf("time=") + 5);
+                        str = str.Remove(0, str.IndexOf(" time=") + 6);
                         if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.TimeScale = float.Parse(str.Remove(str.IndexOfAny(removechara))) / 1000;
                     }
@@ -2172,6 +2174,7 @@ public partial class ScenarioReader
                     {
                         str = lines[i];
                         str = str.Remove(0, str.IndexOf("layer=") + 6);
+                        if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.TargetLayor = str.Remove(str.IndexOfAny(removechara));
                     }
                     else
@@ -2299,8 +2302,8 @@ public partial class ScenarioReader
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
-                // RETURN carries no parameters; only the prefix written here is recognised.
-                if (lines[i].StartsWith("[retrun"))
+                // RETURN carries no parameters. [return_title is tested above.
+                if (lines[i].StartsWith("[return"))
                 {
                     custumMessageClass.Event = "RETURN";
 
@@ -2314,14 +2317,12 @@ public partial class ScenarioReader
                 {
                     custumMessageClass.Event = "GLINK";
                     string str;
-                    // "color=" occurs inside "font_color=", and "exp=" occurs inside "preexp=".
-                    // The first occurrence is used, so color= and exp= must come before their
-                    // longer forms in the line. A line with only font_color= or only preexp= still
-                    // gets a color or exp entry with that value.
-                    if (lines[i].Contains("color="))
+                    // The leading space keeps " color=" from matching inside "font_color=", and
+                    // " exp=" below from matching inside "preexp=".
+                    if (lines[i].Contains(" color="))
                     {
                         str = lines[i];
-                        str = str.Remove(0, str.IndexOf("color=") + 6);
+                        str = str.Remove(0, str.IndexOf(" color=") + 7);
                         if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.EventParameterNames.Add("color");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
@@ -2406,10 +2407,10 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("preexp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    if (lines[i].Contains("exp="))
+                    if (lines[i].Contains(" exp="))
                     {
                         str = lines[i];
-                        str = str.Remove(0, str.IndexOf("exp=") + 4);
+                        str = str.Remove(0, str.IndexOf(" exp=") + 5);
                         if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.EventParameterNames.Add("exp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
@@ -2531,7 +2532,7 @@ public partial class ScenarioReader
 
                     continue;
                 }
-                if (lines[i].StartsWith("replay_open"))
+                if (lines[i].StartsWith("[replay_open"))
                 {
                     custumMessageClass.Event = "REPLAY_OPEN";
                     {
@@ -2547,7 +2548,7 @@ public partial class ScenarioReader
                         if (lines[i].Contains("storage="))
                         {
                             str = lines[i];
-                            str = str.Remove(0, str.IndexOf("storage=") + 3);
+                            str = str.Remove(0, str.IndexOf("storage=") + 8);
                             if (str[0] == '"') str = str.Remove(0, 1);
                             custumMessageClass.EventParameterNames.Add("storage");
                             custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));

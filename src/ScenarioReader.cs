@@ -40,7 +40,7 @@ public partial class ScenarioReader
         // its own line. Keys are found by plain substring search and the first match on the line
         // wins, so a key that is the tail of a longer key (x= inside from_x=, y= inside pos_xy=)
         // can be found inside that longer key. The camera and chara_effect branches guard their
-        // keys against this.
+        // keys against this, as do cg_effect's time= and glink's color= and exp=.
         char[] charsToTrim = { ' ', ']', '\"' }; // !! 文字列の末尾にいる場合は、削りたい文字を追加してください
         // Between lines, NowScene holds nothing but a pending speaker name. Every branch that adds
         // it replaces it with a fresh object, so each entry in the list is a distinct instance.
@@ -1402,10 +1402,11 @@ public partial class ScenarioReader
                         // ef_start is added only when present; it has no default.
                         NowScene.EventParameters.Add((float.Parse(r.Remove(r.IndexOfAny(charsToTrim))) / 1000f).ToString());
                     }
-                    if (lines[i].Contains("time="))
+                    // The leading space keeps " time=" from matching inside "ef_time=".
+                    if (lines[i].Contains(" time="))
                     {
                         string t = lines[i];
-                        string r = t.Remove(0, t.IndexOf("time=") + 5);
+                        string r = t.Remove(0, t.IndexOf(" time=") + 6);
                         if (r[0] == '\"')
                             r = r.Remove(0, 1);
                         NowScene.TimeScale = float.Parse(r.Remove(r.IndexOfAny(charsToTrim))) / 1000f;
@@ -1434,6 +1435,8 @@ public partial class ScenarioReader
                     {
                         string t = lines[i];
                         string r = t.Remove(0, t.IndexOf("layer=") + 6);
+                        if (r[0] == '\"')
+                            r = r.Remove(0, 1);
                         NowScene.TargetLayor = r.Remove(r.IndexOfAny(charsToTrim));
                     }
                     else
@@ -2602,6 +2605,8 @@ public partial class ScenarioReader
                     {
                         string t = lines[i];
                         string r = t.Remove(0, t.IndexOf("layer=") + 6);
+                        if (r[0] == '\"')
+                            r = r.Remove(0, 1);
                         NowScene.TargetLayor = r.Remove(r.IndexOfAny(charsToTrim));
                     }
                     else
@@ -2837,10 +2842,12 @@ public partial class ScenarioReader
                     // spaces.
                     NowScene.Event = "GLINK";
 
-                    if (lines[i].Contains("color="))
+                    // The leading space keeps " color=" from matching inside "font_color=", and
+                    // " exp=" below from matching inside "preexp=".
+                    if (lines[i].Contains(" color="))
                     {
                         string t = lines[i];
-                        string r = t.Remove(0, t.IndexOf("color=") + 6);
+                        string r = t.Remove(0, t.IndexOf(" color=") + 7);
                         if (r[0] == '\"')
                             r = r.Remove(0, 1);
                         NowScene.EventParameterNames.Add("color");
@@ -2938,10 +2945,10 @@ public partial class ScenarioReader
                         // preexp ends at the next '"', not at a space.
                         NowScene.EventParameters.Add(r.Remove(r.IndexOf('\"')));
                     }
-                    if (lines[i].Contains("exp="))
+                    if (lines[i].Contains(" exp="))
                     {
                         string t = lines[i];
-                        string r = t.Remove(0, t.IndexOf("exp=") + 4);
+                        string r = t.Remove(0, t.IndexOf(" exp=") + 5);
                         if (r[0] == '\"')
                             r = r.Remove(0, 1);
                         NowScene.EventParameterNames.Add("exp");

@@ -152,7 +152,7 @@ public partial class ADVsys : MonoBehaviour
                 else
                 {
                     strs.Add(str[i].Substring(0, 34));
-                    if (str[i].Remove(0, 33).Length > 34)
+                    if (str[i].Remove(0, 34).Length > 34)
                     {
                         strs.Add(str[i].Remove(0, 34).Substring(0, 34));
                         strs.Add(str[i].Remove(0, 68));
@@ -289,8 +289,13 @@ public partial class ADVsys : MonoBehaviour
 
         encoding.GetString(bytes, 0, byteCount + 1);
 
-        if ((bytes[byteCount - 1] >= 128 && bytes[byteCount - 1] <= 159)
-            || (bytes[byteCount - 1] >= 224 && bytes[byteCount - 1] <= 255))
+        //2バイト目も1バイト目と同じ値を取るため、先頭から文字ごとに進めて切る位置が2バイト文字の途中かを調べる
+        int lead = 0;
+        while (lead < byteCount)
+        {
+            lead += (bytes[lead] >= 128 && bytes[lead] <= 159) || (bytes[lead] >= 224 && bytes[lead] <= 255) ? 2 : 1;
+        }
+        if (lead > byteCount)
         {
             return encoding.GetString(bytes, 0, byteCount - 1);
         }
@@ -313,8 +318,13 @@ public partial class ADVsys : MonoBehaviour
 
         encoding.GetString(bytes, 0, byteCount + 1);
 
-        if ((bytes[byteCount - 1] >= 128 && bytes[byteCount - 1] <= 159)
-            || (bytes[byteCount - 1] >= 224 && bytes[byteCount - 1] <= 255))
+        //2バイト目も1バイト目と同じ値を取るため、先頭から文字ごとに進めて切る位置が2バイト文字の途中かを調べる
+        int lead = 0;
+        while (lead < byteCount)
+        {
+            lead += (bytes[lead] >= 128 && bytes[lead] <= 159) || (bytes[lead] >= 224 && bytes[lead] <= 255) ? 2 : 1;
+        }
+        if (lead > byteCount)
         {
             return str.Remove(0, encoding.GetString(bytes, 0, byteCount - 1).Length);
         }

@@ -126,4 +126,13 @@ public class StoryTests
         Assert.True(adv.EvalProcess("f.b==28"));
         Assert.False(adv.EvalProcess("f.a>=f.b"));
     }
+
+    [Fact]
+    public void ALongJapaneseLineWrapsBetweenItsCharacters()
+    {
+        ADVsys adv = null;
+        Engine.Build(() => adv = new GameObject().AddComponent<ADVsys>());
+        Assert.Equal("今日は朝から雨が降っていたので、私たちは駅前の喫茶店で温かいお茶を飲\nみながら話をした。\n",
+            adv.TextMaxLegthSetByte("今日は朝から雨が降っていたので、私たちは駅前の喫茶店で温かいお茶を飲みながら話をした。"));
+    }
 }

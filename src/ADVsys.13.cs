@@ -248,7 +248,7 @@ public partial class ADVsys : MonoBehaviour
             }
             if (EffectLayorB[i].gameObject.transform.childCount > 0)//エフェクトBの子がいる場合
             {
-                if (EffectLayorA[i].gameObject.transform.name == "BlurEffect")
+                if (EffectLayorB[i].gameObject.transform.name == "BlurEffect")
                 {
                     // エフェクトの名前 EffectNumA[]と EffectNumB[]
                     data.EffectNumB[i] = EffectLayorB[i].gameObject.transform.GetChild(0).gameObject.transform.name;
@@ -466,9 +466,9 @@ public partial class ADVsys : MonoBehaviour
         this.GetComponent<staticUIsystem>().saveloadUI.SetActive(false);
         this.GetComponent<staticUIsystem>().Menu.gameObject.SetActive(false);
 
-        Texture2D captureImg = new Texture2D(mainCamera.pixelWidth, mainCamera.pixelHeight, TextureFormat.ARGB32, false);
-        captureImg = CreateTexture2D(test);
+        Texture2D captureImg = CreateTexture2D(test);
         File.WriteAllBytes(filePath, captureImg.EncodeToPNG());
+        Destroy(captureImg);
         this.GetComponent<staticUIsystem>().ImageCanvas.worldCamera = Camera.main;
         this.GetComponent<staticUIsystem>().UICanvas.worldCamera = Camera.main;
         if (uiPossible)

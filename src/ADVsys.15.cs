@@ -239,7 +239,7 @@ public partial class ADVsys : MonoBehaviour
 					// so a blur on a B layer takes precedence.
 					BlurPanel = Blur.GetComponent<Image>();
 				}
-				else if (obj.EffectNumA[i].Substring(0, 2) == "CG")
+				else if (obj.EffectNumA[i].StartsWith("CG"))
 				{
 					GameObject CGObj = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					CGObj.transform.name = obj.EffectNumA[i];
@@ -251,7 +251,7 @@ public partial class ADVsys : MonoBehaviour
 					CGObj.GetComponent<Image>().rectTransform.localScale = new Vector3(tempsize, tempsize, 1.0f);
 					CGObj.GetComponent<Image>().color = tempcolor;
 				}
-				else if (obj.EffectNumA[i].Substring(0, 9) == "ImgEffect")
+				else if (obj.EffectNumA[i].StartsWith("ImgEffect"))
 				{
 					GameObject IMG = Instantiate(ImgEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					// Each effect gets its own copy of the material, so the floats and textures
@@ -334,7 +334,7 @@ public partial class ADVsys : MonoBehaviour
 					Blur.GetComponent<Image>().color = tempcolor;
 					BlurPanel = Blur.GetComponent<Image>();
 				}
-				else if (obj.EffectNumB[i].Substring(0, 2) == "CG")
+				else if (obj.EffectNumB[i].StartsWith("CG"))
 				{
 					GameObject CGObj = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					CGObj.transform.name = obj.EffectNumB[i];
@@ -346,7 +346,7 @@ public partial class ADVsys : MonoBehaviour
 					CGObj.GetComponent<Image>().rectTransform.localScale = new Vector3(tempsize, tempsize, 1.0f);
 					CGObj.GetComponent<Image>().color = tempcolor;
 				}
-				else if (obj.EffectNumB[i].Substring(0, 9) == "ImgEffect")
+				else if (obj.EffectNumB[i].StartsWith("ImgEffect"))
 				{
 					GameObject IMG = Instantiate(ImgEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					IMG.GetComponent<Image>().material = new Material(IMG.GetComponent<Image>().material);
@@ -609,7 +609,7 @@ public partial class ADVsys : MonoBehaviour
 				tempMassega = obj.saveTempMessage;
 				if (!prevText.Contains("[r]"))
 				{
-					if(tempMassega.Last() == '\n')
+					if(tempMassega.EndsWith("\n"))
                     {
 						tempMassega = tempMassega.Substring(0, tempMassega.Length-1);
 					}

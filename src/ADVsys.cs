@@ -298,6 +298,7 @@ public partial class ADVsys : MonoBehaviour
                 // GetValue returns null when the value is absent. A value that is not a string
                 // makes this cast throw.
                 string TemproPath = (string)key.GetValue("SaveDataPath");
+                key.Close();
                 if (TemproPath == null) {
                     BuildSavePath = Application.dataPath;
                     BuildSavePath = BuildSavePath + "/" + "SaveData" + "/";
@@ -328,7 +329,6 @@ public partial class ADVsys : MonoBehaviour
         {
             statictemppath = BuildSavePath;
         }
-        statictemppath = BuildSavePath;
         // Enables and fully whitens every menu button. Index 1 is skipped when no SAVEQSAVE.txt
         // exists, so it keeps whatever state it had.
         for (int i = 0; i < GetComponent<staticUIsystem>().MenuButtons.Length; i++)

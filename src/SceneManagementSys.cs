@@ -206,6 +206,7 @@ public class SceneManagementSys : MonoBehaviour
 		else
 		{
 			var SavePath = (string)key.GetValue("SaveDataPath");
+			key.Close();
 
 			if (SavePath == null)
 			{

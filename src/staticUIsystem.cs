@@ -483,6 +483,7 @@ public class staticUIsystem : MonoBehaviour
 			else
 			{
 				string text = (string)registryKey.GetValue("SaveDataPath");
+				registryKey.Close();
 				if (text == null)
 				{
 					this.BuildSavePath = Application.dataPath;
@@ -3568,6 +3569,7 @@ public class staticUIsystem : MonoBehaviour
 		else
 		{
 			string text2 = (string)registryKey.GetValue("SaveDataPath");
+			registryKey.Close();
 			if (text2 == null)
 			{
 				text = Application.dataPath;

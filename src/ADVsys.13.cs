@@ -466,7 +466,9 @@ public partial class ADVsys : MonoBehaviour
         this.GetComponent<staticUIsystem>().saveloadUI.SetActive(false);
         this.GetComponent<staticUIsystem>().Menu.gameObject.SetActive(false);
 
-        Texture2D captureImg = CreateTexture2D(test);
+        Texture2D captureImg = new Texture2D(mainCamera.pixelWidth, mainCamera.pixelHeight, TextureFormat.ARGB32, false);
+        Destroy(captureImg);
+        captureImg = CreateTexture2D(test);
         File.WriteAllBytes(filePath, captureImg.EncodeToPNG());
         Destroy(captureImg);
         this.GetComponent<staticUIsystem>().ImageCanvas.worldCamera = Camera.main;

@@ -329,6 +329,7 @@ public partial class ADVsys : MonoBehaviour
         {
             statictemppath = BuildSavePath;
         }
+        statictemppath = BuildSavePath;
         // Enables and fully whitens every menu button. Index 1 is skipped when no SAVEQSAVE.txt
         // exists, so it keeps whatever state it had.
         for (int i = 0; i < GetComponent<staticUIsystem>().MenuButtons.Length; i++)

@@ -51,6 +51,7 @@ public class StoryTests
             var s = Player.Screens(player.Run(steps.ToArray()));
             Assert.Contains("Text: \"Station\"", s[0]);
             Assert.Contains("Text: \"Park\"", s[0]);
+            Assert.Contains("Choice(Clone): [choice] (button)", s[0]);
             Assert.Contains("We went to the station.", s[1]);
             Assert.Contains("The trains were late.", s[2]);
             Assert.Contains("I wrote it down in my diary.", s[3]);
@@ -94,6 +95,29 @@ public class StoryTests
     }
 
     [Fact]
+    public void BgmLoopPointsHoldForEachOfTwoChannelsPlayingAtOnce()
+    {
+        SoundSys sound = null;
+        Engine.Build(() =>
+        {
+            var g = new GameObject();
+            sound = g.AddComponent<SoundSys>();
+            sound.BGMAudioSource = new[] { g.AddComponent<AudioSource>(), g.AddComponent<AudioSource>() };
+        });
+        sound.loop_start = 2f;
+        sound.loop_end = 60f;
+        foreach (var a in sound.BGMAudioSource) { a.clip = new AudioClip(); a.Play(); }
+        sound.BGMAudioSource[0].time = 30f; // the first track is well in when the second one fades in
+        for (int frame = 0; frame < 60; frame++)
+        {
+            foreach (var a in sound.BGMAudioSource) a.time += Time.deltaTime;
+            sound.Update();
+        }
+        Assert.Equal(31f, sound.BGMAudioSource[0].time, 2);
+        Assert.Equal(1f, sound.BGMAudioSource[1].time, 2);
+    }
+
+    [Fact]
     public void AutoAdvancesBySpeedAndSkipRunsThroughReadTextAndPassedOverBranchesToTheFirstUnread()
     {
         using (var player = new Player())
@@ -125,5 +149,14 @@ public class StoryTests
         Assert.True(adv.EvalProcess("f.a<f.b"));
         Assert.True(adv.EvalProcess("f.b==28"));
         Assert.False(adv.EvalProcess("f.a>=f.b"));
+    }
+
+    [Fact]
+    public void ALongJapaneseLineWrapsBetweenItsCharacters()
+    {
+        ADVsys adv = null;
+        Engine.Build(() => adv = new GameObject().AddComponent<ADVsys>());
+        Assert.Equal("今日は朝から雨が降っていたので、私たちは駅前の喫茶店で温かいお茶を飲\nみながら話をした。\n",
+            adv.TextMaxLegthSetByte("今日は朝から雨が降っていたので、私たちは駅前の喫茶店で温かいお茶を飲みながら話をした。"));
     }
 }

@@ -354,7 +354,7 @@ public partial class ADVsys : MonoBehaviour
         GameObject temp = Instantiate(ShockEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
         temp.transform.name = "ShockEffect";
         GameObject tempBack = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-        tempBack.transform.name = "ShockEffectBack";
+        tempBack.transform.name = "CG" + effectImg;
         // ImageCanvas is routed to ShockCamera and ShockTexture is set as its target before the
         // one-frame yield, so that frame renders into the texture. The target is cleared and the
         // canvas handed back to Camera.main only afterwards. This capture runs in both branches.

@@ -61,4 +61,17 @@ public class SaveLoadTests
             Assert.False(File.Exists(Path.Combine(player.SaveFolder, "SAVEQSAVE.txt")));
         }
     }
+
+    [Fact]
+    public void AQuickSaveWithPicturesAndEffectsOnTheLayersLoadsThemForTheStoryToMove()
+    {
+        using (var player = new Player())
+        {
+            var s = Player.Screens(player.Run(StagingTests.ToTheEvening.Concat(new[] { "wait 4", "key return", "wait 4", "key return", "wait 4", "key return", "wait 6",
+                "click QSAVE", "click Yes", "wait 1", "click QLOAD", "click Yes", "wait 6", "print", "key return", "wait 0.25", "print" }).ToArray()));
+            Assert.Contains("CGflash: [flash]", s[0]);
+            Assert.Contains("Text: \"The night came in.\"", s[0]);
+            Assert.Contains("ShockIMG flash) at (0, 0)\n", s[1]);
+        }
+    }
 }

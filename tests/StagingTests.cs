@@ -6,7 +6,7 @@ using Xunit;
 public class StagingTests
 {
     // From "New game" through the first story to the first step of the staging.
-    static readonly string[] ToTheEvening =
+    internal static readonly string[] ToTheEvening =
     {
         "wait 12", "click NewGame", "wait 2", "key return", "wait 1", "key return", "wait 1", "key return", "wait 1", "key down", "key return",
         "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "run 20",
@@ -72,7 +72,7 @@ public class StagingTests
         Assert.Contains("ImgEffect00: (ImgEffect00Prefab: BlurPower 0, Float 25, Progress 0.", s[4]);
         Assert.Contains("Rule rule_lr, ShockIMG flash)", s[4]);
         Assert.Contains("Progress 1, Rule rule_lr, ShockIMG flash) at (1", s[5]);
-        Assert.Contains("ShockEffectBack: [flash]", s[6]);
+        Assert.Contains("CGflash: [flash]", s[6]);
         Assert.Contains("ShockEffect: (ShockEffect: ShockIMG flash) scale (1.", s[6]);
         Assert.Contains("Progress 1, Rule rule_lr, ShockIMG flash) at (192, -54) scale (1.5, 1.5)", s[7]);
         Assert.DoesNotContain("ShockEffect:", s[7]);
@@ -84,7 +84,7 @@ public class StagingTests
         Assert.Contains("CGroom: [room] alpha", s[10]);
         Assert.DoesNotContain("CGroom", s[11]);
         Assert.DoesNotContain("ImgEffect00", s[11]);
-        Assert.DoesNotContain("ShockEffectBack", s[11]);
+        Assert.DoesNotContain("CGflash", s[11]);
     }
 
     [Fact]

@@ -516,6 +516,8 @@ public partial class ADVsys : MonoBehaviour
         ChoiceList = new List<List<string>>();
         alreadyTextFlag = false;
         PosiLists = new List<string>();
+        // A shake whose coroutine was stopped never clears this itself.
+        isShaked = false;
     }
     public bool PointerMenuCheck()//指定したパネルをクリック/タップしたかを検出する関数
     {

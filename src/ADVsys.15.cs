@@ -258,7 +258,7 @@ public partial class ADVsys : MonoBehaviour
 					// set below do not change the prefab's shared material or other effects.
 					IMG.GetComponent<Image>().material = new Material(IMG.GetComponent<Image>().material);
 					IMG.GetComponent<Image>().material.SetFloat("BlurPower", 0.0f);
-					IMG.transform.name = "ImgEffect";
+					IMG.transform.name = obj.EffectNumA[i];
 					UnityEngine.Debug.Log("名前を確認" + obj.EffectNumA[i]);
 					// "ImgEffect12" gives EffectNum 12, which also indexes EffectSprite when no
 					// image name was saved.
@@ -289,7 +289,7 @@ public partial class ADVsys : MonoBehaviour
 					GameObject IMG = Instantiate(ImgEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					IMG.GetComponent<Image>().material = new Material(IMG.GetComponent<Image>().material);
 					IMG.GetComponent<Image>().material.SetFloat("BlurPower", 0.0f);
-					IMG.transform.name = "ImgEffect";
+					IMG.transform.name = "ImgEffect" + obj.EffectNumA[i];
 					UnityEngine.Debug.Log("名前を確認" + obj.EffectNumA[i]);
 					IMG.GetComponent<EffectStatus>().EffectNum = int.Parse(obj.EffectNumA[i]);
 					IMG.gameObject.transform.SetParent(EffectLayorA[i].gameObject.transform);
@@ -351,7 +351,7 @@ public partial class ADVsys : MonoBehaviour
 					GameObject IMG = Instantiate(ImgEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					IMG.GetComponent<Image>().material = new Material(IMG.GetComponent<Image>().material);
 					IMG.GetComponent<Image>().material.SetFloat("BlurPower", 0.0f);
-					IMG.transform.name = "ImgEffect";
+					IMG.transform.name = obj.EffectNumB[i];
 					UnityEngine.Debug.Log("名前を確認" + obj.EffectNumB[i]);
 					IMG.GetComponent<EffectStatus>().EffectNum = int.Parse(obj.EffectNumB[i].Substring(9));
 					IMG.gameObject.transform.SetParent(EffectLayorB[i].gameObject.transform);
@@ -378,7 +378,7 @@ public partial class ADVsys : MonoBehaviour
 					GameObject IMG = Instantiate(ImgEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					IMG.GetComponent<Image>().material = new Material(IMG.GetComponent<Image>().material);
 					IMG.GetComponent<Image>().material.SetFloat("BlurPower", 0.0f);
-					IMG.transform.name = "ImgEffect";
+					IMG.transform.name = "ImgEffect" + obj.EffectNumB[i];
 					UnityEngine.Debug.Log("名前を確認" + obj.EffectNumB[i]);
 					IMG.GetComponent<EffectStatus>().EffectNum = int.Parse(obj.EffectNumB[i]);
 					IMG.gameObject.transform.SetParent(EffectLayorB[i].gameObject.transform);
@@ -740,8 +740,9 @@ public partial class ADVsys : MonoBehaviour
 		GetComponent<staticUIsystem>().saveloadUI.SetActive(false);
 		UpdateAlreadyReadNum();
 		// Stops coroutines started on this component, so an earlier main loop does not keep
-		// running alongside the new one.
+		// running alongside the new one. A shake stopped this way never clears isShaked itself.
 		StopAllCoroutines();
+		isShaked = false;
 		StartCoroutine(CrossUpdate());
 		StartCoroutine(MainLoop());
 		if (BK_FADEpanel.gameObject.activeSelf)

@@ -594,7 +594,7 @@ public partial class ADVsys : MonoBehaviour
         }
 
         //同じエフェクトがある場合は変形のみ
-        // Image effects are named "ImgEffect" and their code, or "ImgEffect" alone after a load.
+        // Image effects are named "ImgEffect" and their code, so the code is not compared.
         if (Check != null&& Check.transform.name.StartsWith("ImgEffect"))
         {
 

@@ -91,9 +91,9 @@ public partial class ADVsys : MonoBehaviour
             }
         }
 
-        // An existing effect is recognised by its name: "ImgEffect00" here, "ImgEffect" and its
-        // code from EffectIMGSet, or "ImgEffect" alone after a load.
-        if (Check !=null && Check.transform.name.StartsWith("ImgEffect"))
+        // An existing effect is recognised when its name plus "Prefab" equals the prefab's name.
+        // Renaming spawned effects (see "ImgEffect00") would break this match.
+        if (Check !=null && Check.transform.name+"Prefab" == ImgEffectPrefab.transform.name)
         {
             if(mode=="shock")
             {

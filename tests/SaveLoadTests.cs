@@ -63,15 +63,20 @@ public class SaveLoadTests
     }
 
     [Fact]
-    public void AQuickSaveWithPicturesAndEffectsOnTheLayersLoadsThemForTheStoryToMove()
+    public void QuickSavesInTheStagingLoadThePicturesAndEffectsForTheStoryToMoveAndShake()
     {
         using (var player = new Player())
         {
             var s = Player.Screens(player.Run(StagingTests.ToTheEvening.Concat(new[] { "wait 4", "key return", "wait 4", "key return", "wait 4", "key return", "wait 6",
-                "click QSAVE", "click Yes", "wait 1", "click QLOAD", "click Yes", "wait 6", "print", "key return", "wait 0.25", "print" }).ToArray()));
+                "click QSAVE", "click Yes", "wait 1", "click QLOAD", "click Yes", "wait 6", "print", "key return", "wait 0.25", "print",
+                "wait 4.15", "key return", "wait 3", "key return", "wait 0.2", "click QSAVE", "click Yes", "wait 2", "click QLOAD", "click Yes",
+                "wait 1.5", "print", "run 5", "print" }).ToArray()));
             Assert.Contains("CGflash: [flash]", s[0]);
             Assert.Contains("Text: \"The night came in.\"", s[0]);
             Assert.Contains("ShockIMG flash) at (0, 0)\n", s[1]);
+            // Loaded while the picture shook, the story's next shakes still shake it.
+            var picture = s.Skip(2).Select(screen => screen.Split('\n').First(line => line.StartsWith("CGroom"))).ToArray();
+            Assert.NotEqual(picture[0], picture[1]);
         }
     }
 }

@@ -25,6 +25,19 @@ public class TitleReturnTests
     }
 
     [Fact]
+    public void AShakeCutShortByTheTitleLeavesTheNextGamesShakesWorking()
+    {
+        var toTheShake = new[] { "wait 4", "key return", "wait 4", "key return", "wait 4", "key return", "wait 6", "key return", "wait 4.4", "key return", "wait 3", "key return", "wait 0.2" };
+        using (var player = new Player())
+        {
+            var s = Player.Screens(player.Run(StagingTests.ToTheEvening.Concat(toTheShake).Concat(new[] { "click TITLE", "wait 1", "click Yes", "wait 12" })
+                .Concat(StagingTests.ToTheEvening.Skip(1)).Concat(toTheShake).Concat(new[] { "print", "run 5", "print" }).ToArray()));
+            var picture = s.Select(screen => screen.Split('\n').First(line => line.StartsWith("CGroom"))).ToArray();
+            Assert.NotEqual(picture[0], picture[1]);
+        }
+    }
+
+    [Fact]
     public void ExitAndEscapeAskThenSaveAndEndTheGame()
     {
         using (var player = new Player())

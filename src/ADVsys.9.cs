@@ -138,6 +138,7 @@ public partial class ADVsys : MonoBehaviour
                 }
                 // The shock copy exists only for the length of the animation; the original Check
                 // is left where it was.
+                Destroy(tempShock.GetComponent<Image>().material);
                 DestroyImmediate(tempShock.gameObject);
             }
             else
@@ -161,6 +162,7 @@ public partial class ADVsys : MonoBehaviour
         }
         else if(Check==null || Check == ImgEffectPrefab)
         {
+            GetComponent<staticUIsystem>().ImageCanvas.worldCamera = ShockCamera;
             ShockCamera.targetTexture = ShockTexture;
             yield return null;
             ShockCamera.targetTexture = null;

@@ -6,7 +6,7 @@ using Xunit;
 public class StagingTests
 {
     // From "New game" through the first story to the first step of the staging.
-    static readonly string[] ToTheEvening =
+    internal static readonly string[] ToTheEvening =
     {
         "wait 12", "click NewGame", "wait 2", "key return", "wait 1", "key return", "wait 1", "key return", "wait 1", "key down", "key return",
         "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "wait 2", "key return", "run 20",
@@ -25,6 +25,7 @@ public class StagingTests
             "key return", "wait 0.75", "print", "wait 1", "print", "wait 1", "print", "wait 3", "key return", "wait 0.3", "print", "wait 0.6", "print", "wait 0.5", "print");
         Assert.Contains("Lchara: [normal] at (-240, 450)", s[0]);
         Assert.Contains("LLchara: [normal] at (-720, 450)", s[0]);
+        Assert.Contains("CTRchara: [normal] at (0, 450)", s[0]);
         Assert.Matches(@"Lchara: \[smile\] alpha 0\.\d+ at \(\d", s[1]);
         Assert.Contains("Lchara: [smile] at (-240, 4", s[2]);
         Assert.DoesNotContain("Lchara: [smile] at (-240, 450)", s[2]);
@@ -40,6 +41,16 @@ public class StagingTests
         Assert.DoesNotContain("LLchara", s[8]);
         Assert.Contains("Lchara: [smile] alpha", s[8]);
         Assert.DoesNotContain("chara: [", s[9]);
+    }
+
+    [Fact]
+    public void ScalesWithADecimalPointHoldOnADecimalCommaLocale()
+    {
+        using (var player = new Player { Locale = "de_DE.UTF-8" })
+        {
+            var s = Player.Screens(player.Run(ToTheEvening.Concat(new[] { "wait 4", "key return", "wait 4", "print" }).ToArray()));
+            Assert.Contains("LLchara: [normal] at (-700, 450) scale (1.2, 1.2)", s[0]);
+        }
     }
 
     [Fact]
@@ -61,7 +72,7 @@ public class StagingTests
         Assert.Contains("ImgEffect00: (ImgEffect00Prefab: BlurPower 0, Float 25, Progress 0.", s[4]);
         Assert.Contains("Rule rule_lr, ShockIMG flash)", s[4]);
         Assert.Contains("Progress 1, Rule rule_lr, ShockIMG flash) at (1", s[5]);
-        Assert.Contains("ShockEffectBack: [flash]", s[6]);
+        Assert.Contains("CGflash: [flash]", s[6]);
         Assert.Contains("ShockEffect: (ShockEffect: ShockIMG flash) scale (1.", s[6]);
         Assert.Contains("Progress 1, Rule rule_lr, ShockIMG flash) at (192, -54) scale (1.5, 1.5)", s[7]);
         Assert.DoesNotContain("ShockEffect:", s[7]);
@@ -73,7 +84,7 @@ public class StagingTests
         Assert.Contains("CGroom: [room] alpha", s[10]);
         Assert.DoesNotContain("CGroom", s[11]);
         Assert.DoesNotContain("ImgEffect00", s[11]);
-        Assert.DoesNotContain("ShockEffectBack", s[11]);
+        Assert.DoesNotContain("CGflash", s[11]);
     }
 
     [Fact]

@@ -121,7 +121,8 @@ public partial class ADVsys : MonoBehaviour
     public IEnumerator Shake(string gettype, int TimeScaleCount, float posY, float time)
     {
         // A Shake started while another one runs returns at once without shaking. isShaked is
-        // cleared only when the running one ends, including after a reset break.
+        // cleared when the running one ends, including after a reset break, and by Load and
+        // SceneReset, which stop it.
         if (!isShaked)
         {
             isShaked = true;

@@ -121,7 +121,7 @@ public partial class ADVsys : MonoBehaviour
         // time counts fade steps, not seconds.
         for (int i = 0; i < time; i++)
         {
-            temp.GetComponent<Image>().color = new Color(1, 1, 1, 1 * i / (float)time);
+            temp.GetComponent<Image>().color = new Color(1, 1, 1, 1 * i / time);
             if (!(HighSkip && SkipMode))
             {
                 yield return WaitForSecondsCache.Wait(0.01f);
@@ -142,7 +142,7 @@ public partial class ADVsys : MonoBehaviour
                     foreach (Image temp in imgs)
                     {
                         // The layer panel's own Image keeps its colour; only what it holds fades.
-                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
+                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1, 1 - 1 * (float)i / time);
                     }
 
 
@@ -152,7 +152,7 @@ public partial class ADVsys : MonoBehaviour
                     Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
                     foreach (Image temp in imgs)
                     {
-                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1,1- 1 * (float)i / (float)time);
+                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1,1- 1 * (float)i / time);
                     }
 
 
@@ -226,7 +226,7 @@ public partial class ADVsys : MonoBehaviour
             {
                 foreach (Image img in imgs)
                 {
-                    if (img.gameObject != TargetLayorPanel.gameObject) img.color = new Color(1, 1, 1, 1 - 1 * (float)i / (float)time);
+                    if (img.gameObject != TargetLayorPanel.gameObject) img.color = new Color(1, 1, 1, 1 - 1 * (float)i / time);
                 }
                 if (!(HighSkip && SkipMode))
                 {

@@ -31,8 +31,8 @@ public partial class ADVsys : MonoBehaviour
 		// uses 200 (2.0), and CHARA_SHOCK and CG_EFFECT use 100.
 		int TimeScaleCount = 0;
 		// Script positions are in hundredths, so a posX of 250 becomes 2.5.
-		float posX = (float)MessageData[NowPlayCode].posX * 0.01f;
-		float posY = (float)MessageData[NowPlayCode].posY * 0.01f;
+		float posX = MessageData[NowPlayCode].posX * 0.01f;
+		float posY = MessageData[NowPlayCode].posY * 0.01f;
 		float IMGscale = MessageData[NowPlayCode].IMGscale;
 		bool EventWait = MessageData[NowPlayCode].EventWait;
 		string TargetLayor = MessageData[NowPlayCode].TargetLayor;

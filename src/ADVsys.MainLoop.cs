@@ -1515,7 +1515,7 @@ public partial class ADVsys : MonoBehaviour
 								// shakenum is TimeScale truncated, so TimeScale 12 gives TS 1200
 								// and then 12. Y overrides the default 5 only when positive. time
 								// is in ms and defaults to 3 s.
-								shakenum = ((int)TS / 100);
+								shakenum = TS / 100;
 							}
 							if (Y > 0)
 							{

@@ -158,7 +158,7 @@ public partial class ADVsys : MonoBehaviour {
         //イージング移動先
         Vector2 StartPos = PosObj.rectTransform.anchoredPosition;
         Vector2 TargetPos = PosObj.rectTransform.anchoredPosition;
-        float sidese = 0;
+        float sideOffset = 0;
         if (side != null) // r か l かfall
         {
             switch (side) {
@@ -166,16 +166,16 @@ public partial class ADVsys : MonoBehaviour {
                     break;
 
                 case "r":
-                    // With ScreenSize.x 1920, sidese is 240, and the start x (sidese * 5) is 1200,
-                    // off to the right.
-                    sidese = 1 * ScreenSize.x / 8;
+                    // With ScreenSize.x 1920, sideOffset is 240, and the start x (sideOffset * 5)
+                    // is 1200, off to the right.
+                    sideOffset = 1 * ScreenSize.x / 8;
                     break;
 
                 case "l":
-                    sidese = -1f * ScreenSize.x / 8;
+                    sideOffset = -1f * ScreenSize.x / 8;
                     break;
 
-                // Any other side value leaves sidese 0, so the slide starts from x = 0. Only
+                // Any other side value leaves sideOffset 0, so the slide starts from x = 0. Only
                 // "that_place" starts at the target point.
                 default:
                     break;
@@ -195,7 +195,7 @@ public partial class ADVsys : MonoBehaviour {
             // Slot x is a multiple of ScreenSize.x / 8: LL -3, L -1, CTR 0, R 1, RR 3. With 1920
             // wide, R sits at 240 + left, and y is 450 + top.
             TargetPos = new Vector2((1 * ScreenSize.x / 8) + posX + 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
 
             if (side == "that_place") StartPos = new Vector2((1 * ScreenSize.x / 8) + posX + 0f, 450f + posY);
             //Targetへ移動 //レート調整
@@ -212,7 +212,7 @@ public partial class ADVsys : MonoBehaviour {
             Lchara.rectTransform.sizeDelta = LcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((-1 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((-1 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
             Lchara.rectTransform.anchoredPosition = StartPos;
         }
@@ -227,7 +227,7 @@ public partial class ADVsys : MonoBehaviour {
             RRchara.rectTransform.sizeDelta = RRcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((1 * ScreenSize.x / 8) * 3 + posX + 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((1 * ScreenSize.x / 8) * 3 + posX + 0f, 450f + posY);
             RRchara.rectTransform.anchoredPosition = StartPos;
         }
@@ -242,7 +242,7 @@ public partial class ADVsys : MonoBehaviour {
             LLchara.rectTransform.sizeDelta = LLcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((-1 * ScreenSize.x / 8) * 3 + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((-1 * ScreenSize.x / 8) * 3 + posX - 0f, 450f + posY);
             LLchara.rectTransform.anchoredPosition = StartPos;
         }
@@ -256,7 +256,7 @@ public partial class ADVsys : MonoBehaviour {
             CTRchara.rectTransform.sizeDelta = CTRcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((0 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((0 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
             CTRchara.rectTransform.anchoredPosition = StartPos;
         }

@@ -108,8 +108,7 @@ public partial class ADVsys : MonoBehaviour {
         {
             //2 3捕まえましたー強制終了させます。
             if (PosiLists.Count(item => item == tempPosCode + "_RM") > 0) {
-                var temp = meCount;
-                meCount = temp - 1;
+                meCount--;
                 PosiLists.Remove(tempPosCode + "_RM");
             }
             yield return null;

@@ -228,11 +228,11 @@ public partial class ADVsys : MonoBehaviour
 			{
 				TimeScaleCount = 0;
 			}
-			float DegreeRablel = defBlurValue;
+			float degree = defBlurValue;
 			if (ParameterNames.Contains("degree"))
 			{
 				// The degree is a percentage of defBlurValue: 50 gives half.
-				DegreeRablel = float.Parse(Parameters[ParameterNames.IndexOf("degree")]) / 100f * defBlurValue;
+				degree = float.Parse(Parameters[ParameterNames.IndexOf("degree")]) / 100f * defBlurValue;
 			}
 			// Blur is built and started only when no BlurPanel exists. A repeated BLUR while one
 			// is up does nothing.
@@ -241,11 +241,11 @@ public partial class ADVsys : MonoBehaviour
 				yield return StartCoroutine(EffectMakeAndLayorSet("BlurMake", tempCharaObj, TargetLayor));
 				if (EventWait)
 				{
-					yield return StartCoroutine(BLUR(TimeScaleCount, DegreeRablel));
+					yield return StartCoroutine(BLUR(TimeScaleCount, degree));
 				}
 				else
 				{
-					StartCoroutine(BLUR(TimeScaleCount, DegreeRablel));
+					StartCoroutine(BLUR(TimeScaleCount, degree));
 				}
 			}
 		}

@@ -136,23 +136,23 @@ public partial class ADVsys : MonoBehaviour
         {
             for (int i = 0; i < time; i++)
             {
-                foreach (Image Temp in EffectLayorB)
+                foreach (Image layerPanel in EffectLayorB)
                 {
-                    Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
-                    foreach (Image temp in imgs)
+                    Image[] imgs = layerPanel.transform.GetComponentsInChildren<Image>();
+                    foreach (Image img in imgs)
                     {
                         // The layer panel's own Image keeps its colour; only what it holds fades.
-                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1, 1 - 1 * (float)i / time);
+                        if (img.gameObject != layerPanel.gameObject) img.color = new Color(1, 1, 1, 1 - 1 * (float)i / time);
                     }
 
 
                 }
-                foreach (Image Temp in EffectLayorA)
+                foreach (Image layerPanel in EffectLayorA)
                 {
-                    Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
-                    foreach (Image temp in imgs)
+                    Image[] imgs = layerPanel.transform.GetComponentsInChildren<Image>();
+                    foreach (Image img in imgs)
                     {
-                        if (temp.gameObject != Temp.gameObject) temp.color = new Color(1, 1, 1,1- 1 * (float)i / time);
+                        if (img.gameObject != layerPanel.gameObject) img.color = new Color(1, 1, 1,1- 1 * (float)i / time);
                     }
 
 
@@ -169,34 +169,34 @@ public partial class ADVsys : MonoBehaviour
                 EffectImgNameB[i] = "";
             }
 
-            foreach (Image Temp in EffectLayorB)
+            foreach (Image layerPanel in EffectLayorB)
             {
-                if (Temp.transform.childCount>0)
+                if (layerPanel.transform.childCount>0)
                 {
-                    Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
-                    foreach (Image temp in imgs)
+                    Image[] imgs = layerPanel.transform.GetComponentsInChildren<Image>();
+                    foreach (Image img in imgs)
                     {
                         // GetComponentsInChildren also returns the panel's own Image, so this
                         // check keeps the layer panel itself.
-                        if (temp.gameObject != Temp.gameObject)
+                        if (img.gameObject != layerPanel.gameObject)
                         {
-                            Destroy(temp.gameObject);
+                            Destroy(img.gameObject);
                         }
                     }
                 }
               
 
             }
-            foreach (Image Temp in EffectLayorA)
+            foreach (Image layerPanel in EffectLayorA)
             {
-                if (Temp.transform.childCount>0)
+                if (layerPanel.transform.childCount>0)
                 {
-                    Image[] imgs = Temp.transform.GetComponentsInChildren<Image>();
-                    foreach (Image temp in imgs)
+                    Image[] imgs = layerPanel.transform.GetComponentsInChildren<Image>();
+                    foreach (Image img in imgs)
                     {
-                        if (temp.gameObject != Temp.gameObject)
+                        if (img.gameObject != layerPanel.gameObject)
                         {
-                            Destroy(temp.gameObject);
+                            Destroy(img.gameObject);
                         }
                     }
                 }

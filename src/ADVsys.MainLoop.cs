@@ -266,12 +266,12 @@ public partial class ADVsys : MonoBehaviour
 									ALLMaintextUI.SetText(InsertColorText(TextMaxLegthSetByte(TextEmptySet(TextTagRemove(tempMassega))).Substring(0, i), false));
 								}
 								//テキストウェイト取得
-								int temp = staticUIsystem.SliderSet["TextSpeed"];
+								int textSpeed = staticUIsystem.SliderSet["TextSpeed"];
 								float elapsedTime = 0f;
 								// Per-character delay is (100 - TextSpeed) / 1000 s. For example,
 								// TextSpeed 70 gives 0.03 s, and TextSpeed 100 gives no wait at
 								// all.
-								while (elapsedTime < (100 - temp) / 1000f)
+								while (elapsedTime < (100 - textSpeed) / 1000f)
 								{
 									// In skip mode the wait ends without yielding, so the whole
 									// line is built in one frame.
@@ -1176,8 +1176,8 @@ public partial class ADVsys : MonoBehaviour
 								{
 									if (ParameterNames[i].StartsWith("storage"))
 									{
-										int tempNum = int.Parse(Parameters[i].Remove(0, "storage".Length));
-										StartCoroutine(GetComponent<SoundSys>().SeStop(tempNum - 1));
+										int seNo = int.Parse(Parameters[i].Remove(0, "storage".Length));
+										StartCoroutine(GetComponent<SoundSys>().SeStop(seNo - 1));
 									}
 								}
 							}

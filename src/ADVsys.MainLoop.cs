@@ -822,7 +822,7 @@ public partial class ADVsys : MonoBehaviour
 							Allmode = false;
 							MessagePanelClose = true;
 							ALLMessagePanel.SetActive(false);
-							nextLogFlag = true; ;
+							nextLogFlag = true;
 
 						}
 						else if (EVENT == "BASEmode")
@@ -854,7 +854,7 @@ public partial class ADVsys : MonoBehaviour
 							AllmodeActive = false;
 							MessagePanelClose = true;
 							BaseMessagePanel.SetActive(false);
-							nextLogFlag = true; ;
+							nextLogFlag = true;
 
 						}
 						else if (EVENT == "SELECT")

@@ -966,7 +966,7 @@ public partial class ADVsys : MonoBehaviour
 			}
 			// An empty TargetLayor resets every layer. Any other value, null included, resets only
 			// that layer.
-			targetCoroutine = ((!(TargetLayor != "")) ? CameraResetALL((float)TimeScaleCount / 100f, TargetLayor, easetype) : CameraReset((float)TimeScaleCount / 100f, TargetLayor, easetype));
+			targetCoroutine = TargetLayor == "" ? CameraResetALL((float)TimeScaleCount / 100f, TargetLayor, easetype) : CameraReset((float)TimeScaleCount / 100f, TargetLayor, easetype);
 			if (EventWait)
 			{
 				waitFlag = true;
@@ -1238,7 +1238,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);
@@ -1285,7 +1285,7 @@ public partial class ADVsys : MonoBehaviour
 						{
 							ifCount++;
 						}
-						if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+						if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 						{
 							NowPlayCode++;
 							Debug.Log(MessageData[NowPlayCode].Event);
@@ -1317,7 +1317,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);
@@ -1357,7 +1357,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);

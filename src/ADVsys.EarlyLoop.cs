@@ -561,12 +561,12 @@ public partial class ADVsys : MonoBehaviour
 				// from "volume2".
 				int buffNum = int.Parse(ParameterNames[i].Remove(0, 7));
 				bool VolFlag = true;
-				int voltell = ParameterNames.IndexOf("volume" + ParameterNames[i].Remove(0, 7));
-				if (voltell != -1)
+				int volumeIndex = ParameterNames.IndexOf("volume" + ParameterNames[i].Remove(0, 7));
+				if (volumeIndex != -1)
 				{
 					// The volume flag is true when absent and otherwise true only for the exact
 					// text "true".
-					VolFlag = ((!(Parameters[voltell] == "true")) ? false : true);
+					VolFlag = Parameters[volumeIndex] == "true";
 				}
 				BGMstorage[buffNum - 1] = file;
 				StartCoroutine(GetComponent<SoundSys>().BgmPlayResource(buffNum - 1, file, VolFlag, LoopFlag, Start, End));

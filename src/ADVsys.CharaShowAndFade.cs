@@ -116,18 +116,18 @@ public partial class ADVsys : MonoBehaviour {
         #endregion
 
         #region 画像スプライト適用処理 storage取得
-        string debugtext;
+        string spritePath;
         if (strage == string.Empty) {
             // The name must exist in characterDates, because Find returns null for an unknown
             // name.
             PosObj.sprite = SpriteLoad("fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage); //準備
-            debugtext = "fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage;
-            Debug.Log(debugtext);
+            spritePath = "fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage;
+            Debug.Log(spritePath);
         }
         else {
             PosObj.sprite = SpriteLoad("fgimage/" + name + "/" + strage);
-            debugtext = "fgimage/" + name + "/" + strage;
-            Debug.Log(debugtext);
+            spritePath = "fgimage/" + name + "/" + strage;
+            Debug.Log(spritePath);
         }
         // Size precedence is the script value, then the character data, then the sprite's own
         // size. Zero counts as unset, and so does a name that is not in the character data.
@@ -184,7 +184,7 @@ public partial class ADVsys : MonoBehaviour {
         //ここから位置調整 Position取得
         if (PosObj == Rchara) {
             charaNames[3] = name;
-            RcharaStorage = debugtext;
+            RcharaStorage = spritePath;
             // Used for new characters or an explicit zindex. Without zindex this is 4.
             if (charaIndex == -1 || sorting == false) Rchara.transform.SetSiblingIndex(zindex);
             var RcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
@@ -203,7 +203,7 @@ public partial class ADVsys : MonoBehaviour {
 
         if (PosObj == Lchara) {
             charaNames[1] = name;
-            LcharaStorage = debugtext;
+            LcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) Lchara.transform.SetSiblingIndex(zindex);
             var LcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) LcharaSca.x = width; //大きさ指定ある時置き換え
@@ -218,7 +218,7 @@ public partial class ADVsys : MonoBehaviour {
 
         if (PosObj == RRchara) {
             charaNames[4] = name;
-            RRcharaStorage = debugtext;
+            RRcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) RRchara.transform.SetSiblingIndex(zindex);
             var RRcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) RRcharaSca.x = width; //大きさ指定ある時置き換え
@@ -233,7 +233,7 @@ public partial class ADVsys : MonoBehaviour {
 
         if (PosObj == LLchara) {
             charaNames[0] = name;
-            LLcharaStorage = debugtext;
+            LLcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) LLchara.transform.SetSiblingIndex(zindex);
             var LLcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) LLcharaSca.x = width; //大きさ指定ある時置き換え
@@ -247,7 +247,7 @@ public partial class ADVsys : MonoBehaviour {
         }
         if (PosObj == CTRchara) {
             charaNames[2] = name;
-            CTRcharaStorage = debugtext;
+            CTRcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) CTRchara.transform.SetSiblingIndex(zindex);
             var CTRcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) CTRcharaSca.x = width; //大きさ指定ある時置き換え

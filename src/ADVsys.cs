@@ -300,9 +300,9 @@ public partial class ADVsys : MonoBehaviour
             {
                 // GetValue returns null when the value is absent. A value that is not a string
                 // makes this cast throw.
-                string TemproPath = (string)key.GetValue("SaveDataPath");
+                string saveDataPath = (string)key.GetValue("SaveDataPath");
                 key.Close();
-                if (TemproPath == null) {
+                if (saveDataPath == null) {
                     BuildSavePath = Application.dataPath;
                     BuildSavePath = BuildSavePath + "/" + "SaveData" + "/";
                     if (!Directory.Exists(BuildSavePath))
@@ -313,7 +313,7 @@ public partial class ADVsys : MonoBehaviour
                 else
                 {
 
-                    BuildSavePath = TemproPath + "/" + "諦観のイヴ・ベセル" + "/" + "SaveData" + "/";
+                    BuildSavePath = saveDataPath + "/" + "諦観のイヴ・ベセル" + "/" + "SaveData" + "/";
                     if (!Directory.Exists(BuildSavePath))
                     {
                         Directory.CreateDirectory(BuildSavePath);

@@ -1473,28 +1473,28 @@ public partial class ADVsys : MonoBehaviour
 		}
 		else if (EVENT == "VOICE_OPEN")
 		{
-			int flag_pattern2 = 10;
-			int flag_namePattern2 = 1;
+			int flag_pattern = 10;
+			int flag_namePattern = 1;
 			if (ParameterNames.Contains("image_pattern"))
 			{
-				flag_pattern2 = int.Parse(Parameters[ParameterNames.IndexOf("image_pattern")]) * 10;
+				flag_pattern = int.Parse(Parameters[ParameterNames.IndexOf("image_pattern")]) * 10;
 			}
 			if (ParameterNames.Contains("name_pattern"))
 			{
-				flag_namePattern2 = int.Parse(Parameters[ParameterNames.IndexOf("name_pattern")]);
+				flag_namePattern = int.Parse(Parameters[ParameterNames.IndexOf("name_pattern")]);
 			}
 			// Uses the same encoding and key form as the VoiceOpen event, so VOICE_OPEN with
 			// parameter 5 writes the same entry as the event VoiceOpen5.
 			string VoicePattern = "VoiceOpen" + Parameters[0];
 			if (staticUIsystem.VoiceOpenFlag.ContainsKey(VoicePattern))
 			{
-				staticUIsystem.VoiceOpenFlag[VoicePattern] = flag_pattern2 + flag_namePattern2;
+				staticUIsystem.VoiceOpenFlag[VoicePattern] = flag_pattern + flag_namePattern;
 				UpdateAlreadyList();
 				GetComponent<staticUIsystem>().StaticFlagSave();
 			}
 			else
 			{
-				staticUIsystem.VoiceOpenFlag.Add(VoicePattern, flag_pattern2 + flag_namePattern2);
+				staticUIsystem.VoiceOpenFlag.Add(VoicePattern, flag_pattern + flag_namePattern);
 				UpdateAlreadyList();
 				GetComponent<staticUIsystem>().StaticFlagSave();
 			}

@@ -1190,12 +1190,12 @@ public partial class ADVsys : MonoBehaviour
 						else if (EVENT == "VOICE_PLAY")
 						{
 							bool clear = true;
-							int ClearVoice = ParameterNames.IndexOf("clear");
+							int clearIndex = ParameterNames.IndexOf("clear");
 							bool pattern_h = false;
 							int pattern_h_num = ParameterNames.IndexOf("pattern_h");
-							if (ClearVoice != -1)
+							if (clearIndex != -1)
 							{
-								clear = bool.Parse(Parameters[ClearVoice]);
+								clear = bool.Parse(Parameters[clearIndex]);
 							}
 							if (pattern_h_num != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
 							{

@@ -800,16 +800,16 @@ public partial class ADVsys : MonoBehaviour
 			bool StopFlag = true;
 			int clear_index = ParameterNames.IndexOf("clear");
 			bool pattern_h = false;
-			int ph_i = ParameterNames.IndexOf("pattern_h");
+			int patternIndex = ParameterNames.IndexOf("pattern_h");
 			if (clear_index != -1)
 			{
 				StopFlag = bool.Parse(Parameters[clear_index]);
 			}
-			if (ph_i != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
+			if (patternIndex != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
 			{
 				// The pattern_h value is honoured only while toggle 15 is on, and then the current
 				// voice is not stopped first.
-				pattern_h = bool.Parse(Parameters[ph_i]);
+				pattern_h = bool.Parse(Parameters[patternIndex]);
 				StopFlag = false;
 			}
 			if (StopFlag)

@@ -108,8 +108,7 @@ public partial class ADVsys : MonoBehaviour {
         {
             //2 3捕まえましたー強制終了させます。
             if (PosiLists.Count(item => item == tempPosCode + "_RM") > 0) {
-                var temp = meCount;
-                meCount = temp - 1;
+                meCount--;
                 PosiLists.Remove(tempPosCode + "_RM");
             }
             yield return null;
@@ -117,18 +116,18 @@ public partial class ADVsys : MonoBehaviour {
         #endregion
 
         #region 画像スプライト適用処理 storage取得
-        string debugtext;
+        string spritePath;
         if (strage == string.Empty) {
             // The name must exist in characterDates, because Find returns null for an unknown
             // name.
             PosObj.sprite = SpriteLoad("fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage); //準備
-            debugtext = "fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage;
-            Debug.Log(debugtext);
+            spritePath = "fgimage/" + name + "/" + characterDates.Find(n => n.name == name).strage;
+            Debug.Log(spritePath);
         }
         else {
             PosObj.sprite = SpriteLoad("fgimage/" + name + "/" + strage);
-            debugtext = "fgimage/" + name + "/" + strage;
-            Debug.Log(debugtext);
+            spritePath = "fgimage/" + name + "/" + strage;
+            Debug.Log(spritePath);
         }
         // Size precedence is the script value, then the character data, then the sprite's own
         // size. Zero counts as unset, and so does a name that is not in the character data.
@@ -158,7 +157,7 @@ public partial class ADVsys : MonoBehaviour {
         //イージング移動先
         Vector2 StartPos = PosObj.rectTransform.anchoredPosition;
         Vector2 TargetPos = PosObj.rectTransform.anchoredPosition;
-        float sidese = 0;
+        float sideOffset = 0;
         if (side != null) // r か l かfall
         {
             switch (side) {
@@ -166,16 +165,16 @@ public partial class ADVsys : MonoBehaviour {
                     break;
 
                 case "r":
-                    // With ScreenSize.x 1920, sidese is 240, and the start x (sidese * 5) is 1200,
-                    // off to the right.
-                    sidese = 1 * ScreenSize.x / 8;
+                    // With ScreenSize.x 1920, sideOffset is 240, and the start x (sideOffset * 5)
+                    // is 1200, off to the right.
+                    sideOffset = 1 * ScreenSize.x / 8;
                     break;
 
                 case "l":
-                    sidese = -1f * ScreenSize.x / 8;
+                    sideOffset = -1f * ScreenSize.x / 8;
                     break;
 
-                // Any other side value leaves sidese 0, so the slide starts from x = 0. Only
+                // Any other side value leaves sideOffset 0, so the slide starts from x = 0. Only
                 // "that_place" starts at the target point.
                 default:
                     break;
@@ -185,7 +184,7 @@ public partial class ADVsys : MonoBehaviour {
         //ここから位置調整 Position取得
         if (PosObj == Rchara) {
             charaNames[3] = name;
-            RcharaStorage = debugtext;
+            RcharaStorage = spritePath;
             // Used for new characters or an explicit zindex. Without zindex this is 4.
             if (charaIndex == -1 || sorting == false) Rchara.transform.SetSiblingIndex(zindex);
             var RcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
@@ -195,7 +194,7 @@ public partial class ADVsys : MonoBehaviour {
             // Slot x is a multiple of ScreenSize.x / 8: LL -3, L -1, CTR 0, R 1, RR 3. With 1920
             // wide, R sits at 240 + left, and y is 450 + top.
             TargetPos = new Vector2((1 * ScreenSize.x / 8) + posX + 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
 
             if (side == "that_place") StartPos = new Vector2((1 * ScreenSize.x / 8) + posX + 0f, 450f + posY);
             //Targetへ移動 //レート調整
@@ -204,7 +203,7 @@ public partial class ADVsys : MonoBehaviour {
 
         if (PosObj == Lchara) {
             charaNames[1] = name;
-            LcharaStorage = debugtext;
+            LcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) Lchara.transform.SetSiblingIndex(zindex);
             var LcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) LcharaSca.x = width; //大きさ指定ある時置き換え
@@ -212,14 +211,14 @@ public partial class ADVsys : MonoBehaviour {
             Lchara.rectTransform.sizeDelta = LcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((-1 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((-1 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
             Lchara.rectTransform.anchoredPosition = StartPos;
         }
 
         if (PosObj == RRchara) {
             charaNames[4] = name;
-            RRcharaStorage = debugtext;
+            RRcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) RRchara.transform.SetSiblingIndex(zindex);
             var RRcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) RRcharaSca.x = width; //大きさ指定ある時置き換え
@@ -227,14 +226,14 @@ public partial class ADVsys : MonoBehaviour {
             RRchara.rectTransform.sizeDelta = RRcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((1 * ScreenSize.x / 8) * 3 + posX + 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((1 * ScreenSize.x / 8) * 3 + posX + 0f, 450f + posY);
             RRchara.rectTransform.anchoredPosition = StartPos;
         }
 
         if (PosObj == LLchara) {
             charaNames[0] = name;
-            LLcharaStorage = debugtext;
+            LLcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) LLchara.transform.SetSiblingIndex(zindex);
             var LLcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) LLcharaSca.x = width; //大きさ指定ある時置き換え
@@ -242,13 +241,13 @@ public partial class ADVsys : MonoBehaviour {
             LLchara.rectTransform.sizeDelta = LLcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((-1 * ScreenSize.x / 8) * 3 + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((-1 * ScreenSize.x / 8) * 3 + posX - 0f, 450f + posY);
             LLchara.rectTransform.anchoredPosition = StartPos;
         }
         if (PosObj == CTRchara) {
             charaNames[2] = name;
-            CTRcharaStorage = debugtext;
+            CTRcharaStorage = spritePath;
             if (charaIndex == -1 || sorting == false) CTRchara.transform.SetSiblingIndex(zindex);
             var CTRcharaSca = new Vector2(PosObj.sprite.rect.width, PosObj.sprite.rect.height);
             if (width != 0) CTRcharaSca.x = width; //大きさ指定ある時置き換え
@@ -256,7 +255,7 @@ public partial class ADVsys : MonoBehaviour {
             CTRchara.rectTransform.sizeDelta = CTRcharaSca; //画像読み込み時、サイズ調整
 
             TargetPos = new Vector2((0 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
-            StartPos = new Vector2(sidese * 5, 450 + posY);
+            StartPos = new Vector2(sideOffset * 5, 450 + posY);
             if (side == "that_place") StartPos = new Vector2((0 * ScreenSize.x / 8) + posX - 0f, 450f + posY);
             CTRchara.rectTransform.anchoredPosition = StartPos;
         }

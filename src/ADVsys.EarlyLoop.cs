@@ -31,8 +31,8 @@ public partial class ADVsys : MonoBehaviour
 		// uses 200 (2.0), and CHARA_SHOCK and CG_EFFECT use 100.
 		int TimeScaleCount = 0;
 		// Script positions are in hundredths, so a posX of 250 becomes 2.5.
-		float posX = (float)MessageData[NowPlayCode].posX * 0.01f;
-		float posY = (float)MessageData[NowPlayCode].posY * 0.01f;
+		float posX = MessageData[NowPlayCode].posX * 0.01f;
+		float posY = MessageData[NowPlayCode].posY * 0.01f;
 		float IMGscale = MessageData[NowPlayCode].IMGscale;
 		bool EventWait = MessageData[NowPlayCode].EventWait;
 		string TargetLayor = MessageData[NowPlayCode].TargetLayor;
@@ -228,11 +228,11 @@ public partial class ADVsys : MonoBehaviour
 			{
 				TimeScaleCount = 0;
 			}
-			float DegreeRablel = defBlurValue;
+			float degree = defBlurValue;
 			if (ParameterNames.Contains("degree"))
 			{
 				// The degree is a percentage of defBlurValue: 50 gives half.
-				DegreeRablel = float.Parse(Parameters[ParameterNames.IndexOf("degree")]) / 100f * defBlurValue;
+				degree = float.Parse(Parameters[ParameterNames.IndexOf("degree")]) / 100f * defBlurValue;
 			}
 			// Blur is built and started only when no BlurPanel exists. A repeated BLUR while one
 			// is up does nothing.
@@ -241,11 +241,11 @@ public partial class ADVsys : MonoBehaviour
 				yield return StartCoroutine(EffectMakeAndLayorSet("BlurMake", tempCharaObj, TargetLayor));
 				if (EventWait)
 				{
-					yield return StartCoroutine(BLUR(TimeScaleCount, DegreeRablel));
+					yield return StartCoroutine(BLUR(TimeScaleCount, degree));
 				}
 				else
 				{
-					StartCoroutine(BLUR(TimeScaleCount, DegreeRablel));
+					StartCoroutine(BLUR(TimeScaleCount, degree));
 				}
 			}
 		}
@@ -561,12 +561,12 @@ public partial class ADVsys : MonoBehaviour
 				// from "volume2".
 				int buffNum = int.Parse(ParameterNames[i].Remove(0, 7));
 				bool VolFlag = true;
-				int voltell = ParameterNames.IndexOf("volume" + ParameterNames[i].Remove(0, 7));
-				if (voltell != -1)
+				int volumeIndex = ParameterNames.IndexOf("volume" + ParameterNames[i].Remove(0, 7));
+				if (volumeIndex != -1)
 				{
 					// The volume flag is true when absent and otherwise true only for the exact
 					// text "true".
-					VolFlag = ((!(Parameters[voltell] == "true")) ? false : true);
+					VolFlag = Parameters[volumeIndex] == "true";
 				}
 				BGMstorage[buffNum - 1] = file;
 				StartCoroutine(GetComponent<SoundSys>().BgmPlayResource(buffNum - 1, file, VolFlag, LoopFlag, Start, End));
@@ -800,16 +800,16 @@ public partial class ADVsys : MonoBehaviour
 			bool StopFlag = true;
 			int clear_index = ParameterNames.IndexOf("clear");
 			bool pattern_h = false;
-			int ph_i = ParameterNames.IndexOf("pattern_h");
+			int patternIndex = ParameterNames.IndexOf("pattern_h");
 			if (clear_index != -1)
 			{
 				StopFlag = bool.Parse(Parameters[clear_index]);
 			}
-			if (ph_i != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
+			if (patternIndex != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
 			{
 				// The pattern_h value is honoured only while toggle 15 is on, and then the current
 				// voice is not stopped first.
-				pattern_h = bool.Parse(Parameters[ph_i]);
+				pattern_h = bool.Parse(Parameters[patternIndex]);
 				StopFlag = false;
 			}
 			if (StopFlag)
@@ -966,7 +966,7 @@ public partial class ADVsys : MonoBehaviour
 			}
 			// An empty TargetLayor resets every layer. Any other value, null included, resets only
 			// that layer.
-			targetCoroutine = ((!(TargetLayor != "")) ? CameraResetALL((float)TimeScaleCount / 100f, TargetLayor, easetype) : CameraReset((float)TimeScaleCount / 100f, TargetLayor, easetype));
+			targetCoroutine = TargetLayor == "" ? CameraResetALL((float)TimeScaleCount / 100f, TargetLayor, easetype) : CameraReset((float)TimeScaleCount / 100f, TargetLayor, easetype);
 			if (EventWait)
 			{
 				waitFlag = true;
@@ -1238,7 +1238,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);
@@ -1285,7 +1285,7 @@ public partial class ADVsys : MonoBehaviour
 						{
 							ifCount++;
 						}
-						if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+						if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 						{
 							NowPlayCode++;
 							Debug.Log(MessageData[NowPlayCode].Event);
@@ -1317,7 +1317,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);
@@ -1357,7 +1357,7 @@ public partial class ADVsys : MonoBehaviour
 					{
 						ifCount++;
 					}
-					if (!(MessageData[NowPlayCode].Event == "ELSIF") && !(MessageData[NowPlayCode].Event == "ELSE") && !(MessageData[NowPlayCode].Event == "ENDIF"))
+					if (MessageData[NowPlayCode].Event != "ELSIF" && MessageData[NowPlayCode].Event != "ELSE" && MessageData[NowPlayCode].Event != "ENDIF")
 					{
 						NowPlayCode++;
 						Debug.Log(MessageData[NowPlayCode].Event);
@@ -1473,28 +1473,28 @@ public partial class ADVsys : MonoBehaviour
 		}
 		else if (EVENT == "VOICE_OPEN")
 		{
-			int flag_pattern2 = 10;
-			int flag_namePattern2 = 1;
+			int flag_pattern = 10;
+			int flag_namePattern = 1;
 			if (ParameterNames.Contains("image_pattern"))
 			{
-				flag_pattern2 = int.Parse(Parameters[ParameterNames.IndexOf("image_pattern")]) * 10;
+				flag_pattern = int.Parse(Parameters[ParameterNames.IndexOf("image_pattern")]) * 10;
 			}
 			if (ParameterNames.Contains("name_pattern"))
 			{
-				flag_namePattern2 = int.Parse(Parameters[ParameterNames.IndexOf("name_pattern")]);
+				flag_namePattern = int.Parse(Parameters[ParameterNames.IndexOf("name_pattern")]);
 			}
 			// Uses the same encoding and key form as the VoiceOpen event, so VOICE_OPEN with
 			// parameter 5 writes the same entry as the event VoiceOpen5.
 			string VoicePattern = "VoiceOpen" + Parameters[0];
 			if (staticUIsystem.VoiceOpenFlag.ContainsKey(VoicePattern))
 			{
-				staticUIsystem.VoiceOpenFlag[VoicePattern] = flag_pattern2 + flag_namePattern2;
+				staticUIsystem.VoiceOpenFlag[VoicePattern] = flag_pattern + flag_namePattern;
 				UpdateAlreadyList();
 				GetComponent<staticUIsystem>().StaticFlagSave();
 			}
 			else
 			{
-				staticUIsystem.VoiceOpenFlag.Add(VoicePattern, flag_pattern2 + flag_namePattern2);
+				staticUIsystem.VoiceOpenFlag.Add(VoicePattern, flag_pattern + flag_namePattern);
 				UpdateAlreadyList();
 				GetComponent<staticUIsystem>().StaticFlagSave();
 			}

@@ -266,12 +266,12 @@ public partial class ADVsys : MonoBehaviour
 									ALLMaintextUI.SetText(InsertColorText(TextMaxLegthSetByte(TextEmptySet(TextTagRemove(tempMassega))).Substring(0, i), false));
 								}
 								//テキストウェイト取得
-								int temp = staticUIsystem.SliderSet["TextSpeed"];
+								int textSpeed = staticUIsystem.SliderSet["TextSpeed"];
 								float elapsedTime = 0f;
 								// Per-character delay is (100 - TextSpeed) / 1000 s. For example,
 								// TextSpeed 70 gives 0.03 s, and TextSpeed 100 gives no wait at
 								// all.
-								while (elapsedTime < (100 - temp) / 1000f)
+								while (elapsedTime < (100 - textSpeed) / 1000f)
 								{
 									// In skip mode the wait ends without yielding, so the whole
 									// line is built in one frame.
@@ -822,7 +822,7 @@ public partial class ADVsys : MonoBehaviour
 							Allmode = false;
 							MessagePanelClose = true;
 							ALLMessagePanel.SetActive(false);
-							nextLogFlag = true; ;
+							nextLogFlag = true;
 
 						}
 						else if (EVENT == "BASEmode")
@@ -854,7 +854,7 @@ public partial class ADVsys : MonoBehaviour
 							AllmodeActive = false;
 							MessagePanelClose = true;
 							BaseMessagePanel.SetActive(false);
-							nextLogFlag = true; ;
+							nextLogFlag = true;
 
 						}
 						else if (EVENT == "SELECT")
@@ -1176,8 +1176,8 @@ public partial class ADVsys : MonoBehaviour
 								{
 									if (ParameterNames[i].StartsWith("storage"))
 									{
-										int tempNum = int.Parse(Parameters[i].Remove(0, "storage".Length));
-										StartCoroutine(GetComponent<SoundSys>().SeStop(tempNum - 1));
+										int seNo = int.Parse(Parameters[i].Remove(0, "storage".Length));
+										StartCoroutine(GetComponent<SoundSys>().SeStop(seNo - 1));
 									}
 								}
 							}
@@ -1190,12 +1190,12 @@ public partial class ADVsys : MonoBehaviour
 						else if (EVENT == "VOICE_PLAY")
 						{
 							bool clear = true;
-							int ClearVoice = ParameterNames.IndexOf("clear");
+							int clearIndex = ParameterNames.IndexOf("clear");
 							bool pattern_h = false;
 							int pattern_h_num = ParameterNames.IndexOf("pattern_h");
-							if (ClearVoice != -1)
+							if (clearIndex != -1)
 							{
-								clear = bool.Parse(Parameters[ClearVoice]);
+								clear = bool.Parse(Parameters[clearIndex]);
 							}
 							if (pattern_h_num != -1 && GetComponent<staticUIsystem>().ToggleObjSet[15].GetComponent<Toggle>().isOn)
 							{
@@ -1515,7 +1515,7 @@ public partial class ADVsys : MonoBehaviour
 								// shakenum is TimeScale truncated, so TimeScale 12 gives TS 1200
 								// and then 12. Y overrides the default 5 only when positive. time
 								// is in ms and defaults to 3 s.
-								shakenum = ((int)TS / 100);
+								shakenum = TS / 100;
 							}
 							if (Y > 0)
 							{

@@ -287,7 +287,6 @@ public partial class ADVsys : MonoBehaviour
             TargetLayorPanel.gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
 
             //ズーム
-            float zoom = fromZoom;
             TargetLayorPanel.gameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             //回転
 
@@ -370,7 +369,6 @@ public partial class ADVsys : MonoBehaviour
             TargetLayorPanel[i].gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
 
             //ズーム
-            float zoom = fromZoom[i];
             TargetLayorPanel[i].gameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             //回転
 

@@ -647,8 +647,6 @@ public partial class ADVsys : MonoBehaviour
         {
             Debug.Log("回想スタート地点が記録されました");
             #region SaveData
-            SavedataSet asa = new SavedataSet();
-
             var Data = NowSceneSaveADataBack();
             Data.ChapterName = "回想名";
             var test1 = JsonConvert.SerializeObject(Data);
@@ -672,8 +670,6 @@ public partial class ADVsys : MonoBehaviour
                 string savedataPath = statictemppath + "SAVEQSAVE.txt";
                 CheckScreeShot = statictemppath + "SAVEQSAVEScreenShot.png";
                 #region SaveData
-                SavedataSet asa = new SavedataSet();
-
                 Debug.LogError(NowPlayCode);
                 var test1 = JsonConvert.SerializeObject(NowSceneSaveADataBack());
 

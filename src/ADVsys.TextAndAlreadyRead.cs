@@ -122,16 +122,14 @@ public partial class ADVsys : MonoBehaviour
     //前処理--文字列の特定文言削除、Tag含む文字列の文言をタグに変更
     public string TextEmptySet(string text)//※ルビー含む場合、用途次第で
     {
-        string get = text;
-        return get;
+        return text;
     }
     //------以下ほぼ一連の流れ---------------------
     //-----　文字列入力の段階から文章最大文字数で改行入力後、文章の文頭で”や『が入力された場合
     //-----　メッセージウィンドウに記載する際に改行の後にスペースを追加してる。
     public string TextEmptyRemove(string text)//
     {
-        string get = text;
-        return get;
+        return text;
     }
     //---------上記のようなケースを分終始するための処理--前略
     public string TextMaxLegthSet(string text)
@@ -416,8 +414,7 @@ public partial class ADVsys : MonoBehaviour
     //文字列から文字を白くするタグを削除
     private string RemoveColorCode(string text)
     {
-        string TmpText = text;
-        return TmpText.Replace("<color=#FFFFFF>", "").Replace("</color>", "");
+        return text.Replace("<color=#FFFFFF>", "").Replace("</color>", "");
     }
 
     //ここから↓はログ用のメソット

@@ -625,16 +625,16 @@ public partial class ADVsys : MonoBehaviour
                 Debug.LogError(NowPlayCode);
                 var saveData = NowSceneSaveADataBack();
                 Debug.LogError(saveData.prevText);
-                var test1 = JsonConvert.SerializeObject(saveData);
+                var saveText = JsonConvert.SerializeObject(saveData);
 
                 // The save file holds the AES-encrypted JSON rather than plain JSON. WriteLine
                 // adds a trailing newline, and the false argument overwrites any old file.
-                test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-                StreamWriter sr3;
-                sr3 = new StreamWriter(statictemppath + "SAVE" + getSAVEnum + ".txt", false);
-                sr3.WriteLine(test1);
-                sr3.Flush();
-                sr3.Close();
+                saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+                StreamWriter writer;
+                writer = new StreamWriter(statictemppath + "SAVE" + getSAVEnum + ".txt", false);
+                writer.WriteLine(saveText);
+                writer.Flush();
+                writer.Close();
                 #endregion
 
                 Debug.Log(statictemppath + "///" + SCPath);
@@ -649,16 +649,16 @@ public partial class ADVsys : MonoBehaviour
             #region SaveData
             var Data = NowSceneSaveADataBack();
             Data.ChapterName = "回想名";
-            var test1 = JsonConvert.SerializeObject(Data);
+            var saveText = JsonConvert.SerializeObject(Data);
             // Memory start points are written as the name itself plus ".txt", without the "SAVE"
             // prefix, and no screenshot is taken.
             string path2 = statictemppath + getSAVEnum + ".txt";
-            test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-            StreamWriter sr3;
-            sr3 = new StreamWriter(path2, false);
-            sr3.WriteLine(test1);
-            sr3.Flush();
-            sr3.Close();
+            saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+            StreamWriter writer;
+            writer = new StreamWriter(path2, false);
+            writer.WriteLine(saveText);
+            writer.Flush();
+            writer.Close();
             #endregion
         }
         else if (mode == "QSAVE")
@@ -671,14 +671,14 @@ public partial class ADVsys : MonoBehaviour
                 CheckScreeShot = statictemppath + "SAVEQSAVEScreenShot.png";
                 #region SaveData
                 Debug.LogError(NowPlayCode);
-                var test1 = JsonConvert.SerializeObject(NowSceneSaveADataBack());
+                var saveText = JsonConvert.SerializeObject(NowSceneSaveADataBack());
 
-                test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-                StreamWriter sr3;
-                sr3 = new StreamWriter(savedataPath, false);
-                sr3.WriteLine(test1);
-                sr3.Flush();
-                sr3.Close();
+                saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+                StreamWriter writer;
+                writer = new StreamWriter(savedataPath, false);
+                writer.WriteLine(saveText);
+                writer.Flush();
+                writer.Close();
                 #endregion
                 yield return null;
                 // The one-frame wait gives the capture coroutine started above a frame to write

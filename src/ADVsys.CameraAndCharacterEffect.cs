@@ -60,7 +60,7 @@ public partial class ADVsys : MonoBehaviour
         else
         {
             // With no CG child present, a new picture is created whatever checkDEL says.
-            GameObject NewObj = (GameObject)Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject NewObj = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 
             var sprite = Resources.Load<Sprite>("CGpack/" + getCGname);
             Debug.Log("名前を確認" + sprite);
@@ -450,23 +450,23 @@ public partial class ADVsys : MonoBehaviour
                 if (parameters[i] == "rr")
                 {
                     // Fixed slots: rr 675, r 300, ctr 0, l -300, ll -675, all at y 450.
-                    targetPosition = new Vector3((float)675, 450)+localPos;
+                    targetPosition = new Vector3(675, 450)+localPos;
                 }
                 else if (parameters[i] == "r")
                 {
-                    targetPosition = new Vector3((float)300, 450) + localPos;
+                    targetPosition = new Vector3(300, 450) + localPos;
                 }
                 else if (parameters[i] == "ctr")
                 {
-                    targetPosition = new Vector3((float)0, 450) + localPos;
+                    targetPosition = new Vector3(0, 450) + localPos;
                 }
                 else if (parameters[i] == "l")
                 {
-                    targetPosition = new Vector3((float)-300, 450) + localPos;
+                    targetPosition = new Vector3(-300, 450) + localPos;
                 }
                 else if (parameters[i] == "ll")
                 {
-                    targetPosition = new Vector3((float)-675, 450) + localPos;
+                    targetPosition = new Vector3(-675, 450) + localPos;
                 }
             }
             if (parameterNames[i] == "zindex")
@@ -552,23 +552,23 @@ public partial class ADVsys : MonoBehaviour
                     // Slots scale with ScreenSize.x. Example: a width of 1920 gives rr 720, r 240,
                     // l -240 and ll -720, all at y 450. An unknown value keeps the current
                     // position.
-                    targetPosition = new Vector2(((float)1 * ScreenSize.x) / 8 * 3, 450);
+                    targetPosition = new Vector2((1 * ScreenSize.x) / 8 * 3, 450);
                 }
                 else if (parameters[i] == "r")
                 {
-                    targetPosition = new Vector2(((float)1 * ScreenSize.x) / 8, 450);
+                    targetPosition = new Vector2((1 * ScreenSize.x) / 8, 450);
                 }
                 else if (parameters[i] == "ctr")
                 {
-                    targetPosition = new Vector2((float)0, 450);
+                    targetPosition = new Vector2(0, 450);
                 }
                 else if (parameters[i] == "l")
                 {
-                    targetPosition = new Vector2(((float)-1 * ScreenSize.x) / 8, 450);
+                    targetPosition = new Vector2((-1 * ScreenSize.x) / 8, 450);
                 }
                 else if (parameters[i] == "ll")
                 {
-                    targetPosition = new Vector2(((float)-1 * ScreenSize.x) / 8 * 3, 450);
+                    targetPosition = new Vector2((-1 * ScreenSize.x) / 8 * 3, 450);
                 }
             }
             if (parameterNames[i] == "zindex")
@@ -664,23 +664,23 @@ public partial class ADVsys : MonoBehaviour
         // only scale is reset.
         if (PosCode == "rr")
         {
-            targetPosition = new Vector2((float)675, 450);
+            targetPosition = new Vector2(675, 450);
         }
         else if (PosCode == "r")
         {
-            targetPosition = new Vector2((float)300, 450);
+            targetPosition = new Vector2(300, 450);
         }
         else if (PosCode == "ctr")
         {
-            targetPosition = new Vector2((float)0, 450);
+            targetPosition = new Vector2(0, 450);
         }
         else if (PosCode == "l")
         {
-            targetPosition = new Vector2((float)-300, 450);
+            targetPosition = new Vector2(-300, 450);
         }
         else if (PosCode == "ll")
         {
-            targetPosition = new Vector2((float)-675, 450);
+            targetPosition = new Vector2(-675, 450);
         }
 
         //meCountを1め続けて処理することで、他のスクリプトの同時作用を防ぐ

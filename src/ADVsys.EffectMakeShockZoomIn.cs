@@ -128,7 +128,7 @@ public partial class ADVsys : MonoBehaviour
                     tempCharas[0] = Instantiate(CharaShockEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                     tempCharas[0].transform.name = "CharaShockEffectLL";
 
-                    tempCharas[0].GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)LLchara.sprite.texture);
+                    tempCharas[0].GetComponent<Image>().material.SetTexture("ShockIMG", LLchara.sprite.texture);
                     tempCharas[0].GetComponent<Image>().sprite = LLchara.sprite;
                     tempCharas[0].gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -146,7 +146,7 @@ public partial class ADVsys : MonoBehaviour
                     tempCharas[1] = Instantiate(CharaShockEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                     tempCharas[1].transform.name = "CharaShockEffectL";
 
-                    tempCharas[1].GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)Lchara.sprite.texture);
+                    tempCharas[1].GetComponent<Image>().material.SetTexture("ShockIMG", Lchara.sprite.texture);
                     tempCharas[1].GetComponent<Image>().sprite = Lchara.sprite;
                     tempCharas[1].gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -165,7 +165,7 @@ public partial class ADVsys : MonoBehaviour
                     tempCharas[2].transform.name = "CharaShockEffectCTR";
 
 
-                    tempCharas[2].GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)CTRchara.sprite.texture);
+                    tempCharas[2].GetComponent<Image>().material.SetTexture("ShockIMG", CTRchara.sprite.texture);
                     tempCharas[2].GetComponent<Image>().sprite = CTRchara.sprite;
                     tempCharas[2].gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -183,7 +183,7 @@ public partial class ADVsys : MonoBehaviour
                     tempCharas[3] = Instantiate(CharaShockEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                     tempCharas[3].transform.name = "CharaShockEffectR";
 
-                    tempCharas[3].GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)Rchara.sprite.texture);
+                    tempCharas[3].GetComponent<Image>().material.SetTexture("ShockIMG", Rchara.sprite.texture);
                     tempCharas[3].GetComponent<Image>().sprite = Rchara.sprite;
                     tempCharas[3].gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -200,7 +200,7 @@ public partial class ADVsys : MonoBehaviour
                     tempCharas[4] = Instantiate(CharaShockEffectPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                     tempCharas[4].transform.name = "CharaShockEffectRR";
 
-                    tempCharas[4].GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)RRchara.sprite.texture);
+                    tempCharas[4].GetComponent<Image>().material.SetTexture("ShockIMG", RRchara.sprite.texture);
                     tempCharas[4].GetComponent<Image>().sprite = RRchara.sprite;
                     tempCharas[4].gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -363,7 +363,7 @@ public partial class ADVsys : MonoBehaviour
                 if (PosObj != null)
                 {
                     //情報の転写
-                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)PosObj.sprite.texture);
+                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", PosObj.sprite.texture);
                     temp.GetComponent<Image>().sprite = PosObj.sprite;
                     temp.gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -380,7 +380,7 @@ public partial class ADVsys : MonoBehaviour
                 {
 
                     //情報の転写
-                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)BG01.sprite.texture);
+                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", BG01.sprite.texture);
                     temp.GetComponent<Image>().sprite = BG01.sprite;
                     temp.gameObject.transform.SetParent(targ.gameObject.transform);
 
@@ -402,7 +402,7 @@ public partial class ADVsys : MonoBehaviour
                 {
 
                     //情報の転写
-                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", (Texture)BG02.sprite.texture);
+                    temp.GetComponent<Image>().material.SetTexture("ShockIMG", BG02.sprite.texture);
                     temp.GetComponent<Image>().sprite = BG02.sprite;
                     temp.gameObject.transform.SetParent(targ.gameObject.transform);
 

@@ -262,9 +262,9 @@ public partial class ADVsys : MonoBehaviour
         Vector2 StartPosCTR = CTRchara.rectTransform.anchoredPosition;
 
         var meCounts = new int[5];
-        // bools marks which slots added a code to PosiLists, so the release at the end removes a
+        // queued marks which slots added a code to PosiLists, so the release at the end removes a
         // code for each of them.
-        var bools = new bool[5];
+        var queued = new bool[5];
 
         int targetCount = 0;
 
@@ -275,35 +275,35 @@ public partial class ADVsys : MonoBehaviour
             PosiLists.Add("R");
             meCounts[0] = PosiLists.Count(item => item == "R");
             targetCount++;
-            bools[0] = true;
+            queued[0] = true;
         }
         if (Lchara.sprite)
         {
             PosiLists.Add("L");
             meCounts[1] = PosiLists.Count(item => item == "L");
             targetCount++;
-            bools[1] = true;
+            queued[1] = true;
         }
         if (RRchara.sprite)
         {
             PosiLists.Add("RR");
             meCounts[2] = PosiLists.Count(item => item == "RR");
             targetCount++;
-            bools[2] = true;
+            queued[2] = true;
         }
         if (LLchara.sprite)
         {
             PosiLists.Add("LL");
             meCounts[3] = PosiLists.Count(item => item == "LL");
             targetCount++;
-            bools[3] = true;
+            queued[3] = true;
         }
         if (CTRchara.sprite)
         {
             PosiLists.Add("CTR");
             meCounts[4] = PosiLists.Count(item => item == "CTR");
             targetCount++;
-            bools[4] = true;
+            queued[4] = true;
         }
 
 
@@ -385,7 +385,7 @@ public partial class ADVsys : MonoBehaviour
             }
         }
 
-        if (Rchara.sprite || bools[0])
+        if (Rchara.sprite || queued[0])
 
         {
             PosiLists.Remove("R");
@@ -394,7 +394,7 @@ public partial class ADVsys : MonoBehaviour
                 PosiLists.Add("R_RM");
             }
         }
-        if (Lchara.sprite || bools[1])
+        if (Lchara.sprite || queued[1])
         {
             PosiLists.Remove("L");
             for (int i = 0; i < PosiLists.Count(item => item == "L"); i++)
@@ -402,7 +402,7 @@ public partial class ADVsys : MonoBehaviour
                 PosiLists.Add("L_RM");
             }
         }
-        if (RRchara.sprite || bools[2])
+        if (RRchara.sprite || queued[2])
         {
             PosiLists.Remove("RR");
             for (int i = 0; i < PosiLists.Count(item => item == "RR"); i++)
@@ -410,7 +410,7 @@ public partial class ADVsys : MonoBehaviour
                 PosiLists.Add("RR_RM");
             }
         }
-        if (LLchara.sprite || bools[3])
+        if (LLchara.sprite || queued[3])
         {
             //キャラが消えることを伝える
             PosiLists.Remove("LL");
@@ -419,7 +419,7 @@ public partial class ADVsys : MonoBehaviour
                 PosiLists.Add("LL_RM");
             }
         }
-        if (CTRchara.sprite || bools[4])
+        if (CTRchara.sprite || queued[4])
         {
             //キャラが消えることを伝える
             PosiLists.Remove("CTR");

@@ -244,9 +244,9 @@ public partial class ADVsys : MonoBehaviour
 					GameObject CGObj = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					CGObj.transform.name = obj.EffectNumA[i];
 					CGObj.gameObject.transform.SetParent(EffectLayorA[i].gameObject.transform);
-					Sprite sr = SpriteLoad("cgimage/" + obj.EffectNumA[i].Substring(2));
-					Debug.Log("名前を確認" + sr);
-					CGObj.GetComponent<Image>().sprite = sr;
+					Sprite cgSprite = SpriteLoad("cgimage/" + obj.EffectNumA[i].Substring(2));
+					Debug.Log("名前を確認" + cgSprite);
+					CGObj.GetComponent<Image>().sprite = cgSprite;
 					CGObj.GetComponent<Image>().rectTransform.anchoredPosition3D = temppos;
 					CGObj.GetComponent<Image>().rectTransform.localScale = new Vector3(tempsize, tempsize, 1.0f);
 					CGObj.GetComponent<Image>().color = tempcolor;
@@ -339,9 +339,9 @@ public partial class ADVsys : MonoBehaviour
 					GameObject CGObj = Instantiate(CGPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 					CGObj.transform.name = obj.EffectNumB[i];
 					CGObj.gameObject.transform.SetParent(EffectLayorB[i].gameObject.transform);
-					Sprite sr = SpriteLoad("cgimage/" + obj.EffectNumB[i].Substring(2));
-					Debug.Log("名前を確認" + sr);
-					CGObj.GetComponent<Image>().sprite = sr;
+					Sprite cgSprite = SpriteLoad("cgimage/" + obj.EffectNumB[i].Substring(2));
+					Debug.Log("名前を確認" + cgSprite);
+					CGObj.GetComponent<Image>().sprite = cgSprite;
 					CGObj.GetComponent<Image>().rectTransform.anchoredPosition3D = temppos;
 					CGObj.GetComponent<Image>().rectTransform.localScale = new Vector3(tempsize, tempsize, 1.0f);
 					CGObj.GetComponent<Image>().color = tempcolor;

@@ -206,8 +206,7 @@ public partial class ADVsys : MonoBehaviour
         }
 
         // "storage" is required. Without it, IndexOf returns -1 and the indexer throws.
-        VideoClip video_1 = Resources.Load<VideoClip>(PathUtil.WithoutExtention("video/" + parameters[parameterNames.IndexOf("storage")]));
-        videoPlayer.clip = video_1;
+        videoPlayer.clip = Resources.Load<VideoClip>(PathUtil.WithoutExtention("video/" + parameters[parameterNames.IndexOf("storage")]));
         videoPlayer.gameObject.SetActive(true);
         // Child 0 is the overlay that a click toggles on choice movies. It starts hidden.
         videoPlayer.transform.GetChild(0).gameObject.SetActive(false);

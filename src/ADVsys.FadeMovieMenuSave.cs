@@ -206,8 +206,7 @@ public partial class ADVsys : MonoBehaviour
         }
 
         // "storage" is required. Without it, IndexOf returns -1 and the indexer throws.
-        VideoClip video_1 = Resources.Load<VideoClip>(PathUtil.WithoutExtention("video/" + parameters[parameterNames.IndexOf("storage")]));
-        videoPlayer.clip = video_1;
+        videoPlayer.clip = Resources.Load<VideoClip>(PathUtil.WithoutExtention("video/" + parameters[parameterNames.IndexOf("storage")]));
         videoPlayer.gameObject.SetActive(true);
         // Child 0 is the overlay that a click toggles on choice movies. It starts hidden.
         videoPlayer.transform.GetChild(0).gameObject.SetActive(false);
@@ -625,16 +624,16 @@ public partial class ADVsys : MonoBehaviour
                 Debug.LogError(NowPlayCode);
                 var saveData = NowSceneSaveADataBack();
                 Debug.LogError(saveData.prevText);
-                var test1 = JsonConvert.SerializeObject(saveData);
+                var saveText = JsonConvert.SerializeObject(saveData);
 
                 // The save file holds the AES-encrypted JSON rather than plain JSON. WriteLine
                 // adds a trailing newline, and the false argument overwrites any old file.
-                test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-                StreamWriter sr3;
-                sr3 = new StreamWriter(statictemppath + "SAVE" + getSAVEnum + ".txt", false);
-                sr3.WriteLine(test1);
-                sr3.Flush();
-                sr3.Close();
+                saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+                StreamWriter writer;
+                writer = new StreamWriter(statictemppath + "SAVE" + getSAVEnum + ".txt", false);
+                writer.WriteLine(saveText);
+                writer.Flush();
+                writer.Close();
                 #endregion
 
                 Debug.Log(statictemppath + "///" + SCPath);
@@ -647,20 +646,18 @@ public partial class ADVsys : MonoBehaviour
         {
             Debug.Log("回想スタート地点が記録されました");
             #region SaveData
-            SavedataSet asa = new SavedataSet();
-
             var Data = NowSceneSaveADataBack();
             Data.ChapterName = "回想名";
-            var test1 = JsonConvert.SerializeObject(Data);
+            var saveText = JsonConvert.SerializeObject(Data);
             // Memory start points are written as the name itself plus ".txt", without the "SAVE"
             // prefix, and no screenshot is taken.
             string path2 = statictemppath + getSAVEnum + ".txt";
-            test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-            StreamWriter sr3;
-            sr3 = new StreamWriter(path2, false);
-            sr3.WriteLine(test1);
-            sr3.Flush();
-            sr3.Close();
+            saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+            StreamWriter writer;
+            writer = new StreamWriter(path2, false);
+            writer.WriteLine(saveText);
+            writer.Flush();
+            writer.Close();
             #endregion
         }
         else if (mode == "QSAVE")
@@ -672,17 +669,15 @@ public partial class ADVsys : MonoBehaviour
                 string savedataPath = statictemppath + "SAVEQSAVE.txt";
                 CheckScreeShot = statictemppath + "SAVEQSAVEScreenShot.png";
                 #region SaveData
-                SavedataSet asa = new SavedataSet();
-
                 Debug.LogError(NowPlayCode);
-                var test1 = JsonConvert.SerializeObject(NowSceneSaveADataBack());
+                var saveText = JsonConvert.SerializeObject(NowSceneSaveADataBack());
 
-                test1 = JsonAesConvert.EncryptStringToString_Aes(test1);
-                StreamWriter sr3;
-                sr3 = new StreamWriter(savedataPath, false);
-                sr3.WriteLine(test1);
-                sr3.Flush();
-                sr3.Close();
+                saveText = JsonAesConvert.EncryptStringToString_Aes(saveText);
+                StreamWriter writer;
+                writer = new StreamWriter(savedataPath, false);
+                writer.WriteLine(saveText);
+                writer.Flush();
+                writer.Close();
                 #endregion
                 yield return null;
                 // The one-frame wait gives the capture coroutine started above a frame to write

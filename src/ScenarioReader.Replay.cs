@@ -14,7 +14,7 @@ public partial class ScenarioReader
         // one entry, and entries keep file order, which is the order the player steps through
         // them. Text lines and [r], [l] and [cm] lines fill MainText. Tag lines fill Event and its
         // parameters. '*' lines add a "Label" entry, and '#' lines add nothing themselves.
-        List<ADVsys.CustumMessageClass> customMessageClass = new List<ADVsys.CustumMessageClass>();
+        List<ADVsys.CustumMessageClass> scenario = new List<ADVsys.CustumMessageClass>();
         // Resources.Load takes a path relative to a Resources folder with no file extension, which
         // is why the folder prefix is added and the extension removed. When nothing is found it
         // returns null, and reading .text then throws. A missing script therefore fails here
@@ -69,16 +69,16 @@ public partial class ScenarioReader
                     // Name is null, null is copied.
                     if (custumMessageClass.Name == null)
                     {
-                        for (int j = customMessageClass.Count - 1; j >= 0; j--)
+                        for (int j = scenario.Count - 1; j >= 0; j--)
                         {
-                            if (customMessageClass[j].MainText != null)
+                            if (scenario[j].MainText != null)
                             {
-                                custumMessageClass.Name = customMessageClass[j].Name;
+                                custumMessageClass.Name = scenario[j].Name;
                                 break;
                             }
                         }
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -89,16 +89,16 @@ public partial class ScenarioReader
                     custumMessageClass.MainText = lines[i];
                     if (custumMessageClass.Name == null)
                     {
-                        for (int j = customMessageClass.Count - 1; j >= 0; j--)
+                        for (int j = scenario.Count - 1; j >= 0; j--)
                         {
-                            if (customMessageClass[j].MainText != null)
+                            if (scenario[j].MainText != null)
                             {
-                                custumMessageClass.Name = customMessageClass[j].Name;
+                                custumMessageClass.Name = scenario[j].Name;
                                 break;
                             }
                         }
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -109,16 +109,16 @@ public partial class ScenarioReader
                     custumMessageClass.MainText = lines[i];
                     if (custumMessageClass.Name == null)
                     {
-                        for (int j = customMessageClass.Count - 1; j >= 0; j--)
+                        for (int j = scenario.Count - 1; j >= 0; j--)
                         {
-                            if (customMessageClass[j].MainText != null)
+                            if (scenario[j].MainText != null)
                             {
-                                custumMessageClass.Name = customMessageClass[j].Name;
+                                custumMessageClass.Name = scenario[j].Name;
                                 break;
                             }
                         }
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -337,7 +337,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("loop_end");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -354,7 +354,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("storage");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -453,7 +453,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("pattern_h");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -468,7 +468,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("storage");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -476,7 +476,7 @@ public partial class ScenarioReader
                 if (lines[i].StartsWith("[cache_rst"))
                 {
                     custumMessageClass.Event = "CACHE_CLEAR";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -583,7 +583,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("pattern_h");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -610,7 +610,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -718,7 +718,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -733,7 +733,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("storage");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -921,7 +921,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -937,7 +937,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -954,7 +954,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("time");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -963,28 +963,28 @@ public partial class ScenarioReader
                 if (lines[i].StartsWith("[all_window"))
                 {
                     custumMessageClass.Event = "ALLmode";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[end_all_window"))
                 {
                     custumMessageClass.Event = "ENDALLmode";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[end_window"))
                 {
                     custumMessageClass.Event = "ENDBASEmode";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[window"))
                 {
                     custumMessageClass.Event = "BASEmode";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -999,7 +999,7 @@ public partial class ScenarioReader
                         custumMessageClass.Name = str.Remove(str.IndexOfAny(removechara2));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1043,7 +1043,7 @@ public partial class ScenarioReader
                     {
                         custumMessageClass.TargetLayor = "all";
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1094,7 +1094,7 @@ public partial class ScenarioReader
                         // Without layer=, CG_SHOW uses "-15" as its layer.
                         custumMessageClass.TargetLayor = "-15";
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -1116,7 +1116,7 @@ public partial class ScenarioReader
                     // Both mask tags always set EventWait, and neither reads a wait= key. time=
                     // goes to TimeScale, divided by 1000 as elsewhere.
                     custumMessageClass.EventWait = true;
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1142,7 +1142,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
                     custumMessageClass.EventWait = true;
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1150,21 +1150,21 @@ public partial class ScenarioReader
                 if (lines[i].StartsWith("[replay_start"))
                 {
                     custumMessageClass.Event = "REPLAY_START";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[replay_end"))
                 {
                     custumMessageClass.Event = "REPLAY_END";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[debug_stop"))
                 {
                     custumMessageClass.Event = "DEBUG_STOP";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1281,7 +1281,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("ease_type");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1325,14 +1325,14 @@ public partial class ScenarioReader
                         // Without layer=, CAMERARST gets an empty layer string, as CAMERA does.
                         custumMessageClass.TargetLayor = "";
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
                 if (lines[i].StartsWith("[wait_camera"))
                 {
                     custumMessageClass.Event = "CAMERA_WAIT";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -1395,7 +1395,7 @@ public partial class ScenarioReader
                             custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                         }
 
-                        customMessageClass.Add(custumMessageClass);
+                        scenario.Add(custumMessageClass);
                     }
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
@@ -1485,7 +1485,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("top");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1509,7 +1509,7 @@ public partial class ScenarioReader
                         if (str.Remove(str.IndexOfAny(removechara)) == "true") custumMessageClass.EventWait = true;
                         else custumMessageClass.EventWait = false;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1550,7 +1550,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("pos_mode");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1582,7 +1582,7 @@ public partial class ScenarioReader
                         if (str.Remove(str.IndexOfAny(removechara)) == "true") custumMessageClass.EventWait = true;
                         else custumMessageClass.EventWait = false;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1664,7 +1664,7 @@ public partial class ScenarioReader
                         if (str.Remove(str.IndexOfAny(removechara)) == "true") custumMessageClass.EventWait = true;
                         else custumMessageClass.EventWait = false;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1755,7 +1755,7 @@ public partial class ScenarioReader
                         if (str.Remove(str.IndexOfAny(removechara)) == "true") custumMessageClass.EventWait = true;
                         else custumMessageClass.EventWait = false;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1797,7 +1797,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1839,7 +1839,7 @@ public partial class ScenarioReader
                         // Without layer=, CHARA_SHOCK uses "15" as its layer.
                         custumMessageClass.TargetLayor = "15";
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1854,7 +1854,7 @@ public partial class ScenarioReader
                         if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.TimeScale = float.Parse(str.Remove(str.IndexOfAny(removechara))) / 1000;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1948,7 +1948,7 @@ public partial class ScenarioReader
 
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -1963,7 +1963,7 @@ public partial class ScenarioReader
                         if (str[0] == '"') str = str.Remove(0, 1);
                         custumMessageClass.TimeScale = float.Parse(str.Remove(str.IndexOfAny(removechara))) / 1000;
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2009,7 +2009,7 @@ public partial class ScenarioReader
                         // Without layer=, BLUR uses "15" as its layer.
                         custumMessageClass.TargetLayor = "15";
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2026,7 +2026,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("time");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2085,7 +2085,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2190,7 +2190,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2207,7 +2207,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("exp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2224,7 +2224,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("exp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2241,7 +2241,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("exp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2249,7 +2249,7 @@ public partial class ScenarioReader
                 if (lines[i].StartsWith("[else"))
                 {
                     custumMessageClass.Event = "ELSE";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2265,7 +2265,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("exp");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2274,7 +2274,7 @@ public partial class ScenarioReader
                     Debug.Log("aaaaaaaaaaaaaaaa");
                     custumMessageClass.Event = "RETURN_TITLE";
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2298,7 +2298,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("target");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2307,7 +2307,7 @@ public partial class ScenarioReader
                 {
                     custumMessageClass.Event = "RETURN";
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2492,7 +2492,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameterNames.Add("cm");
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2527,7 +2527,7 @@ public partial class ScenarioReader
                             custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                         }
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -2554,7 +2554,7 @@ public partial class ScenarioReader
                             custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                         }
                     }
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -2591,7 +2591,7 @@ public partial class ScenarioReader
                         custumMessageClass.EventParameters.Add(str.Remove(str.IndexOfAny(removechara)));
                     }
 
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
                     continue;
                 }
@@ -2599,7 +2599,7 @@ public partial class ScenarioReader
                 if (lines[i].StartsWith("[s]"))
                 {
                     custumMessageClass.Event = "SCENARIO_STOP";
-                    customMessageClass.Add(custumMessageClass);
+                    scenario.Add(custumMessageClass);
                     custumMessageClass = new ADVsys.CustumMessageClass();
 
                     continue;
@@ -2625,7 +2625,7 @@ public partial class ScenarioReader
                 custumMessageClass.Name = lines[i].Remove(0, 1).Replace("\r", "");
                 Debug.Log(custumMessageClass.Name);
                 Debug.Log(custumMessageClass.Name.Length);
-                customMessageClass.Add(custumMessageClass);
+                scenario.Add(custumMessageClass);
                 custumMessageClass = new ADVsys.CustumMessageClass();
                 continue;
             }
@@ -2638,16 +2638,16 @@ public partial class ScenarioReader
             // directly above wins over the inherited one.
             if (custumMessageClass.Name == null)
             {
-                for (int j = customMessageClass.Count - 1; j >= 0; j--)
+                for (int j = scenario.Count - 1; j >= 0; j--)
                 {
-                    if (customMessageClass[j].MainText != null)
+                    if (scenario[j].MainText != null)
                     {
-                        custumMessageClass.Name = customMessageClass[j].Name;
+                        custumMessageClass.Name = scenario[j].Name;
                         break;
                     }
                 }
             }
-            customMessageClass.Add(custumMessageClass);
+            scenario.Add(custumMessageClass);
             custumMessageClass = new ADVsys.CustumMessageClass();
             continue;
 
@@ -2655,7 +2655,7 @@ public partial class ScenarioReader
 
         // The pending entry is not added after the loop. A '#' line with nothing after it is
         // therefore dropped. A file with only comments and blank lines gives an empty list.
-        return customMessageClass;
+        return scenario;
 
 
     }

@@ -19,21 +19,21 @@ public partial class ScenarioReader
         List<CustumMessageClass> scenario = new List<CustumMessageClass>();
 
         // Resources.Load expects a path under a Resources folder with no extension, hence
-        // WithoutExtention. If nothing is found, or the asset is not a TextAsset, csvFile is null
+        // WithoutExtention. If nothing is found, or the asset is not a TextAsset, scenarioFile is null
         // and reading .text throws.
-        TextAsset csvFile = Resources.Load(PathUtil.WithoutExtention("scenario/" + path)) as TextAsset; // CSVファイルを取得
+        TextAsset scenarioFile = Resources.Load(PathUtil.WithoutExtention("scenario/" + path)) as TextAsset; // CSVファイルを取得
         // These four calls log at error level on every load, successful ones included, and the
         // last one writes the whole script text to the log.
         Debug.LogError(PathUtil.WithoutExtention("scenario/" + path));
-        Debug.LogError(csvFile);
-        string csvString = csvFile.text; // テキストを取得
+        Debug.LogError(scenarioFile);
+        string scenarioText = scenarioFile.text; // テキストを取得
         Debug.LogError("シナリオ読み込み");
-        Debug.LogError(csvString);
+        Debug.LogError(scenarioText);
 
         // Splitting only on '\n' leaves '\r' at the end of each CRLF line. A blank CRLF line
         // arrives as "\r" and is skipped below. On tag lines the '\r' sits after the closing ']',
         // so value parsing never reaches it; dialogue text and '#' names keep it.
-        string[] lines = csvString.Split('\n');
+        string[] lines = scenarioText.Split('\n');
         // Every plain value ends at its first space, ']' or '"'. A value cannot hold a space even
         // inside quotes: storage01="bgm 01" reads as "bgm". If none of these characters follows
         // the value, IndexOfAny returns -1 and Remove throws, so a tag must be closed by ']' on

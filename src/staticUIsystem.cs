@@ -2195,59 +2195,59 @@ public class staticUIsystem : MonoBehaviour
 				Debug.Log(value);
 				streamReader.Close();
 
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
+				Dictionary<string, string> cgOpenFlag = new Dictionary<string, string>();
 
-				Dictionary<string, int> dictionary2 = new Dictionary<string, int>();
-				Dictionary<string, int> dictionary3 = new Dictionary<string, int>();
-				Dictionary<string, bool> dictionary4 = new Dictionary<string, bool>();
-				List<ADVsys.AlreadyList> list = new List<ADVsys.AlreadyList>();
-				Dictionary<string, string> dictionary6 = new Dictionary<string, string>();
+				Dictionary<string, int> memoryOpenFlag = new Dictionary<string, int>();
+				Dictionary<string, int> voiceOpenFlag = new Dictionary<string, int>();
+				Dictionary<string, bool> soundOpenFlag = new Dictionary<string, bool>();
+				List<ADVsys.AlreadyList> alreadyLists = new List<ADVsys.AlreadyList>();
+				Dictionary<string, string> globalSystemValue = new Dictionary<string, string>();
 
-				string[] array = value.Split(new char[]
+				string[] fields = value.Split(new char[]
 				{
 					'／'
 				});
-				if (array.Length >= 5)
+				if (fields.Length >= 5)
 				{
-					dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
-					dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
-					dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-					if (array.Length > 5)
+					cgOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(fields[0]));
+					memoryOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[1]));
+					voiceOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[2]));
+					if (fields.Length > 5)
 					{
-						dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+						soundOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[5]));
 					}
-					string[] array2 = JsonAesConvert.DecryptStringFromString_Aes(array[3]).Split(new char[]
+					string[] alreadyReadParts = JsonAesConvert.DecryptStringFromString_Aes(fields[3]).Split(new char[]
 					{
 						'＊'
 					});
 					// Pairs are read as (fileName, readNum JSON), and a dangling odd element is
 					// ignored.
-					for (int i = 0; i + 1 < array2.Length; i += 2)
+					for (int i = 0; i + 1 < alreadyReadParts.Length; i += 2)
 					{
 						ADVsys.AlreadyList item = new ADVsys.AlreadyList();
-						item.fileName = array2[i];
-						item.readNum = JsonConvert.DeserializeObject<List<int>>(array2[i + 1]);
-						list.Add(item);
+						item.fileName = alreadyReadParts[i];
+						item.readNum = JsonConvert.DeserializeObject<List<int>>(alreadyReadParts[i + 1]);
+						alreadyLists.Add(item);
 					}
-					Dictionary<string, bool> dictionary7 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					if (array.Length > 6)
+					Dictionary<string, bool> globalFlag = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
+					if (fields.Length > 6)
 					{
-						dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+						globalSystemValue = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(fields[6]));
 					}
-					staticUIsystem.CGopenFlag = dictionary;
-					staticUIsystem.MemoryOpenFlag = dictionary2;
-					staticUIsystem.VoiceOpenFlag = dictionary3;
-					staticUIsystem.SoundOpenFlag = dictionary4;
-					ADVsys.alreadyLists = list;
-					staticUIsystem.GlobalFlag = dictionary7;
+					staticUIsystem.CGopenFlag = cgOpenFlag;
+					staticUIsystem.MemoryOpenFlag = memoryOpenFlag;
+					staticUIsystem.VoiceOpenFlag = voiceOpenFlag;
+					staticUIsystem.SoundOpenFlag = soundOpenFlag;
+					ADVsys.alreadyLists = alreadyLists;
+					staticUIsystem.GlobalFlag = globalFlag;
 					Debug.LogError("グローバルフラグロード");
-					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
+					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
 					foreach (object obj in staticUIsystem.GlobalFlag)
 					{
 						Debug.LogError(obj);
 					}
-					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					staticUIsystem.GlobalSystemValue = dictionary6;
+					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
+					staticUIsystem.GlobalSystemValue = globalSystemValue;
 					return;
 				}
 				Debug.Log("データ不足");

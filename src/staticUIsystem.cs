@@ -2091,59 +2091,59 @@ public class staticUIsystem : MonoBehaviour
 			base.GetComponent<ADVsys>().AlreadyReadNum = new List<int>();
 		}
 		Debug.Log("統合フラグがセーブされました");
-		string value = JsonConvert.SerializeObject(staticUIsystem.CGopenFlag);
-		string value2 = JsonConvert.SerializeObject(staticUIsystem.MemoryOpenFlag);
-		Debug.Log(value2);
-		string value3 = JsonConvert.SerializeObject(staticUIsystem.VoiceOpenFlag);
-		string value4 = JsonConvert.SerializeObject(staticUIsystem.SoundOpenFlag);
-		string value5 = JsonConvert.SerializeObject(staticUIsystem.GlobalFlag);
-		string text = string.Empty;
+		string cgText = JsonConvert.SerializeObject(staticUIsystem.CGopenFlag);
+		string memoryText = JsonConvert.SerializeObject(staticUIsystem.MemoryOpenFlag);
+		Debug.Log(memoryText);
+		string voiceText = JsonConvert.SerializeObject(staticUIsystem.VoiceOpenFlag);
+		string soundText = JsonConvert.SerializeObject(staticUIsystem.SoundOpenFlag);
+		string globalFlagText = JsonConvert.SerializeObject(staticUIsystem.GlobalFlag);
+		string alreadyReadText = string.Empty;
 		// The already-read list is flattened as "name＊json＊name＊json＊", with a trailing ＊.
 		// Splitting "a＊[1,2]＊" gives ["a", "[1,2]", ""], so the loader walks pairs while i + 1 <
 		// Length and the empty tail is dropped.
 		for (int i = 0; i < ADVsys.alreadyLists.Count; i++)
 		{
-			text = string.Concat(new string[]
+			alreadyReadText = string.Concat(new string[]
 			{
-				text,
+				alreadyReadText,
 				ADVsys.alreadyLists[i].fileName,
 				"＊",
 				JsonConvert.SerializeObject(ADVsys.alreadyLists[i].readNum),
 				"＊"
 			});
 		}
-		string value6 = JsonConvert.SerializeObject(staticUIsystem.GlobalSystemValue);
-		string text2 = base.gameObject.GetComponent<ADVsys>().statictemppath + "FlagSave.txt";
-		Debug.LogError("SAVEPATH:" + text2);
-		Debug.LogError(value5);
+		string globalValueText = JsonConvert.SerializeObject(staticUIsystem.GlobalSystemValue);
+		string path = base.gameObject.GetComponent<ADVsys>().statictemppath + "FlagSave.txt";
+		Debug.LogError("SAVEPATH:" + path);
+		Debug.LogError(globalFlagText);
 		Debug.LogError(staticUIsystem.GlobalSystemValue);
-		value = JsonAesConvert.EncryptStringToString_Aes(value);
-		value2 = JsonAesConvert.EncryptStringToString_Aes(value2);
-		value3 = JsonAesConvert.EncryptStringToString_Aes(value3);
-		value4 = JsonAesConvert.EncryptStringToString_Aes(value4);
-		value5 = JsonAesConvert.EncryptStringToString_Aes(value5);
-		text = JsonAesConvert.EncryptStringToString_Aes(text);
-		value6 = JsonAesConvert.EncryptStringToString_Aes(value6);
-		StreamWriter streamWriter = new StreamWriter(text2, false);
+		cgText = JsonAesConvert.EncryptStringToString_Aes(cgText);
+		memoryText = JsonAesConvert.EncryptStringToString_Aes(memoryText);
+		voiceText = JsonAesConvert.EncryptStringToString_Aes(voiceText);
+		soundText = JsonAesConvert.EncryptStringToString_Aes(soundText);
+		globalFlagText = JsonAesConvert.EncryptStringToString_Aes(globalFlagText);
+		alreadyReadText = JsonAesConvert.EncryptStringToString_Aes(alreadyReadText);
+		globalValueText = JsonAesConvert.EncryptStringToString_Aes(globalValueText);
+		StreamWriter streamWriter = new StreamWriter(path, false);
 		// Each flag file field sits at a fixed position, and StaticFlagLoad reads them by index: 0
 		// CG, 1 replay, 2 voice, 3 already-read list, 4 GlobalFlag, 5 SoundOpenFlag, 6
 		// GlobalSystemValue. Sound comes after GlobalFlag here, so any change to this order must
 		// be made in both places.
 		streamWriter.WriteLine(string.Concat(new string[]
 		{
-			value,
+			cgText,
 			"／",
-			value2,
+			memoryText,
 			"／",
-			value3,
+			voiceText,
 			"／",
-			text,
+			alreadyReadText,
 			"／",
-			value5,
+			globalFlagText,
 			"／",
-			value4,
+			soundText,
 			"／",
-			value6
+			globalValueText
 		}));
 		streamWriter.Flush();
 		streamWriter.Close();

@@ -1889,30 +1889,30 @@ public class staticUIsystem : MonoBehaviour
 		// ConfigSetting.txt holds four encrypted fields joined by '／': toggles, sliders,
 		// per-character volumes, per-character mutes. Config_LOAD reads them by the same
 		// positions.
-		string value = JsonConvert.SerializeObject(staticUIsystem.ToggleSet);
-		string value2 = JsonConvert.SerializeObject(staticUIsystem.SliderSet);
-		string value3 = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceValue);
-		string value4 = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceMute);
-		Debug.LogError(value);
-		string text = base.gameObject.GetComponent<ADVsys>().statictemppath + "ConfigSetting.txt";
-		value = JsonAesConvert.EncryptStringToString_Aes(value);
-		value2 = JsonAesConvert.EncryptStringToString_Aes(value2);
-		value3 = JsonAesConvert.EncryptStringToString_Aes(value3);
-		value4 = JsonAesConvert.EncryptStringToString_Aes(value4);
-		StreamWriter streamWriter = new StreamWriter(text, false);
+		string toggleText = JsonConvert.SerializeObject(staticUIsystem.ToggleSet);
+		string sliderText = JsonConvert.SerializeObject(staticUIsystem.SliderSet);
+		string voiceValueText = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceValue);
+		string voiceMuteText = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceMute);
+		Debug.LogError(toggleText);
+		string path = base.gameObject.GetComponent<ADVsys>().statictemppath + "ConfigSetting.txt";
+		toggleText = JsonAesConvert.EncryptStringToString_Aes(toggleText);
+		sliderText = JsonAesConvert.EncryptStringToString_Aes(sliderText);
+		voiceValueText = JsonAesConvert.EncryptStringToString_Aes(voiceValueText);
+		voiceMuteText = JsonAesConvert.EncryptStringToString_Aes(voiceMuteText);
+		StreamWriter streamWriter = new StreamWriter(path, false);
 		streamWriter.WriteLine(string.Concat(new string[]
 		{
-			value,
+			toggleText,
 			"／",
-			value2,
+			sliderText,
 			"／",
-			value3,
+			voiceValueText,
 			"／",
-			value4
+			voiceMuteText
 		}));
 		streamWriter.Flush();
 		streamWriter.Close();
-		Debug.Log(text);
+		Debug.Log(path);
 	}
 
 	/// <summary>
@@ -1929,32 +1929,32 @@ public class staticUIsystem : MonoBehaviour
 			StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 			string text = streamReader.ReadToEnd();
 			streamReader.Close();
-			Dictionary<string, bool> dictionary = new Dictionary<string, bool>();
-			Dictionary<string, int> dictionary2 = new Dictionary<string, int>();
-			Dictionary<string, int> dictionary3 = new Dictionary<string, int>();
-			Dictionary<string, bool> dictionary4 = new Dictionary<string, bool>();
-			string[] array = text.Split(new char[]
+			Dictionary<string, bool> toggleSet = new Dictionary<string, bool>();
+			Dictionary<string, int> sliderSet = new Dictionary<string, int>();
+			Dictionary<string, int> voiceValue = new Dictionary<string, int>();
+			Dictionary<string, bool> voiceMute = new Dictionary<string, bool>();
+			string[] fields = text.Split(new char[]
 			{
 				'／'
 			});
-			if (array.Length >= 4)
+			if (fields.Length >= 4)
 			{
 				Debug.Log("正常にコンフィグのロードが機能しています//" + path);
-				dictionary = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
-				dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
-				dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-				dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[3]));
-				staticUIsystem.ToggleSet = dictionary;
-				staticUIsystem.SliderSet = dictionary2;
+				toggleSet = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[0]));
+				sliderSet = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[1]));
+				voiceValue = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[2]));
+				voiceMute = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[3]));
+				staticUIsystem.ToggleSet = toggleSet;
+				staticUIsystem.SliderSet = sliderSet;
 				for (int i = 0; i < this.ToggleObjSet.Length; i++)
 				{
 					if (this.ToggleObjSet[i] == null)
 					{
 						break;
 					}
-					if (dictionary.ContainsKey(this.ToggleObjSet[i].transform.name))
+					if (toggleSet.ContainsKey(this.ToggleObjSet[i].transform.name))
 					{
-						this.ToggleObjSet[i].GetComponent<Toggle>().isOn = dictionary[this.ToggleObjSet[i].transform.name];
+						this.ToggleObjSet[i].GetComponent<Toggle>().isOn = toggleSet[this.ToggleObjSet[i].transform.name];
 					}
 				}
 				for (int j = 0; j < this.SliderObjSet.Length; j++)
@@ -1963,13 +1963,13 @@ public class staticUIsystem : MonoBehaviour
 					{
 						break;
 					}
-					if (dictionary2.ContainsKey(this.SliderObjSet[j].transform.name))
+					if (sliderSet.ContainsKey(this.SliderObjSet[j].transform.name))
 					{
-						this.SliderObjSet[j].GetComponent<Slider>().value = (float)dictionary2[this.SliderObjSet[j].transform.name];
+						this.SliderObjSet[j].GetComponent<Slider>().value = (float)sliderSet[this.SliderObjSet[j].transform.name];
 					}
 				}
-				staticUIsystem.IndivisualVoiceValue = dictionary3;
-				staticUIsystem.IndivisualVoiceMute = dictionary4;
+				staticUIsystem.IndivisualVoiceValue = voiceValue;
+				staticUIsystem.IndivisualVoiceMute = voiceMute;
 			}
 			else
 			{

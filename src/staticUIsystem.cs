@@ -599,44 +599,44 @@ public class staticUIsystem : MonoBehaviour
 		// Records are split on the full-width '／' and fields on ','. Record 0 and the last record
 		// are skipped. num is the record index padded to two digits, so the first record becomes
 		// "01".
-		string[] array = this.BGMcsvtextdata.text.Split(new char[]
+		string[] bgmRecords = this.BGMcsvtextdata.text.Split(new char[]
 		{
 			'／'
 		});
 		this.BGMdataList = new List<staticUIsystem.BGMdata>();
-		for (int k = 1; k < array.Length - 1; k++)
+		for (int k = 1; k < bgmRecords.Length - 1; k++)
 		{
-			string[] array2 = array[k].Split(new char[]
+			string[] bgmFields = bgmRecords[k].Split(new char[]
 			{
 				','
 			});
 			staticUIsystem.BGMdata item = new staticUIsystem.BGMdata();
 			item.num = k.ToString("00");
-			item.BGMcode = array2[1];
-			item.BGMtitle = array2[2];
+			item.BGMcode = bgmFields[1];
+			item.BGMtitle = bgmFields[2];
 			this.BGMdataList.Add(item);
 		}
 		// Character rows are keyed "0", "1", … in file order. SoundIndivisualVoiceSetUp looks them
 		// up by grid index, so the order decides grid position.
-		string[] array3 = this.CharacterDataTable.text.Split(new char[]
+		string[] characterRecords = this.CharacterDataTable.text.Split(new char[]
 		{
 			'／'
 		});
 		this.CharacterDataTableSet = new Dictionary<string, staticUIsystem.CharacterDataTableClass>();
-		int num = 0;
-		for (int l = 1; l < array3.Length - 1; l++)
+		int characterIndex = 0;
+		for (int l = 1; l < characterRecords.Length - 1; l++)
 		{
-			string[] array4 = array3[l].Split(new char[]
+			string[] characterFields = characterRecords[l].Split(new char[]
 			{
 				','
 			});
-			staticUIsystem.CharacterDataTableClass value = new staticUIsystem.CharacterDataTableClass();
-			value.CodeNAME = array4[1];
-			value.NameOne = array4[2];
-			value.NameTwo = array4[3];
-			value.NameThree = array4[4];
-			this.CharacterDataTableSet.Add(num.ToString(), value);
-			num++;
+			staticUIsystem.CharacterDataTableClass character = new staticUIsystem.CharacterDataTableClass();
+			character.CodeNAME = characterFields[1];
+			character.NameOne = characterFields[2];
+			character.NameTwo = characterFields[3];
+			character.NameThree = characterFields[4];
+			this.CharacterDataTableSet.Add(characterIndex.ToString(), character);
+			characterIndex++;
 		}
 		// This is a no-op when the branch above already loaded flags, because StaticFlagLoad only
 		// runs once per component.

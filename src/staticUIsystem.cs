@@ -2569,19 +2569,19 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SelectChildNumSet(string get)
 	{
-		int num = 100;
-		int num2 = -200;
+		int firstEnabled = 100;
+		int lastEnabled = -200;
 		for (int i = 0; i < this.NumberBox.transform.childCount; i++)
 		{
 			if (this.NumberBox.transform.GetChild(i).gameObject.GetComponent<Button>().interactable)
 			{
-				if (num > i)
+				if (firstEnabled > i)
 				{
-					num = i;
+					firstEnabled = i;
 				}
-				if (num2 < i)
+				if (lastEnabled < i)
 				{
-					num2 = i;
+					lastEnabled = i;
 				}
 			}
 		}
@@ -2590,7 +2590,7 @@ public class staticUIsystem : MonoBehaviour
 			do
 			{
 				this.SelectChildNum++;
-				if (this.SelectChildNum > num2)
+				if (this.SelectChildNum > lastEnabled)
 				{
 					this.SelectChildNum--;
 					break;
@@ -2604,7 +2604,7 @@ public class staticUIsystem : MonoBehaviour
 			do
 			{
 				this.SelectChildNum--;
-				if (this.SelectChildNum < num)
+				if (this.SelectChildNum < firstEnabled)
 				{
 					this.SelectChildNum++;
 					break;
@@ -2613,7 +2613,7 @@ public class staticUIsystem : MonoBehaviour
 			while (!this.NumberBox.transform.GetChild(this.SelectChildNum).gameObject.GetComponent<Button>().interactable);
 			this.cgPlayNext.SetActive(true);
 		}
-		if (this.SelectChildNum == num)
+		if (this.SelectChildNum == firstEnabled)
 		{
 			this.cgPlayBack.SetActive(false);
 		}
@@ -2621,7 +2621,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.cgPlayBack.SetActive(true);
 		}
-		if (num2 == this.SelectChildNum)
+		if (lastEnabled == this.SelectChildNum)
 		{
 			this.cgPlayNext.SetActive(false);
 		}
@@ -2638,25 +2638,25 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SetNumber()
 	{
-		int num = 100;
-		int num2 = -200;
+		int firstEnabled = 100;
+		int lastEnabled = -200;
 		for (int i = 0; i < this.NumberBox.transform.childCount; i++)
 		{
 			if (this.NumberBox.transform.GetChild(i).gameObject.GetComponent<Button>().interactable)
 			{
-				if (num > i)
+				if (firstEnabled > i)
 				{
-					num = i;
+					firstEnabled = i;
 				}
-				if (num2 < i)
+				if (lastEnabled < i)
 				{
-					num2 = i;
+					lastEnabled = i;
 				}
 			}
 		}
 		int nearestPanel = this.CGPanal.GetComponent<SimpleScrollSnap>().GetNearestPanel();
 		this.SelectChildNum = nearestPanel;
-		if (nearestPanel == num)
+		if (nearestPanel == firstEnabled)
 		{
 			this.cgPlayBack.SetActive(false);
 		}
@@ -2664,7 +2664,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.cgPlayBack.SetActive(true);
 		}
-		if (nearestPanel == num2)
+		if (nearestPanel == lastEnabled)
 		{
 			this.cgPlayNext.SetActive(false);
 			return;

@@ -3168,15 +3168,15 @@ public class staticUIsystem : MonoBehaviour
 			this.BGMbuttonpack[i].GetComponent<Image>().sprite = this.BGMbuttonpack[i].GetComponent<ExtraBGM>().SliderButton[0];
 		}
 		this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10))].GetComponent<Image>().sprite = this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10))].GetComponent<ExtraBGM>().SliderButton[1];
-		int num = Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10));
+		int page = Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10));
 		// Page 0 hides the previous-page arrow and page 5 hides the next-page arrow. These
 		// override the states set above.
-		if (num == 0)
+		if (page == 0)
 		{
 			this.BGMBackboxDelta.SetActive(false);
 			return;
 		}
-		if (num == 5)
+		if (page == 5)
 		{
 			this.BGMNextboxDelta.SetActive(false);
 			return;
@@ -3239,13 +3239,13 @@ public class staticUIsystem : MonoBehaviour
 			this.BGMbuttonpack[i].GetComponent<Image>().sprite = this.BGMbuttonpack[i].GetComponent<ExtraBGM>().SliderButton[0];
 		}
 		this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10))].GetComponent<Image>().sprite = this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10))].GetComponent<ExtraBGM>().SliderButton[1];
-		int num = Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10));
-		if (num == 0)
+		int page = Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10));
+		if (page == 0)
 		{
 			this.BGMBackboxDelta.SetActive(false);
 			return;
 		}
-		if (num == 5)
+		if (page == 5)
 		{
 			this.BGMNextboxDelta.SetActive(false);
 			return;

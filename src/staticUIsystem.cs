@@ -3837,10 +3837,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.CGnextButtondelta.SetActive(false);
 		}
-		Text textCGpageText = this.TextCGpageText;
-		string str5 = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textCGpageText.text = str5 + num3.ToString();
+		this.TextCGpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		yield break;
 	}
 
@@ -3940,10 +3937,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.MEMORYnextButtondelta.SetActive(false);
 		}
-		Text textMEMORYpageText = this.TextMEMORYpageText;
-		string str = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textMEMORYpageText.text = str + num3.ToString();
+		this.TextMEMORYpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		yield break;
 	}
 
@@ -4081,10 +4075,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.MEMORYnextButtondelta.SetActive(false);
 		}
-		Text textMEMORYpageText = this.TextMEMORYpageText;
-		string str = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textMEMORYpageText.text = str + num3.ToString();
+		this.TextMEMORYpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		if (base.GetComponent<ADVsys>().BK_FADEpanel.gameObject.activeSelf)
 		{
 			base.GetComponent<ADVsys>().BK_FADE_OFF();

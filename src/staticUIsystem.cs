@@ -1603,8 +1603,7 @@ public class staticUIsystem : MonoBehaviour
 					streamReader.Close();
 					ADVsys.SavedataSet savedata = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 					this.ScreenShotGet(i, URL, savedata, "LOAD", i);
-					int num = SaveExistNum;
-					SaveExistNum = num + 1;
+					SaveExistNum++;
 				}
 			}
 			else

@@ -2678,7 +2678,7 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SoundIndivisualVoiceSetUp()
 	{
-		string @string = PlayerPrefs.GetString("lastVoice", "kazu");
+		string lastVoice = PlayerPrefs.GetString("lastVoice", "kazu");
 		if (this.VoiceBox.transform.childCount <= 0)
 		{
 			for (int i = 0; i < 2; i++)
@@ -2739,7 +2739,7 @@ public class staticUIsystem : MonoBehaviour
 									gameObject.GetComponent<IndiVisualVoiceSys>().unknownFlag = false;
 									// The character saved under "lastVoice" (default "kazu") is
 									// reselected and becomes NowSelectVoiceObj.
-									if (gameObject.transform.name == @string)
+									if (gameObject.transform.name == lastVoice)
 									{
 										gameObject.GetComponent<IndiVisualVoiceSys>().SelectVoiceChara();
 										staticUIsystem.NowSelectVoiceObj = gameObject;
@@ -2803,7 +2803,7 @@ public class staticUIsystem : MonoBehaviour
 								gameObject2.GetComponent<IndiVisualVoiceSys>().CharaName = this.CharacterDataTableSet[num2.ToString()].NameOne;
 								gameObject2.GetComponent<Button>().interactable = true;
 								gameObject2.GetComponent<IndiVisualVoiceSys>().unknownFlag = false;
-								if (gameObject2.transform.name == @string)
+								if (gameObject2.transform.name == lastVoice)
 								{
 									Debug.LogError("adawdasdw");
 									gameObject2.GetComponent<IndiVisualVoiceSys>().SelectVoiceChara();

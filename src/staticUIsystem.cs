@@ -3681,15 +3681,15 @@ public class staticUIsystem : MonoBehaviour
 
 	public int GetActiveUiCount()
 	{
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < this.UICanvas.transform.childCount; i++)
 		{
 			if (this.UICanvas.transform.GetChild(i).gameObject.activeSelf)
 			{
-				num++;
+				activeCount++;
 			}
 		}
-		return num;
+		return activeCount;
 	}
 
 	/// <summary>

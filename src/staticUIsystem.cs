@@ -1270,8 +1270,8 @@ public class staticUIsystem : MonoBehaviour
 		// shows while the title canvas exists.
 		if ((Input.mousePosition.y >= 0f && vector.y < this.MousePanel.rectTransform.anchoredPosition.y + 60f) || !staticUIsystem.ToggleSet["SystemBar"])
 		{
-			GameObject gameObject = GameObject.Find("TiTLECanvas");
-			if (!base.GetComponent<ADVsys>().CanMenu && gameObject == null)
+			GameObject titleCanvas = GameObject.Find("TiTLECanvas");
+			if (!base.GetComponent<ADVsys>().CanMenu && titleCanvas == null)
 			{
 				this.MenuOpen();
 				this.Menu.gameObject.SetActive(true);

@@ -3603,20 +3603,20 @@ public class staticUIsystem : MonoBehaviour
 			}
 		}
 		s = text;
-		string text3 = "";
+		string savePath = "";
 		if (getSAVEnum != "QSAVE" && getSAVEnum != "QSavePack" && getSAVEnum.Substring(0, 2) != "ME")
 		{
-			text3 = s + "SAVE" + getSAVEnum + ".txt";
+			savePath = s + "SAVE" + getSAVEnum + ".txt";
 		}
 		else if (getSAVEnum == "QSAVE" || getSAVEnum == "QSavePack")
 		{
-			text3 = s + "SAVEQSAVE.txt";
+			savePath = s + "SAVEQSAVE.txt";
 		}
 		else if (getSAVEnum.Length > 6 && getSAVEnum.Substring(0, 6) == "MEMORY")
 		{
-			text3 = s + getSAVEnum + ".txt";
+			savePath = s + getSAVEnum + ".txt";
 		}
-		if (new FileInfo(text3).Exists)
+		if (new FileInfo(savePath).Exists)
 		{
 			Debug.Log("クイックセーブあり");
 			this.MenuQSAVEbutton.GetComponent<Button>().interactable = true;

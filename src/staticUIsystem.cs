@@ -2938,8 +2938,7 @@ public class staticUIsystem : MonoBehaviour
 		yield return null;
 		this.BGMpack = new List<GameObject>();
 		this.BGMbuttonpack = new List<GameObject>();
-		string text = Resources.Load<TextAsset>("Data/sound").ToString();
-		this.extraOstCsv = CSVReader.ParseCSV(text);
+		this.extraOstCsv = CSVReader.ParseCSV(Resources.Load<TextAsset>("Data/sound").ToString());
 		Resources.LoadAll<AudioClip>("BGMpack");
 		Resources.LoadAll<Sprite>("BGMpack");
 		for (int x = 0; x < 10; x++)

@@ -599,44 +599,44 @@ public class staticUIsystem : MonoBehaviour
 		// Records are split on the full-width '／' and fields on ','. Record 0 and the last record
 		// are skipped. num is the record index padded to two digits, so the first record becomes
 		// "01".
-		string[] array = this.BGMcsvtextdata.text.Split(new char[]
+		string[] bgmRecords = this.BGMcsvtextdata.text.Split(new char[]
 		{
 			'／'
 		});
 		this.BGMdataList = new List<staticUIsystem.BGMdata>();
-		for (int k = 1; k < array.Length - 1; k++)
+		for (int k = 1; k < bgmRecords.Length - 1; k++)
 		{
-			string[] array2 = array[k].Split(new char[]
+			string[] bgmFields = bgmRecords[k].Split(new char[]
 			{
 				','
 			});
 			staticUIsystem.BGMdata item = new staticUIsystem.BGMdata();
 			item.num = k.ToString("00");
-			item.BGMcode = array2[1];
-			item.BGMtitle = array2[2];
+			item.BGMcode = bgmFields[1];
+			item.BGMtitle = bgmFields[2];
 			this.BGMdataList.Add(item);
 		}
 		// Character rows are keyed "0", "1", … in file order. SoundIndivisualVoiceSetUp looks them
 		// up by grid index, so the order decides grid position.
-		string[] array3 = this.CharacterDataTable.text.Split(new char[]
+		string[] characterRecords = this.CharacterDataTable.text.Split(new char[]
 		{
 			'／'
 		});
 		this.CharacterDataTableSet = new Dictionary<string, staticUIsystem.CharacterDataTableClass>();
-		int num = 0;
-		for (int l = 1; l < array3.Length - 1; l++)
+		int characterIndex = 0;
+		for (int l = 1; l < characterRecords.Length - 1; l++)
 		{
-			string[] array4 = array3[l].Split(new char[]
+			string[] characterFields = characterRecords[l].Split(new char[]
 			{
 				','
 			});
-			staticUIsystem.CharacterDataTableClass value = new staticUIsystem.CharacterDataTableClass();
-			value.CodeNAME = array4[1];
-			value.NameOne = array4[2];
-			value.NameTwo = array4[3];
-			value.NameThree = array4[4];
-			this.CharacterDataTableSet.Add(num.ToString(), value);
-			num++;
+			staticUIsystem.CharacterDataTableClass character = new staticUIsystem.CharacterDataTableClass();
+			character.CodeNAME = characterFields[1];
+			character.NameOne = characterFields[2];
+			character.NameTwo = characterFields[3];
+			character.NameThree = characterFields[4];
+			this.CharacterDataTableSet.Add(characterIndex.ToString(), character);
+			characterIndex++;
 		}
 		// This is a no-op when the branch above already loaded flags, because StaticFlagLoad only
 		// runs once per component.
@@ -1270,8 +1270,8 @@ public class staticUIsystem : MonoBehaviour
 		// shows while the title canvas exists.
 		if ((Input.mousePosition.y >= 0f && vector.y < this.MousePanel.rectTransform.anchoredPosition.y + 60f) || !staticUIsystem.ToggleSet["SystemBar"])
 		{
-			GameObject gameObject = GameObject.Find("TiTLECanvas");
-			if (!base.GetComponent<ADVsys>().CanMenu && gameObject == null)
+			GameObject titleCanvas = GameObject.Find("TiTLECanvas");
+			if (!base.GetComponent<ADVsys>().CanMenu && titleCanvas == null)
 			{
 				this.MenuOpen();
 				this.Menu.gameObject.SetActive(true);
@@ -1603,8 +1603,7 @@ public class staticUIsystem : MonoBehaviour
 					streamReader.Close();
 					ADVsys.SavedataSet savedata = JsonConvert.DeserializeObject<ADVsys.SavedataSet>(JsonAesConvert.DecryptStringFromString_Aes(value));
 					this.ScreenShotGet(i, URL, savedata, "LOAD", i);
-					int num = SaveExistNum;
-					SaveExistNum = num + 1;
+					SaveExistNum++;
 				}
 			}
 			else
@@ -1889,30 +1888,30 @@ public class staticUIsystem : MonoBehaviour
 		// ConfigSetting.txt holds four encrypted fields joined by '／': toggles, sliders,
 		// per-character volumes, per-character mutes. Config_LOAD reads them by the same
 		// positions.
-		string value = JsonConvert.SerializeObject(staticUIsystem.ToggleSet);
-		string value2 = JsonConvert.SerializeObject(staticUIsystem.SliderSet);
-		string value3 = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceValue);
-		string value4 = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceMute);
-		Debug.LogError(value);
-		string text = base.gameObject.GetComponent<ADVsys>().statictemppath + "ConfigSetting.txt";
-		value = JsonAesConvert.EncryptStringToString_Aes(value);
-		value2 = JsonAesConvert.EncryptStringToString_Aes(value2);
-		value3 = JsonAesConvert.EncryptStringToString_Aes(value3);
-		value4 = JsonAesConvert.EncryptStringToString_Aes(value4);
-		StreamWriter streamWriter = new StreamWriter(text, false);
+		string toggleText = JsonConvert.SerializeObject(staticUIsystem.ToggleSet);
+		string sliderText = JsonConvert.SerializeObject(staticUIsystem.SliderSet);
+		string voiceValueText = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceValue);
+		string voiceMuteText = JsonConvert.SerializeObject(staticUIsystem.IndivisualVoiceMute);
+		Debug.LogError(toggleText);
+		string path = base.gameObject.GetComponent<ADVsys>().statictemppath + "ConfigSetting.txt";
+		toggleText = JsonAesConvert.EncryptStringToString_Aes(toggleText);
+		sliderText = JsonAesConvert.EncryptStringToString_Aes(sliderText);
+		voiceValueText = JsonAesConvert.EncryptStringToString_Aes(voiceValueText);
+		voiceMuteText = JsonAesConvert.EncryptStringToString_Aes(voiceMuteText);
+		StreamWriter streamWriter = new StreamWriter(path, false);
 		streamWriter.WriteLine(string.Concat(new string[]
 		{
-			value,
+			toggleText,
 			"／",
-			value2,
+			sliderText,
 			"／",
-			value3,
+			voiceValueText,
 			"／",
-			value4
+			voiceMuteText
 		}));
 		streamWriter.Flush();
 		streamWriter.Close();
-		Debug.Log(text);
+		Debug.Log(path);
 	}
 
 	/// <summary>
@@ -1929,32 +1928,32 @@ public class staticUIsystem : MonoBehaviour
 			StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
 			string text = streamReader.ReadToEnd();
 			streamReader.Close();
-			Dictionary<string, bool> dictionary = new Dictionary<string, bool>();
-			Dictionary<string, int> dictionary2 = new Dictionary<string, int>();
-			Dictionary<string, int> dictionary3 = new Dictionary<string, int>();
-			Dictionary<string, bool> dictionary4 = new Dictionary<string, bool>();
-			string[] array = text.Split(new char[]
+			Dictionary<string, bool> toggleSet = new Dictionary<string, bool>();
+			Dictionary<string, int> sliderSet = new Dictionary<string, int>();
+			Dictionary<string, int> voiceValue = new Dictionary<string, int>();
+			Dictionary<string, bool> voiceMute = new Dictionary<string, bool>();
+			string[] fields = text.Split(new char[]
 			{
 				'／'
 			});
-			if (array.Length >= 4)
+			if (fields.Length >= 4)
 			{
 				Debug.Log("正常にコンフィグのロードが機能しています//" + path);
-				dictionary = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
-				dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
-				dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-				dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[3]));
-				staticUIsystem.ToggleSet = dictionary;
-				staticUIsystem.SliderSet = dictionary2;
+				toggleSet = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[0]));
+				sliderSet = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[1]));
+				voiceValue = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[2]));
+				voiceMute = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[3]));
+				staticUIsystem.ToggleSet = toggleSet;
+				staticUIsystem.SliderSet = sliderSet;
 				for (int i = 0; i < this.ToggleObjSet.Length; i++)
 				{
 					if (this.ToggleObjSet[i] == null)
 					{
 						break;
 					}
-					if (dictionary.ContainsKey(this.ToggleObjSet[i].transform.name))
+					if (toggleSet.ContainsKey(this.ToggleObjSet[i].transform.name))
 					{
-						this.ToggleObjSet[i].GetComponent<Toggle>().isOn = dictionary[this.ToggleObjSet[i].transform.name];
+						this.ToggleObjSet[i].GetComponent<Toggle>().isOn = toggleSet[this.ToggleObjSet[i].transform.name];
 					}
 				}
 				for (int j = 0; j < this.SliderObjSet.Length; j++)
@@ -1963,13 +1962,13 @@ public class staticUIsystem : MonoBehaviour
 					{
 						break;
 					}
-					if (dictionary2.ContainsKey(this.SliderObjSet[j].transform.name))
+					if (sliderSet.ContainsKey(this.SliderObjSet[j].transform.name))
 					{
-						this.SliderObjSet[j].GetComponent<Slider>().value = (float)dictionary2[this.SliderObjSet[j].transform.name];
+						this.SliderObjSet[j].GetComponent<Slider>().value = (float)sliderSet[this.SliderObjSet[j].transform.name];
 					}
 				}
-				staticUIsystem.IndivisualVoiceValue = dictionary3;
-				staticUIsystem.IndivisualVoiceMute = dictionary4;
+				staticUIsystem.IndivisualVoiceValue = voiceValue;
+				staticUIsystem.IndivisualVoiceMute = voiceMute;
 			}
 			else
 			{
@@ -2091,59 +2090,59 @@ public class staticUIsystem : MonoBehaviour
 			base.GetComponent<ADVsys>().AlreadyReadNum = new List<int>();
 		}
 		Debug.Log("統合フラグがセーブされました");
-		string value = JsonConvert.SerializeObject(staticUIsystem.CGopenFlag);
-		string value2 = JsonConvert.SerializeObject(staticUIsystem.MemoryOpenFlag);
-		Debug.Log(value2);
-		string value3 = JsonConvert.SerializeObject(staticUIsystem.VoiceOpenFlag);
-		string value4 = JsonConvert.SerializeObject(staticUIsystem.SoundOpenFlag);
-		string value5 = JsonConvert.SerializeObject(staticUIsystem.GlobalFlag);
-		string text = string.Empty;
+		string cgText = JsonConvert.SerializeObject(staticUIsystem.CGopenFlag);
+		string memoryText = JsonConvert.SerializeObject(staticUIsystem.MemoryOpenFlag);
+		Debug.Log(memoryText);
+		string voiceText = JsonConvert.SerializeObject(staticUIsystem.VoiceOpenFlag);
+		string soundText = JsonConvert.SerializeObject(staticUIsystem.SoundOpenFlag);
+		string globalFlagText = JsonConvert.SerializeObject(staticUIsystem.GlobalFlag);
+		string alreadyReadText = string.Empty;
 		// The already-read list is flattened as "name＊json＊name＊json＊", with a trailing ＊.
 		// Splitting "a＊[1,2]＊" gives ["a", "[1,2]", ""], so the loader walks pairs while i + 1 <
 		// Length and the empty tail is dropped.
 		for (int i = 0; i < ADVsys.alreadyLists.Count; i++)
 		{
-			text = string.Concat(new string[]
+			alreadyReadText = string.Concat(new string[]
 			{
-				text,
+				alreadyReadText,
 				ADVsys.alreadyLists[i].fileName,
 				"＊",
 				JsonConvert.SerializeObject(ADVsys.alreadyLists[i].readNum),
 				"＊"
 			});
 		}
-		string value6 = JsonConvert.SerializeObject(staticUIsystem.GlobalSystemValue);
-		string text2 = base.gameObject.GetComponent<ADVsys>().statictemppath + "FlagSave.txt";
-		Debug.LogError("SAVEPATH:" + text2);
-		Debug.LogError(value5);
+		string globalValueText = JsonConvert.SerializeObject(staticUIsystem.GlobalSystemValue);
+		string path = base.gameObject.GetComponent<ADVsys>().statictemppath + "FlagSave.txt";
+		Debug.LogError("SAVEPATH:" + path);
+		Debug.LogError(globalFlagText);
 		Debug.LogError(staticUIsystem.GlobalSystemValue);
-		value = JsonAesConvert.EncryptStringToString_Aes(value);
-		value2 = JsonAesConvert.EncryptStringToString_Aes(value2);
-		value3 = JsonAesConvert.EncryptStringToString_Aes(value3);
-		value4 = JsonAesConvert.EncryptStringToString_Aes(value4);
-		value5 = JsonAesConvert.EncryptStringToString_Aes(value5);
-		text = JsonAesConvert.EncryptStringToString_Aes(text);
-		value6 = JsonAesConvert.EncryptStringToString_Aes(value6);
-		StreamWriter streamWriter = new StreamWriter(text2, false);
+		cgText = JsonAesConvert.EncryptStringToString_Aes(cgText);
+		memoryText = JsonAesConvert.EncryptStringToString_Aes(memoryText);
+		voiceText = JsonAesConvert.EncryptStringToString_Aes(voiceText);
+		soundText = JsonAesConvert.EncryptStringToString_Aes(soundText);
+		globalFlagText = JsonAesConvert.EncryptStringToString_Aes(globalFlagText);
+		alreadyReadText = JsonAesConvert.EncryptStringToString_Aes(alreadyReadText);
+		globalValueText = JsonAesConvert.EncryptStringToString_Aes(globalValueText);
+		StreamWriter streamWriter = new StreamWriter(path, false);
 		// Each flag file field sits at a fixed position, and StaticFlagLoad reads them by index: 0
 		// CG, 1 replay, 2 voice, 3 already-read list, 4 GlobalFlag, 5 SoundOpenFlag, 6
 		// GlobalSystemValue. Sound comes after GlobalFlag here, so any change to this order must
 		// be made in both places.
 		streamWriter.WriteLine(string.Concat(new string[]
 		{
-			value,
+			cgText,
 			"／",
-			value2,
+			memoryText,
 			"／",
-			value3,
+			voiceText,
 			"／",
-			text,
+			alreadyReadText,
 			"／",
-			value5,
+			globalFlagText,
 			"／",
-			value4,
+			soundText,
 			"／",
-			value6
+			globalValueText
 		}));
 		streamWriter.Flush();
 		streamWriter.Close();
@@ -2195,59 +2194,59 @@ public class staticUIsystem : MonoBehaviour
 				Debug.Log(value);
 				streamReader.Close();
 
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
+				Dictionary<string, string> cgOpenFlag = new Dictionary<string, string>();
 
-				Dictionary<string, int> dictionary2 = new Dictionary<string, int>();
-				Dictionary<string, int> dictionary3 = new Dictionary<string, int>();
-				Dictionary<string, bool> dictionary4 = new Dictionary<string, bool>();
-				List<ADVsys.AlreadyList> list = new List<ADVsys.AlreadyList>();
-				Dictionary<string, string> dictionary6 = new Dictionary<string, string>();
+				Dictionary<string, int> memoryOpenFlag = new Dictionary<string, int>();
+				Dictionary<string, int> voiceOpenFlag = new Dictionary<string, int>();
+				Dictionary<string, bool> soundOpenFlag = new Dictionary<string, bool>();
+				List<ADVsys.AlreadyList> alreadyLists = new List<ADVsys.AlreadyList>();
+				Dictionary<string, string> globalSystemValue = new Dictionary<string, string>();
 
-				string[] array = value.Split(new char[]
+				string[] fields = value.Split(new char[]
 				{
 					'／'
 				});
-				if (array.Length >= 5)
+				if (fields.Length >= 5)
 				{
-					dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[0]));
-					dictionary2 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[1]));
-					dictionary3 = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(array[2]));
-					if (array.Length > 5)
+					cgOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(fields[0]));
+					memoryOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[1]));
+					voiceOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonAesConvert.DecryptStringFromString_Aes(fields[2]));
+					if (fields.Length > 5)
 					{
-						dictionary4 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[5]));
+						soundOpenFlag = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[5]));
 					}
-					string[] array2 = JsonAesConvert.DecryptStringFromString_Aes(array[3]).Split(new char[]
+					string[] alreadyReadParts = JsonAesConvert.DecryptStringFromString_Aes(fields[3]).Split(new char[]
 					{
 						'＊'
 					});
 					// Pairs are read as (fileName, readNum JSON), and a dangling odd element is
 					// ignored.
-					for (int i = 0; i + 1 < array2.Length; i += 2)
+					for (int i = 0; i + 1 < alreadyReadParts.Length; i += 2)
 					{
 						ADVsys.AlreadyList item = new ADVsys.AlreadyList();
-						item.fileName = array2[i];
-						item.readNum = JsonConvert.DeserializeObject<List<int>>(array2[i + 1]);
-						list.Add(item);
+						item.fileName = alreadyReadParts[i];
+						item.readNum = JsonConvert.DeserializeObject<List<int>>(alreadyReadParts[i + 1]);
+						alreadyLists.Add(item);
 					}
-					Dictionary<string, bool> dictionary7 = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					if (array.Length > 6)
+					Dictionary<string, bool> globalFlag = JsonConvert.DeserializeObject<Dictionary<string, bool>>(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
+					if (fields.Length > 6)
 					{
-						dictionary6 = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(array[6]));
+						globalSystemValue = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonAesConvert.DecryptStringFromString_Aes(fields[6]));
 					}
-					staticUIsystem.CGopenFlag = dictionary;
-					staticUIsystem.MemoryOpenFlag = dictionary2;
-					staticUIsystem.VoiceOpenFlag = dictionary3;
-					staticUIsystem.SoundOpenFlag = dictionary4;
-					ADVsys.alreadyLists = list;
-					staticUIsystem.GlobalFlag = dictionary7;
+					staticUIsystem.CGopenFlag = cgOpenFlag;
+					staticUIsystem.MemoryOpenFlag = memoryOpenFlag;
+					staticUIsystem.VoiceOpenFlag = voiceOpenFlag;
+					staticUIsystem.SoundOpenFlag = soundOpenFlag;
+					ADVsys.alreadyLists = alreadyLists;
+					staticUIsystem.GlobalFlag = globalFlag;
 					Debug.LogError("グローバルフラグロード");
-					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
+					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
 					foreach (object obj in staticUIsystem.GlobalFlag)
 					{
 						Debug.LogError(obj);
 					}
-					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(array[4]));
-					staticUIsystem.GlobalSystemValue = dictionary6;
+					Debug.LogError(JsonAesConvert.DecryptStringFromString_Aes(fields[4]));
+					staticUIsystem.GlobalSystemValue = globalSystemValue;
 					return;
 				}
 				Debug.Log("データ不足");
@@ -2569,19 +2568,19 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SelectChildNumSet(string get)
 	{
-		int num = 100;
-		int num2 = -200;
+		int firstEnabled = 100;
+		int lastEnabled = -200;
 		for (int i = 0; i < this.NumberBox.transform.childCount; i++)
 		{
 			if (this.NumberBox.transform.GetChild(i).gameObject.GetComponent<Button>().interactable)
 			{
-				if (num > i)
+				if (firstEnabled > i)
 				{
-					num = i;
+					firstEnabled = i;
 				}
-				if (num2 < i)
+				if (lastEnabled < i)
 				{
-					num2 = i;
+					lastEnabled = i;
 				}
 			}
 		}
@@ -2590,7 +2589,7 @@ public class staticUIsystem : MonoBehaviour
 			do
 			{
 				this.SelectChildNum++;
-				if (this.SelectChildNum > num2)
+				if (this.SelectChildNum > lastEnabled)
 				{
 					this.SelectChildNum--;
 					break;
@@ -2604,7 +2603,7 @@ public class staticUIsystem : MonoBehaviour
 			do
 			{
 				this.SelectChildNum--;
-				if (this.SelectChildNum < num)
+				if (this.SelectChildNum < firstEnabled)
 				{
 					this.SelectChildNum++;
 					break;
@@ -2613,7 +2612,7 @@ public class staticUIsystem : MonoBehaviour
 			while (!this.NumberBox.transform.GetChild(this.SelectChildNum).gameObject.GetComponent<Button>().interactable);
 			this.cgPlayNext.SetActive(true);
 		}
-		if (this.SelectChildNum == num)
+		if (this.SelectChildNum == firstEnabled)
 		{
 			this.cgPlayBack.SetActive(false);
 		}
@@ -2621,7 +2620,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.cgPlayBack.SetActive(true);
 		}
-		if (num2 == this.SelectChildNum)
+		if (lastEnabled == this.SelectChildNum)
 		{
 			this.cgPlayNext.SetActive(false);
 		}
@@ -2638,25 +2637,25 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SetNumber()
 	{
-		int num = 100;
-		int num2 = -200;
+		int firstEnabled = 100;
+		int lastEnabled = -200;
 		for (int i = 0; i < this.NumberBox.transform.childCount; i++)
 		{
 			if (this.NumberBox.transform.GetChild(i).gameObject.GetComponent<Button>().interactable)
 			{
-				if (num > i)
+				if (firstEnabled > i)
 				{
-					num = i;
+					firstEnabled = i;
 				}
-				if (num2 < i)
+				if (lastEnabled < i)
 				{
-					num2 = i;
+					lastEnabled = i;
 				}
 			}
 		}
 		int nearestPanel = this.CGPanal.GetComponent<SimpleScrollSnap>().GetNearestPanel();
 		this.SelectChildNum = nearestPanel;
-		if (nearestPanel == num)
+		if (nearestPanel == firstEnabled)
 		{
 			this.cgPlayBack.SetActive(false);
 		}
@@ -2664,7 +2663,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.cgPlayBack.SetActive(true);
 		}
-		if (nearestPanel == num2)
+		if (nearestPanel == lastEnabled)
 		{
 			this.cgPlayNext.SetActive(false);
 			return;
@@ -2679,7 +2678,7 @@ public class staticUIsystem : MonoBehaviour
 	/// </summary>
 	public void SoundIndivisualVoiceSetUp()
 	{
-		string @string = PlayerPrefs.GetString("lastVoice", "kazu");
+		string lastVoice = PlayerPrefs.GetString("lastVoice", "kazu");
 		if (this.VoiceBox.transform.childCount <= 0)
 		{
 			for (int i = 0; i < 2; i++)
@@ -2740,7 +2739,7 @@ public class staticUIsystem : MonoBehaviour
 									gameObject.GetComponent<IndiVisualVoiceSys>().unknownFlag = false;
 									// The character saved under "lastVoice" (default "kazu") is
 									// reselected and becomes NowSelectVoiceObj.
-									if (gameObject.transform.name == @string)
+									if (gameObject.transform.name == lastVoice)
 									{
 										gameObject.GetComponent<IndiVisualVoiceSys>().SelectVoiceChara();
 										staticUIsystem.NowSelectVoiceObj = gameObject;
@@ -2804,7 +2803,7 @@ public class staticUIsystem : MonoBehaviour
 								gameObject2.GetComponent<IndiVisualVoiceSys>().CharaName = this.CharacterDataTableSet[num2.ToString()].NameOne;
 								gameObject2.GetComponent<Button>().interactable = true;
 								gameObject2.GetComponent<IndiVisualVoiceSys>().unknownFlag = false;
-								if (gameObject2.transform.name == @string)
+								if (gameObject2.transform.name == lastVoice)
 								{
 									Debug.LogError("adawdasdw");
 									gameObject2.GetComponent<IndiVisualVoiceSys>().SelectVoiceChara();
@@ -2939,8 +2938,7 @@ public class staticUIsystem : MonoBehaviour
 		yield return null;
 		this.BGMpack = new List<GameObject>();
 		this.BGMbuttonpack = new List<GameObject>();
-		string text = Resources.Load<TextAsset>("Data/sound").ToString();
-		this.extraOstCsv = CSVReader.ParseCSV(text);
+		this.extraOstCsv = CSVReader.ParseCSV(Resources.Load<TextAsset>("Data/sound").ToString());
 		Resources.LoadAll<AudioClip>("BGMpack");
 		Resources.LoadAll<Sprite>("BGMpack");
 		for (int x = 0; x < 10; x++)
@@ -3168,15 +3166,15 @@ public class staticUIsystem : MonoBehaviour
 			this.BGMbuttonpack[i].GetComponent<Image>().sprite = this.BGMbuttonpack[i].GetComponent<ExtraBGM>().SliderButton[0];
 		}
 		this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10))].GetComponent<Image>().sprite = this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10))].GetComponent<ExtraBGM>().SliderButton[1];
-		int num = Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10));
+		int page = Mathf.FloorToInt((float)(this.NowSelectBGMnum / 10));
 		// Page 0 hides the previous-page arrow and page 5 hides the next-page arrow. These
 		// override the states set above.
-		if (num == 0)
+		if (page == 0)
 		{
 			this.BGMBackboxDelta.SetActive(false);
 			return;
 		}
-		if (num == 5)
+		if (page == 5)
 		{
 			this.BGMNextboxDelta.SetActive(false);
 			return;
@@ -3239,13 +3237,13 @@ public class staticUIsystem : MonoBehaviour
 			this.BGMbuttonpack[i].GetComponent<Image>().sprite = this.BGMbuttonpack[i].GetComponent<ExtraBGM>().SliderButton[0];
 		}
 		this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10))].GetComponent<Image>().sprite = this.BGMbuttonpack[Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10))].GetComponent<ExtraBGM>().SliderButton[1];
-		int num = Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10));
-		if (num == 0)
+		int page = Mathf.FloorToInt((float)(this.NowPlayngBGMnum / 10));
+		if (page == 0)
 		{
 			this.BGMBackboxDelta.SetActive(false);
 			return;
 		}
-		if (num == 5)
+		if (page == 5)
 		{
 			this.BGMNextboxDelta.SetActive(false);
 			return;
@@ -3604,20 +3602,20 @@ public class staticUIsystem : MonoBehaviour
 			}
 		}
 		s = text;
-		string text3 = "";
+		string savePath = "";
 		if (getSAVEnum != "QSAVE" && getSAVEnum != "QSavePack" && getSAVEnum.Substring(0, 2) != "ME")
 		{
-			text3 = s + "SAVE" + getSAVEnum + ".txt";
+			savePath = s + "SAVE" + getSAVEnum + ".txt";
 		}
 		else if (getSAVEnum == "QSAVE" || getSAVEnum == "QSavePack")
 		{
-			text3 = s + "SAVEQSAVE.txt";
+			savePath = s + "SAVEQSAVE.txt";
 		}
 		else if (getSAVEnum.Length > 6 && getSAVEnum.Substring(0, 6) == "MEMORY")
 		{
-			text3 = s + getSAVEnum + ".txt";
+			savePath = s + getSAVEnum + ".txt";
 		}
-		if (new FileInfo(text3).Exists)
+		if (new FileInfo(savePath).Exists)
 		{
 			Debug.Log("クイックセーブあり");
 			this.MenuQSAVEbutton.GetComponent<Button>().interactable = true;
@@ -3682,15 +3680,15 @@ public class staticUIsystem : MonoBehaviour
 
 	public int GetActiveUiCount()
 	{
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < this.UICanvas.transform.childCount; i++)
 		{
 			if (this.UICanvas.transform.GetChild(i).gameObject.activeSelf)
 			{
-				num++;
+				activeCount++;
 			}
 		}
-		return num;
+		return activeCount;
 	}
 
 	/// <summary>
@@ -3837,10 +3835,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.CGnextButtondelta.SetActive(false);
 		}
-		Text textCGpageText = this.TextCGpageText;
-		string str5 = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textCGpageText.text = str5 + num3.ToString();
+		this.TextCGpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		yield break;
 	}
 
@@ -3940,10 +3935,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.MEMORYnextButtondelta.SetActive(false);
 		}
-		Text textMEMORYpageText = this.TextMEMORYpageText;
-		string str = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textMEMORYpageText.text = str + num3.ToString();
+		this.TextMEMORYpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		yield break;
 	}
 
@@ -4081,10 +4073,7 @@ public class staticUIsystem : MonoBehaviour
 		{
 			this.MEMORYnextButtondelta.SetActive(false);
 		}
-		Text textMEMORYpageText = this.TextMEMORYpageText;
-		string str = "1/";
-		int num3 = Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1;
-		textMEMORYpageText.text = str + num3.ToString();
+		this.TextMEMORYpageText.text = "1/" + (Mathf.FloorToInt(1f * (float)this.BreakPointMem / 15f) + 1).ToString();
 		if (base.GetComponent<ADVsys>().BK_FADEpanel.gameObject.activeSelf)
 		{
 			base.GetComponent<ADVsys>().BK_FADE_OFF();

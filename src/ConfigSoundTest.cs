@@ -12,7 +12,7 @@ public class ConfigSoundTest : MonoBehaviour
     /// <summary>
     /// Countdown to the delayed Play. At zero or below, nothing is pending.
     /// </summary>
-    float elapsedTime = -1f;
+    float playDelay = -1f;
 
     [SerializeField]
     Slider master;
@@ -39,12 +39,12 @@ public class ConfigSoundTest : MonoBehaviour
                 break;
         }
 
-        if (elapsedTime > 0f)
+        if (playDelay > 0f)
         {
-            elapsedTime -= Time.deltaTime;
+            playDelay -= Time.deltaTime;
             // Fires once. Afterwards the outer check stays false until SoundTest sets the delay
             // again.
-            if (elapsedTime <= 0f)
+            if (playDelay <= 0f)
             {
                 GetComponent<AudioSource>().Play();
                 
@@ -55,7 +55,7 @@ public class ConfigSoundTest : MonoBehaviour
     public void SoundTest(int get)
     {
         // Each click resets the 0.3 s wait, so quick repeated clicks lead to a single Play.
-        elapsedTime = 0.3f;
+        playDelay = 0.3f;
         // get picks the mute toggle checked with MASTERvolmute: 0 BGMvolmute, 1 Envirovolmute, 2
         // SEvolmute, 3 AdultEnvirovolmute, 4 AdultSEvolmute, 5 AllVoicevolmute.
         switch (get)

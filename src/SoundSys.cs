@@ -58,20 +58,20 @@ public class SoundSys : MonoBehaviour
     public void Update(){
         // Looping runs only when both points are positive; the -1 defaults of BgmPlay turn it off.
         if(loop_start>0 && loop_end>0 ) {//再生中の時
-            int num=0;
+            int bgmNum=0;
             foreach(var a in BGMAudioSource){
              if(a.isPlaying){
                 // A playhead earlier than last frame's means the clip wrapped on its own, so it is
                 // sent to loop_start just as when it passes loop_end.
-                if (a.time >= loop_end || a.time < prevFrameTime[num]) {
+                if (a.time >= loop_end || a.time < prevFrameTime[bgmNum]) {
                 //直前のフレームの時刻よりも小さければ、ループしたと判断する
                 a.time = loop_start;//条件を満たしていたらループ開始地点へ戻す
                 }
                 // Each BGM channel keeps its own last time, so two channels at different
                 // positions, as in a crossfade, do not take each other's time for a wrap.
-                prevFrameTime[num] = a.time;
+                prevFrameTime[bgmNum] = a.time;
              }
-             num++;
+             bgmNum++;
             }
         }
     }
@@ -108,16 +108,16 @@ public class SoundSys : MonoBehaviour
     public IEnumerator VolumeChange(){
         // Runs one pass after a 0.02 s delay; it does not repeat.
         yield return new WaitForSeconds(0.02f);
-        int num=0;
+        int bgmNum=0;
         foreach(var a in BGMAudioSource){
             if(a.isPlaying && !InChange){
-                if(BGMVolumes[num]){
+                if(BGMVolumes[bgmNum]){
                     // BGM is scaled to 30% of the slider, e.g. slider 100 gives 0.3 and 50 gives
                     // 0.15.
                     a.volume = staticUIsystem.SliderSet["BGMvol"] * 0.01f * 0.3f;
                 }
             }
-            num++;
+            bgmNum++;
         }
         // tempvol needs at least 11 entries; 6 is ambience, 7 SE, 8 adult ambience, 9 adult SE and
         // 10 voice.
@@ -138,28 +138,28 @@ public class SoundSys : MonoBehaviour
             a.volume = tempvol[7] * 0.01f;    
         }
 
-        int i_=0;
+        int voiceNum=0;
         foreach(var a in VOICEAudioSource){
             int objrate=1;
             // An empty name marks a voice played without a character, which gets half the voice
             // slider; VoicePlayRes leaves this slot empty.
-            if(VOICENames[i_]==""){
+            if(VOICENames[voiceNum]==""){
                 a.volume = 0.5f * tempvol[10] * 0.01f;
             }else{
                  if(staticUIsystem.ToggleSet["MASTERvolmute"]){objrate=0;}
                  if(staticUIsystem.ToggleSet["AllVoicevolmute"]){objrate=0;}
-                 if(staticUIsystem.IndivisualVoiceMute.ContainsKey(VOICENames[i_])){
-                 if(staticUIsystem.IndivisualVoiceMute[VOICENames[i_]]){objrate=0;}
+                 if(staticUIsystem.IndivisualVoiceMute.ContainsKey(VOICENames[voiceNum])){
+                 if(staticUIsystem.IndivisualVoiceMute[VOICENames[voiceNum]]){objrate=0;}
                  }
-                 if(staticUIsystem.IndivisualVoiceValue.ContainsKey(VOICENames[i_])){
+                 if(staticUIsystem.IndivisualVoiceValue.ContainsKey(VOICENames[voiceNum])){
                  // Per-character percent times the voice slider, e.g. 80 and 50 give 0.8 * 0.5 =
                  // 0.4.
-                 a.volume = staticUIsystem.IndivisualVoiceValue[VOICENames[i_] ] * 0.01f *  staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*objrate;
+                 a.volume = staticUIsystem.IndivisualVoiceValue[VOICENames[voiceNum] ] * 0.01f *  staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*objrate;
                  }else{
                         a.volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*objrate;
                  }
             }  
-            i_++;      
+            voiceNum++;      
         }
 
         Environment.volume = tempvol[6] * 0.01f;

@@ -495,17 +495,17 @@ public class SoundSys : MonoBehaviour
             coro=GetAudio(filename,"se/");
                 yield return StartCoroutine(coro) ;
             BGSAudioSource[no].clip = (AudioClip) coro.Current;
-            int a=1;if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a=0;}
+            int mute=1;if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute=0;}
         if(volume){
             if(h==true){
                                 // Ambience is scaled to 70% of its slider, e.g. 50 gives 0.35; h
                                 // picks the adult slider and adult mute toggle.
-                                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a;
+                                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute;
 
             }else{
-            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
+            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute;
             }
         }else{
             BGSAudioSource[no].volume =0;
@@ -521,15 +521,15 @@ public class SoundSys : MonoBehaviour
         bgsStopFlag=false;
             BGSAudioSource[no].clip=Resources.Load<AudioClip>("se/"+Path.ChangeExtension(filename,null));
             if(BGSAudioSource[no].clip==null){MyDialog.Alert(Path.ChangeExtension(filename,null)+"が存在しません。");}
-            int a=1;if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a=0;}
+            int mute=1;if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute=0;}
         if(volume){    
         if(h==true){
-                                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a;
+                                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute;
 
         }else{
-        BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
+        BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute;
         }
         }else{
             BGSAudioSource[no].volume =0;
@@ -581,29 +581,29 @@ public class SoundSys : MonoBehaviour
         float elapsedTime = 0f;
         while (elapsedTime < time)
         {
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute=0;}
             if(h==true){
-                BGSAudioSource[no].volume = ((elapsedTime / time)) *staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a;
+                BGSAudioSource[no].volume = ((elapsedTime / time)) *staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute;
 
             }else{
-            BGSAudioSource[no].volume = ((elapsedTime / time))  * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
+            BGSAudioSource[no].volume = ((elapsedTime / time))  * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute;
             }
             elapsedTime += Time.deltaTime;
             yield return null;
         }
-            int a_=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a_=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a_=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a_=0;}
+            int mute_=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute_=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute_=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute_=0;}
             BGSVolumes[no]=true;
                         if(h==true){
-                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a_;
+                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute_;
 
             }else{
-            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a_;
+            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute_;
             }
     }
 
@@ -629,29 +629,29 @@ public class SoundSys : MonoBehaviour
         float elapsedTime = 0f;
         while (elapsedTime < time)
         {
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute=0;}
             if(h==true){
-                BGSAudioSource[no].volume = ((elapsedTime / time)) *staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a;
+                BGSAudioSource[no].volume = ((elapsedTime / time)) *staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute;
 
             }else{
-            BGSAudioSource[no].volume = ((elapsedTime / time))  * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
+            BGSAudioSource[no].volume = ((elapsedTime / time))  * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute;
             }
             elapsedTime += Time.deltaTime;
             yield return null;
         }
-           int a_=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a_=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){a_=0;}
-            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){a_=0;}
+           int mute_=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute_=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]&& h==false){mute_=0;}
+            if(staticUIsystem.ToggleSet["AdultEnvirovolmute"]& h==true){mute_=0;}
             BGSVolumes[no]=true;
                         if(h==true){
-                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * a_;
+                BGSAudioSource[no].volume = staticUIsystem.SliderSet["AdultEnvirovol"] * 0.01f * 0.7f * mute_;
 
             }else{
-            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a_;
+            BGSAudioSource[no].volume = staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute_;
             }
         }
     //BGS音量変更
@@ -661,17 +661,17 @@ public class SoundSys : MonoBehaviour
         float elapsedTime = 0f;
         while (elapsedTime < time)
         {
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["Envirovolmute"]){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["Envirovolmute"]){mute=0;}
             if(out_no==-1){
             int i=0;
                 foreach(var b in BGSAudioSource){
-                b.volume = (1f - (elapsedTime / time)) * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a;
+                b.volume = (1f - (elapsedTime / time)) * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute;
                 BGSVolumes[i]=false;i++;
                 }
             }else{
-                BGSAudioSource[out_no].volume = (1f - (elapsedTime / time)) * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * a; 
+                BGSAudioSource[out_no].volume = (1f - (elapsedTime / time)) * staticUIsystem.SliderSet["Envirovol"] * 0.01f * 0.7f * mute; 
                 BGSVolumes[out_no]=false;
             }
             elapsedTime += Time.deltaTime;
@@ -702,15 +702,15 @@ public class SoundSys : MonoBehaviour
             coro=GetAudio(filename,"se/");
                 yield return StartCoroutine(coro) ;
             SEAudioSource[no].clip = (AudioClip) coro.Current;
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["SEvolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultSEvolmute"]& h==true){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["SEvolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultSEvolmute"]& h==true){mute=0;}
         if(h==true){
-            SEAudioSource[no].volume = staticUIsystem.SliderSet["AdultSEvol"] * 0.01f * 0.7f * a;
+            SEAudioSource[no].volume = staticUIsystem.SliderSet["AdultSEvol"] * 0.01f * 0.7f * mute;
 
         }else{
-            SEAudioSource[no].volume = staticUIsystem.SliderSet["SEvol"] * 0.01f * 0.7f * a;
+            SEAudioSource[no].volume = staticUIsystem.SliderSet["SEvol"] * 0.01f * 0.7f * mute;
         }
             SEAudioSource[no].loop =false;
             SEVolumes[no]=true;
@@ -723,15 +723,15 @@ public class SoundSys : MonoBehaviour
         seStopFlag=false;
             SEAudioSource[no].clip=Resources.Load<AudioClip>("se/"+Path.ChangeExtension(filename,null));
             if(SEAudioSource[no].clip==null){MyDialog.Alert(Path.ChangeExtension(filename,null)+"が存在しません。");}
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["SEvolmute"]&& h==false){a=0;}
-            if(staticUIsystem.ToggleSet["AdultSEvolmute"]& h==true){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["SEvolmute"]&& h==false){mute=0;}
+            if(staticUIsystem.ToggleSet["AdultSEvolmute"]& h==true){mute=0;}
         if(h==true){
-            SEAudioSource[no].volume = staticUIsystem.SliderSet["AdultSEvol"] * 0.01f * 0.7f * a;
+            SEAudioSource[no].volume = staticUIsystem.SliderSet["AdultSEvol"] * 0.01f * 0.7f * mute;
 
         }else{
-            SEAudioSource[no].volume = staticUIsystem.SliderSet["SEvol"] * 0.01f * 0.7f * a;
+            SEAudioSource[no].volume = staticUIsystem.SliderSet["SEvol"] * 0.01f * 0.7f * mute;
         }
             SEAudioSource[no].loop =false;
             SEVolumes[no]=true;
@@ -767,19 +767,19 @@ public class SoundSys : MonoBehaviour
                 yield return StartCoroutine(coro) ;
             VOICEAudioSource[no].clip = (AudioClip) coro.Current;
 
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){mute=0;}
             if(staticUIsystem.IndivisualVoiceMute.ContainsKey(CharName)){
-            if(staticUIsystem.IndivisualVoiceMute[CharName]){a=0;}
+            if(staticUIsystem.IndivisualVoiceMute[CharName]){mute=0;}
             }
             if(staticUIsystem.IndivisualVoiceValue.ContainsKey(CharName)){
-                VOICEAudioSource[no].volume = staticUIsystem.IndivisualVoiceValue[CharName] * 0.01f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*a;
+                VOICEAudioSource[no].volume = staticUIsystem.IndivisualVoiceValue[CharName] * 0.01f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*mute;
                 // The name is kept per slot so VolumeChange can apply this character's volume and
                 // mute again.
                 VOICENames[no]=CharName;
             }else{
-                VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*a;
+                VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*mute;
                 VOICENames[no]=CharName;
             }
             // Marks the slot so LogVoiceStop stops only voices started with logPlay.
@@ -792,9 +792,9 @@ public class SoundSys : MonoBehaviour
     }
     public IEnumerator VoicePlay(int no,string filename){
         voiceWait=true;
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){mute=0;}
         System.Collections.IEnumerator coro;
             coro=GetAudio(filename,"voice/");
                 yield return StartCoroutine(coro) ;
@@ -803,7 +803,7 @@ public class SoundSys : MonoBehaviour
                     if (voiceWait)
                     {
                         VOICEAudioSource[no].clip = (AudioClip)coro.Current;
-                        VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f * a;
+                        VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f * mute;
                         VOICEVolumes[no] = true;
                         VOICEAudioSource[no].loop = false;
                         VOICEAudioSource[no].Play();
@@ -813,12 +813,12 @@ public class SoundSys : MonoBehaviour
 
         public IEnumerator VoicePlayRes(int no,string filename){
         voiceStopFlag=false;
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){mute=0;}
             VOICEAudioSource[no].clip=Resources.Load<AudioClip>("voice/"+Path.ChangeExtension(filename,null));
             if(VOICEAudioSource[no].clip==null){MyDialog.Alert(Path.ChangeExtension(filename,null)+"が存在しません。");}
-            VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*a;
+            VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*mute;
             VOICEVolumes[no]=true;
             VOICEAudioSource[no].loop =false;
             // Empty name makes VolumeChange use the plain half-volume voice level for this slot.
@@ -835,17 +835,17 @@ public class SoundSys : MonoBehaviour
             VOICEAudioSource[no].clip=Resources.Load<AudioClip>("voice/"+Path.ChangeExtension(filename,null));
 
             if(VOICEAudioSource[no].clip==null){MyDialog.Alert(Path.ChangeExtension(filename,null)+"が存在しません。");}
-            int a=1;
-            if(staticUIsystem.ToggleSet["MASTERvolmute"]){a=0;}
-            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){a=0;}
+            int mute=1;
+            if(staticUIsystem.ToggleSet["MASTERvolmute"]){mute=0;}
+            if(staticUIsystem.ToggleSet["AllVoicevolmute"]){mute=0;}
             if(staticUIsystem.IndivisualVoiceMute.ContainsKey(CharName)){
-            if(staticUIsystem.IndivisualVoiceMute[CharName]){a=0;}
+            if(staticUIsystem.IndivisualVoiceMute[CharName]){mute=0;}
             }
             if(staticUIsystem.IndivisualVoiceValue.ContainsKey(CharName)){
-                VOICEAudioSource[no].volume = staticUIsystem.IndivisualVoiceValue[CharName] * 0.01f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*a;
+                VOICEAudioSource[no].volume = staticUIsystem.IndivisualVoiceValue[CharName] * 0.01f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*mute;
                  VOICENames[no]=CharName;
             }else{
-                VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*a;
+                VOICEAudioSource[no].volume = 0.5f * staticUIsystem.SliderSet["AllVoicevol"] * 0.01f*mute;
                  VOICENames[no]=CharName;
             }
             logVoices[no]=logPlay;

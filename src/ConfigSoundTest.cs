@@ -52,13 +52,13 @@ public class ConfigSoundTest : MonoBehaviour
         }
     }
 
-    public void SoundTest(int get)
+    public void SoundTest(int channel)
     {
         // Each click resets the 0.3 s wait, so quick repeated clicks lead to a single Play.
         playDelay = 0.3f;
-        // get picks the mute toggle checked with MASTERvolmute: 0 BGMvolmute, 1 Envirovolmute, 2
+        // channel picks the mute toggle checked with MASTERvolmute: 0 BGMvolmute, 1 Envirovolmute, 2
         // SEvolmute, 3 AdultEnvirovolmute, 4 AdultSEvolmute, 5 AllVoicevolmute.
-        switch (get)
+        switch (channel)
         {
             case 0:
                 // Searches from the grandparent so test sounds in every row of the panel stop, not

@@ -234,11 +234,11 @@ public class SoundSys : MonoBehaviour
         if(BGM01.volume<=0f){
             BGM01.clip=BGMdata[GetCode];
             BGM01.Play();
-            for(int i=0; i<(1f)*Limit;i++){
+            for(int i=0; i<Limit;i++){
                 // Rises by 1/10 per step with the defaults, so the last step leaves it at 0.9, not
                 // at the slider level.
-                BGM01.volume = 0f + (1f*i/(1f*FadeTime*FadeCount));
-                  BGM02.volume = staticUIsystem.SliderSet["BGMvol"] * 0.01f * 0.3f - (1f*i/(1f*FadeTime*FadeCount));
+                BGM01.volume = 0f + (1f*i/(FadeTime*FadeCount));
+                  BGM02.volume = staticUIsystem.SliderSet["BGMvol"] * 0.01f * 0.3f - (1f*i/(FadeTime*FadeCount));
                 yield return new WaitForSeconds(1f/FadeCount);
             }
             BGM02.volume = 0f;

@@ -21,7 +21,6 @@ public class FontManager
             Debug.LogError("font not found: " + fontName);
             return;
         }
-        TMP_FontAsset asset = TMP_FontAsset.CreateFontAsset(font, samplingPointSize, atlasPadding, GlyphRenderMode.SDFAA, atlasWidth, atlasHeight);
-        m_fonts[key] = asset;
+        m_fonts[key] = TMP_FontAsset.CreateFontAsset(font, samplingPointSize, atlasPadding, GlyphRenderMode.SDFAA, atlasWidth, atlasHeight);
     }
 }
